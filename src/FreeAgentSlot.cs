@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FreeAgentSlot : MonoBehaviour {
+	public 	GameObject							starIcon;
+	public 	GameObject							timeIcon;
+
+	public void SetStarVisibility(bool visibility)
+	{
+
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameBallController_Tutorial : GameBallController_Base
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameplayCameraController : MonoBehaviour {
+
+	public Transform CurrentTarget;
+
+	void Start () {
+        
+	}
+    
+}
