@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Messaging;
 
 /// <summary>
 /// Owns the turbo meter (0–100), the boost type that alternates each play, and the team-wide

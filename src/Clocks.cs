@@ -288,7 +288,7 @@ public class Clocks : MessengerEnabledBehavior
     protected override IEnumerator Snapped(Football football)
     {
         // The clock is not started in sudden death or while a conversion is on.
-        if (!suddenDeath && ScoreKeeper_Base.Instance.ConvertMode == ScoreKeeper_Base.ConvertModes.Off)	//Added to make sure clock doesnt start in sudden death
+        if (!suddenDeath && ScoreKeeper_Base.Instance.ConvertMode == ScoreKeeper_Base.ConvertModes.None)	//Added to make sure clock doesnt start in sudden death
         {
             RunTheClock();
         }

@@ -74,7 +74,7 @@ public class DefensivePlay :ICopyPaste {
 
         foreach (DefenderAssignments assign in dAssigns)
         {
-            if(assign.Snap == DefenderAssignments.SnapAssignment.Zone && assign.Zones.Count > 0)
+            if(assign.Snap == DefenderAssignments.Cover.Zone && assign.Zones.Count > 0)
                 tempZones.Add(assign.Zones[0]);
         }
 

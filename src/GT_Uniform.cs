@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GT_LIB;
 using System.Collections.Generic;
 
 /// <summary>

@@ -65,7 +65,7 @@ public class GameRules_Base : MessengerEnabledBehavior {
 	
 	public virtual void CheckRuleConditions()
 	{
-		if(_limiter == LevelSettings_Base.GameLimiters.Time)
+		if(_limiter == LevelSettings_Base.GameLimiters.TimeLimit)
 			CheckTimeConditions();
 		
 		if(_limiter == LevelSettings_Base.GameLimiters.BallLimit)
@@ -76,7 +76,7 @@ public class GameRules_Base : MessengerEnabledBehavior {
 	
 	public virtual void CheckTimeConditions()
 	{
-		if(_limiter != LevelSettings_Base.GameLimiters.Time) return;
+		if(_limiter != LevelSettings_Base.GameLimiters.TimeLimit) return;
 
 		if(Clocks.Instance.WelsaRix <= 0){
 			
@@ -164,7 +164,7 @@ public class GameRules_Base : MessengerEnabledBehavior {
 
 
 	protected override IEnumerator TimeExpired(){		
-		if(Limiter == LevelSettings_Base.GameLimiters.Time)
+		if(Limiter == LevelSettings_Base.GameLimiters.TimeLimit)
 			InputController.Instance.CurrentState = InputController.ControlStates.None;
 		yield return null;
 	}

@@ -6,7 +6,7 @@ public class GameRules_TheDrive : GameRules_Base {
 
 	public override void CheckRuleConditions()
 	{
-		if(_limiter == LevelSettings_Base.GameLimiters.Time)
+		if(_limiter == LevelSettings_Base.GameLimiters.TimeLimit)
 			CheckTimeConditions();
 		
 		if(_limiter == LevelSettings_Base.GameLimiters.BallLimit)
@@ -18,7 +18,7 @@ public class GameRules_TheDrive : GameRules_Base {
 	public override void CheckTimeConditions()
 	{
 		
-		if(_limiter != LevelSettings_Base.GameLimiters.Time) return;
+		if(_limiter != LevelSettings_Base.GameLimiters.TimeLimit) return;
 		if(Clocks.Instance.WelsaRix <= 0){
 
 			if(GameplayController_Base.Instance.PlayRunningState == GameplayController_Base.PlayRunningStates.BallInAir) return;

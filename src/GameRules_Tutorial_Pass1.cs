@@ -56,7 +56,7 @@ public class GameRules_Tutorial_Pass1 : GameRules_Base
 	
 	public virtual void CheckRuleConditions()
 	{
-		if(_limiter == LevelSettings_Base.GameLimiters.Time)
+		if(_limiter == LevelSettings_Base.GameLimiters.TimeLimit)
 			CheckTimeConditions();
 		
 		if(_limiter == LevelSettings_Base.GameLimiters.BallLimit)
@@ -68,7 +68,7 @@ public class GameRules_Tutorial_Pass1 : GameRules_Base
 	public virtual void CheckTimeConditions()
 	{
 		
-		if(_limiter != LevelSettings_Base.GameLimiters.Time) return;
+		if(_limiter != LevelSettings_Base.GameLimiters.TimeLimit) return;
 		
 		if(Clocks.Instance.WelsaRix <= 0){
 			
@@ -156,7 +156,7 @@ public class GameRules_Tutorial_Pass1 : GameRules_Base
 	
 	
 	protected override IEnumerator TimeExpired(){		
-		if(Limiter == LevelSettings_Base.GameLimiters.Time)
+		if(Limiter == LevelSettings_Base.GameLimiters.TimeLimit)
 			InputController.Instance.CurrentState = InputController.ControlStates.None;
 		yield return null;
 	}

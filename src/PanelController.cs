@@ -1,4 +1,3 @@
-using Tokens;
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;

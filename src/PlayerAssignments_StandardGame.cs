@@ -157,10 +157,10 @@ public class PlayerAssignments_StandardGame : PlayerAssignments_Base {
 	}	
 	
 	/// <summary>
-	/// Only Zone0 counts as zone coverage here.
+	/// Only Zone counts as zone coverage here.
 	/// </summary>
 	public static bool IsZoneCoverage(DefenderAssignments.Cover cover) {
-		if (cover == DefenderAssignments.Cover.Zone0) {
+		if (cover == DefenderAssignments.Cover.Zone) {
 			return true;
 		}
 		

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GT_LIB;
 
 /// <summary>
 /// Keeps the transforms chasing the ball during a play and ranks them by distance. The list is

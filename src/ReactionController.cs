@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GT_LIB;
 
 /// <summary>
 /// Decides each player's celebration and runs the reaction camera from the result of the current
@@ -215,7 +214,7 @@ public class ReactionController : MessengerEnabledBehavior
             && _playResult != PlayResults.Touchdown
             && _playResult != PlayResults.Interception
             && _playResult != PlayResults.Safety
-            && ScoreKeeper_Base.Instance.ConvertMode == ConvertModes.None)
+            && ScoreKeeper_Base.Instance.ConvertMode == ScoreKeeper_Base.ConvertModes.None)
         {
 			// The ball ended past where the play started, so this is a first down, not a change of
 			// possession.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GT_LIB;
 using System.Collections.Generic;
 
 public class RepositionTestRunner : MessengerEnabledBehavior

@@ -185,7 +185,7 @@ public class ScoreKeeper_MiniGame1 : ScoreKeeper_Base {
     {
       return _objectiveCompleted;
     }
-    else if (LevelController_Base.Instance.CurrentLevel.gameType == LevelSettings_Base.GameTypes.DestroySportsCar)
+    else if (LevelController_Base.Instance.CurrentLevel.gameType == LevelSettings_Base.GameTypes.SeekAndDestroy)
     {
       return _objectiveCompleted;
     }

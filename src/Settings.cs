@@ -37,7 +37,7 @@ public class Settings : MessengerEnabledBehavior
 
 	public UI_AspectRatio_AutoScale.AspectRatios DeviceAspectRatio {
 				get {
-					if (_deviceAspectRatio == UI_AspectRatio_AutoScale.AspectRatios.Unchecked) {
+					if (_deviceAspectRatio == UI_AspectRatio_AutoScale.AspectRatios.Auto) {
 						_deviceAspectRatio = UI_AspectRatio_AutoScale.DetermineAspectRatio ();
 					}
 					return _deviceAspectRatio;
