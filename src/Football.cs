@@ -267,7 +267,7 @@ public class Football : MessengerEnabledBehavior {
 		transform.Find("TrailRenderer_B").gameObject.SetActive(false);
 		transform.Find("TrailRenderer_N").gameObject.SetActive(false);
 		
-		PlayCollisionSound(GetComponent<Collider>());
+		PlayCollisionSound(collision.collider);
 
 		if (collision.collider.tag == "GroundPlane" && !_hitSomething){
 			if (Input.GetKey("r")) {
