@@ -1,0 +1,94 @@
+// The start: does Unity's part and no more. It fills the scene table with each scene's start scripts, loads the
+// first scene, and runs the frame loop, reading between frames the commands that stand for what a player does.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+	/// <summary>Each scene's start objects: object name and the scripts on it, as the engine scene would hold them.</summary>
+	static readonly (string scene, (string name, string[] scripts)[] objects)[] SceneTable =
+	{
+		("Preloader", new[] { ("Preloader", new[] { "Preloader" }) }),
+		("GT_Loader", new[]
+		{
+			("__Messenger", new[] { "Messenger" }),
+			("__MenuControllers", new[] { "MenuScriptsController", "EnergyController", "AccountController" }),
+			("GameplaySceneLaunch", new[] { "GameplaySceneLaunch" }),
+			("__GameModeController", new[] { "GT_GameModeController" }),
+		}),
+	};
+
+	static void Main(string[] args)
+	{
+		foreach (var (scene, objects) in SceneTable)
+			Simulation.Scenes[scene] = () => Build(objects);
+		Application.LoadLevel(args.Length > 0 ? args[0] : "Preloader");
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			if (w[0] == "quit") break;
+			try { Command(w); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
+		}
+	}
+
+	static void Build((string name, string[] scripts)[] objects)
+	{
+		foreach (var (name, scripts) in objects)
+		{
+			var go = new GameObject(name);
+			foreach (string script in scripts)
+			{
+				Type t = Type.GetType(script + ", Assembly-CSharp");
+				if (t != null) go.AddComponent(t);
+				else Debug.LogWarning("Host: no script " + script);
+			}
+		}
+	}
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	static void Command(string[] w)
+	{
+		switch (w[0])
+		{
+			case "wait": Simulation.Run(F(w[1])); break;
+			case "frame": for (int i = w.Length > 1 ? int.Parse(w[1]) : 1; i > 0; i--) Simulation.Frame(); break;
+			case "key": Input.PressKey(w[1]); Simulation.Frame(); Simulation.Frame(); break;
+			case "tap": Input.Tap(new Vector2(F(w[1]), F(w[2]))); Simulation.Frame(); break;
+			case "swipe":
+				float secs = w.Length > 5 ? F(w[5]) : 0.2f;
+				Input.Swipe(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])), secs);
+				Simulation.Run(secs + 0.1f);
+				break;
+			case "send":
+				GameObject target = GameObject.Find(w[1]);
+				if (target == null) Console.WriteLine("no object " + w[1]);
+				else if (w.Length > 3) target.SendMessage(w[2], w[3]);
+				else target.SendMessage(w[2]);
+				Simulation.Frame();
+				break;
+			case "list": List(); break;
+			default: Console.WriteLine("? " + string.Join(" ", w)); break;
+		}
+	}
+
+	/// <summary>Prints the active objects, with the text of their UI labels.</summary>
+	static void List()
+	{
+		Console.WriteLine("level " + Application.loadedLevelName + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+		{
+			string texts = string.Join(" | ", go.GetComponents<Component>().Select(TextOf).Where(t => !string.IsNullOrEmpty(t)));
+			Console.WriteLine("  " + Path(go.transform) + (texts.Length > 0 ? "  \"" + texts + "\"" : ""));
+		}
+	}
+
+	static string TextOf(Component c) => c is UnityEngine.UI.Text t ? t.text : c is TMPro.TMP_Text m ? m.text : c is UILabel l ? l.text : null;
+
+	static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+}
