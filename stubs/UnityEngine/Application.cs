@@ -34,6 +34,7 @@ namespace UnityEngine
 		public static bool isMobilePlatform => true;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string version => "1.0";
+		public static string identifier => "com.example.football";
 		public static string unityVersion => "5.6.0f3";
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
