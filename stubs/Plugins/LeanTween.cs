@@ -256,3 +256,9 @@ public class LTDescr
 		}
 	}
 }
+
+/// <summary>A path of points set up in the editor.</summary>
+public class LeanTweenPath : MonoBehaviour
+{
+	public Vector3[] vec3;
+}
