@@ -167,6 +167,13 @@ namespace UnityEngine
 		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
+	public struct LayerMask
+	{
+		/// <summary>Layer names of the project settings: Unity's built-in ones and UIObjectRender (10).</summary>
+		static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, null, null, "UIObjectRender" };
+		public static int NameToLayer(string layerName) => layerName == null ? -1 : Array.IndexOf(s_names, layerName);
+	}
+
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
