@@ -49,7 +49,7 @@ public class AccountController : MessengerEnabledBehavior {
 		if (Cash >= num) {
 			return true;
 		} else {
-			PanelController2.Instance.ShowConfirmDialogue(this.gameObject, "NOT ENOUGH CASH!".ToUpper(), "Purchase More\n" + Settings.CurrencyName, "NO THANKS", "GET CASH", "confirm");
+			PanelController2.Instance.ShowConfirmDialogue(this.gameObject, "NOT ENOUGH CASH!".ToUpper(), "Purchase More\n" + Settings.CurrencyName, "NO THANKS", "GET CASH", "Confirm");
 			return false;
 		}
 	}

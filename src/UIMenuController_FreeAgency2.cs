@@ -549,7 +549,7 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
                                                           + _activeFreeAgent.Attributes.LastName
                                                           + " For "
                                                           + _activeFreeAgent.Attributes.Cost,		                                                                          
-	                                                      "CANCEL", "BUY", "confirm");          
+	                                                      "CANCEL", "BUY", "Confirm");          
 	    }
 	}
 	

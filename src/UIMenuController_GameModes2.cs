@@ -200,6 +200,18 @@ public class UIMenuController_GameModes2 : MonoBehaviour
 		StartOrEnable();
 	}
 
+	/// <summary>
+	/// After a tourney status update the career may have moved on: shows the bracket of the current
+	/// career level if another one is shown.
+	/// </summary>
+	public void CheckCorrectTourneyBracket()
+	{
+		if (_activeBracketID != Career.Instance.CareerLevel)
+		{
+			ChangeBracket(Career.Instance.CareerLevel);
+		}
+	}
+
 	public void ChangeBracket(int levelID)
 	{
 		_activeBracketID = levelID;
