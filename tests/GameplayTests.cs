@@ -1,0 +1,264 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Plays through the real gameplay classes with the frame loop running. The test builds only what the engine
+/// scene holds (the ground plane, the settings and the scene script); pools, zones and players come from their
+/// prefab data and the controllers are the components of the gameplay controllers object.
+/// </summary>
+public class GameplayTests : GameTest
+{
+	class TestSceneScript : SceneScript_Base { }
+
+	#region Helpers
+	static void StartGame()
+	{
+		Random.InitState(3);
+		GameObject ground = new GameObject("GroundPlane");
+		ground.tag = "GroundPlane";
+		ground.transform.position = new Vector3(0f, -0.5f, 0f);
+		ground.AddComponent<BoxCollider>().size = new Vector3(120f, 1f, 240f);
+		new GameObject("__GameData").AddComponent<Settings>();
+		AudioController.Instance.gameObject.AddComponent<FP_ManageListeners>();
+		GT_GameModeController mode = new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
+		mode.CurrentGameMode = mode.testGameMode = GT_GameModeController.GameModes.StandardGame;
+		mode.useTestGameMode = true;
+		Object.Instantiate(Resources.Load("Gameplay/__GameplayPools"));
+		Object.Instantiate(Resources.Load("Gameplay/ZoneController"));
+
+		GameObject controllers = new GameObject("__GameplayControllers");
+		controllers.AddComponent<GameplayController_Base>();
+		controllers.AddComponent<DifficultyController>().overrideDifficultySettings = true;
+		foreach (System.Type type in new[] { typeof(DownAndDistanceController), typeof(Clocks), typeof(ScoreKeeper_StandardGame), typeof(StatsTracker), typeof(GameBallController_Base), typeof(CatchDecider), typeof(InputController) })
+			controllers.AddComponent(type);
+		Team_Offense offense = controllers.AddComponent<Team_Offense>();
+		offense.loadTeamFromInspector = true;
+		offense.QB_Prefab = Resources.Load<FP_Controller_Base>("Players/QB");
+		offense.X_Receiver_Prefab = offense.Y_Receiver_Prefab = offense.Z_Receiver_Prefab = Resources.Load<FP_Controller_Base>("Players/WR");
+		Team_Defense defense = controllers.AddComponent<Team_Defense>();
+		defense.loadTeamFromInspector = true;
+		defense.playerList = new System.Collections.Generic.List<GameObject>();
+		defense.X_DB_Prefab = defense.Y_DB_Prefab = defense.Z_DB_Prefab = Resources.Load<FP_Controller_Base>("Players/DB");
+		defense.LB_Prefab = Resources.Load<FP_Controller_Base>("Players/LB");
+		new GameObject("__SceneScriptController").AddComponent<TestSceneScript>().ActiveGame = new GT_Game(0);
+
+		Simulation.Frame();
+		offense.LoadTeam();
+		defense.LoadTeam();
+		Messenger.ReportSceneEvent(Messenger.SceneEvents.GameStartedFromSS);
+		Run(0.2f);
+	}
+
+	/// <summary>
+	/// X wide left on a go route, Y in the slot on a flat, Z wide right on a curl.
+	/// </summary>
+	static void LineUp()
+	{
+		OffensivePlay play = new OffensivePlay();
+		play.XRoute = 9;
+		play.YRoute = 1;
+		play.ZRoute = 4;
+		play.XRouteStartPos = new Vector3(-12f, 0f, 0f);
+		play.YRouteStartPos = new Vector3(-5f, 0f, 1f);
+		play.ZRouteStartPos = new Vector3(12f, 0f, 0f);
+		play.QBStartPos = new Vector3(0f, 0f, 3f);
+		Team_Offense.Instance.SetPlay(play);
+		GameplayController_Base.Instance.PassSelected();
+		Run(0.5f);
+		Input.Tap(new Vector2(Screen.width * 0.5f, Screen.height * 0.05f));
+		Run(0.2f);
+	}
+
+	/// <summary>
+	/// Swipes from the bottom of the screen so the ball is thrown toward the field spot.
+	/// </summary>
+	static void SwipePassTo(Vector3 spot)
+	{
+		Vector3 offset = (spot - Team_Offense.Instance.QB.transform.position) * (Screen.height / InputController.Instance.yardsPerScreenHeight);
+		Vector2 from = new Vector2(Screen.width * 0.5f, Screen.height * 0.05f);
+		Input.Swipe(from, from + new Vector2(offset.x, offset.z), 0.2f);
+	}
+
+	static DownAndDistanceController Field
+	{
+		get { return DownAndDistanceController.Instance; }
+	}
+
+	static void RunUntil(System.Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += Simulation.DefaultFrameTime)
+			Simulation.Frame();
+	}
+
+	/// <summary>
+	/// The ball carrier goes down at field z, as when he is tackled there.
+	/// </summary>
+	static void DownedAt(float z)
+	{
+		FP_Controller_Base carrier = Team_Offense.Instance.QB;
+		carrier.transform.position = new Vector3(0f, 0f, z);
+		Messenger.ReportBallCarrierEvent(Messenger.BallCarrierEvents.Down, carrier);
+	}
+	#endregion
+
+	[Fact]
+	public void SwipePassIsCaughtThenTackled()
+	{
+		StartGame();
+		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
+		LineUp();
+		Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, GameplayController_Base.Instance.CurrentState);
+		Run(0.8f);
+		FP_Controller_Base receiver = Team_Offense.Instance.X_Receiver;
+		SwipePassTo(receiver.transform.position + new Vector3(0f, 0f, 10f));
+		Run(0.5f);
+		Football ball = GameBallController_Base.Instance.ActiveBall;
+		Assert.NotNull(ball);
+		Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, GameplayController_Base.Instance.PlayRunningState);
+
+		for (int i = 0; i < 150 && GameBallController_Base.Instance.BallCarrier != receiver; i++)
+			Simulation.Frame();
+		Assert.Same(receiver, GameBallController_Base.Instance.BallCarrier);
+		Assert.Equal(1, StatsTracker.Instance.QB.completions);
+
+		for (int i = 0; i < 300 && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlayRunning; i++)
+			Simulation.Frame();
+		float downed = Field.BallFieldPosition;
+		Assert.True(downed > -40f + 10f, "gained " + (downed + 40f));
+		Assert.Equal(1, Field.Down);
+		Assert.Equal(downed, Field.LineOfScrimmage);
+		Assert.Equal(downed + 40f, StatsTracker.Instance.xWR.receivingYards, 2);
+		Assert.Equal(1, StatsTracker.Instance.xWR.receptions);
+		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
+	}
+
+	[Fact]
+	public void PassThatHitsTheGroundIsIncomplete()
+	{
+		StartGame();
+		bool incomplete = false, caught = false;
+		Messenger.BallEventOccurred += (ballEvent, football) => incomplete |= ballEvent == Messenger.BallEvents.Incomplete;
+		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => caught |= carrierEvent == Messenger.BallCarrierEvents.Catch;
+		LineUp();
+		Run(0.5f);
+		SwipePassTo(new Vector3(35f, 0f, -30f));
+		RunUntil(() => incomplete, 5f);
+		Assert.True(incomplete);
+		Assert.False(caught);
+		RunUntil(() => GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 5f);
+		Assert.Equal(2, Field.Down);
+		Assert.Equal(10f, Field.Distance);
+		Assert.Equal(-40f, Field.LineOfScrimmage);
+		Assert.Equal(1, StatsTracker.Instance.QB.attempts);
+		Assert.Equal(0, StatsTracker.Instance.QB.completions);
+	}
+
+	/// <summary>
+	/// Starts a play, throws toward the X receiver and returns the ball while it is in the air.
+	/// </summary>
+	static Football ThrowToX()
+	{
+		RunUntil(() => GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 15f);
+		LineUp();
+		Run(0.5f);
+		SwipePassTo(Team_Offense.Instance.X_Receiver.transform.position + new Vector3(0f, 0f, 10f));
+		Run(0.5f);
+		return GameBallController_Base.Instance.ActiveBall;
+	}
+
+	[Fact]
+	public void CatchRules()
+	{
+		StartGame();
+		FP_Controller_Base dropper = null;
+		bool intercepted = false;
+		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => dropper = carrierEvent == Messenger.BallCarrierEvents.Dropped ? player : dropper;
+		Messenger.BallEventOccurred += (ballEvent, football) => intercepted |= ballEvent == Messenger.BallEvents.Intercepted;
+		CatchDecider decider = CatchDecider.Instance;
+		FP_Controller_Base receiver = Team_Offense.Instance.X_Receiver;
+		FP_Controller_Base defender = Team_Defense.Instance.X_DB;
+		foreach (FP_Controller_Base player in Object.FindObjectsOfType<FP_Controller_Base>())
+			player.Attributes.Catch = player.Attributes.Strength = player == receiver ? 100f : 0f;
+
+		// Drop mode: the first player to reach the ball drops it once; it is tipped back into play.
+		Football ball = ThrowToX();
+		Settings.Instance.CatchMode = Settings.CatchingModes.Drop;
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		Assert.Same(receiver, dropper);
+		Assert.True(ball.IsTipped && ball.BallIsLive);
+		Assert.Equal(Settings.CatchingModes.Weighted, Settings.Instance.CatchMode);
+
+		// The first player to reach the ball holds it for the catch window (0.15 s), then has the catch and carries
+		// the ball; a player with Catch and Strength 100 cannot lose a battle to one with 0 in that window.
+		Settings.Instance.CatchMode = Settings.CatchingModes.Catch;
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		Assert.NotSame(receiver, GameBallController_Base.Instance.BallCarrier);
+		Run(0.2f);
+		Assert.Same(receiver, GameBallController_Base.Instance.BallCarrier);
+		Assert.Equal(1, StatsTracker.Instance.QB.completions);
+
+		// Contested: both reach the ball inside the window. The first roll favours the first player by 25% of
+		// his Catch; Strength plus Catch then decides whether the winner holds on.
+		ball = ThrowToX();
+		decider.AddPlayerToCompetingPlayers(defender, ball);
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		Assert.Same(receiver, GameBallController_Base.Instance.BallCarrier);
+		Assert.False(ball.BallIsLive);
+
+		// The same battle won by a stronger defender is an interception.
+		defender.Attributes.Catch = defender.Attributes.Strength = 100f;
+		receiver.Attributes.Catch = receiver.Attributes.Strength = 0f;
+		ball = ThrowToX();
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		decider.AddPlayerToCompetingPlayers(defender, ball);
+		Assert.True(intercepted);
+		Assert.NotSame(receiver, GameBallController_Base.Instance.BallCarrier);
+	}
+
+	[Fact]
+	public void DownAndDistanceRules()
+	{
+		StartGame();
+		ScoreKeeper_Base score = ScoreKeeper_Base.Instance;
+		Assert.Equal(-40f, Field.LineOfScrimmage);
+
+		DownedAt(-35f);
+		Assert.Equal(2, Field.Down);
+		Assert.Equal(5f, Field.Distance);
+		Assert.Equal(-35f, Field.LineOfScrimmage);
+
+		// First down: past the line to gain.
+		DownedAt(-29f);
+		Assert.Equal(1, Field.Down);
+		Assert.Equal(10f, Field.Distance);
+		Assert.Equal(-29f, Field.LineOfScrimmage);
+
+		// Turnover on downs after four incomplete passes: the opponent's score to beat goes up by 3 and a new
+		// drive starts.
+		int toBeat = score.ScoreToBeat;
+		for (int i = 0; i < 4; i++)
+			Messenger.ReportBallEvent(Messenger.BallEvents.Incomplete, null);
+		Assert.True(Field.TurnOverOnDowns);
+		Assert.Equal(toBeat + 3, score.ScoreToBeat);
+		Assert.Equal(1, Field.Down);
+		Assert.Equal(-40f, Field.LineOfScrimmage);
+
+		// Touchdown, then the conversion try from 3 yards out; a good try scores 2 and a new drive starts.
+		DownedAt(51f);
+		Assert.Equal(6, score.CurrentScore);
+		Assert.Equal(47f, Field.LineOfScrimmage);
+		Assert.Equal(3f, Field.Distance);
+		DownedAt(50.5f);
+		Assert.Equal(8, score.CurrentScore);
+		Assert.Equal(-40f, Field.LineOfScrimmage);
+
+		// Safety: downed behind his own goal line, the score to beat goes up by 2.
+		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.PreSnapStart);
+		Run(0.1f);
+		toBeat = score.ScoreToBeat;
+		DownedAt(-50.5f);
+		Assert.Equal(toBeat + 2, score.ScoreToBeat);
+		Assert.Equal(1, Field.Down);
+		Assert.Equal(-40f, Field.LineOfScrimmage);
+	}
+}
