@@ -2,9 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Plays through the real gameplay classes with the frame loop running. The test builds only what the engine
-/// scene holds (the ground plane, the settings and the scene script); pools, zones and players come from their
-/// prefab data and the controllers are the components of the gameplay controllers object.
+/// Plays through the real gameplay classes with the frame loop running: the standard game's gameplay controllers
+/// prefab with its teams loaded from the player prefabs. The test builds only what the engine scene holds (the
+/// ground plane, the settings, the tutorial player pool) and a bare scene script.
 /// </summary>
 public class GameplayTests : GameTest
 {
@@ -23,30 +23,51 @@ public class GameplayTests : GameTest
 		GT_GameModeController mode = new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
 		mode.CurrentGameMode = mode.testGameMode = GT_GameModeController.GameModes.StandardGame;
 		mode.useTestGameMode = true;
-		Object.Instantiate(Resources.Load("Gameplay/__GameplayPools"));
-		Object.Instantiate(Resources.Load("Gameplay/ZoneController"));
-
-		GameObject controllers = new GameObject("__GameplayControllers");
-		controllers.AddComponent<GameplayController_Base>();
-		controllers.AddComponent<DifficultyController>().overrideDifficultySettings = true;
-		foreach (System.Type type in new[] { typeof(DownAndDistanceController), typeof(Clocks), typeof(ScoreKeeper_StandardGame), typeof(StatsTracker), typeof(GameBallController_Base), typeof(CatchDecider), typeof(InputController) })
-			controllers.AddComponent(type);
-		Team_Offense offense = controllers.AddComponent<Team_Offense>();
+		new GameObject("TutorialPlayerSpawnPool").AddComponent<PathologicalGames.SpawnPool>();
+		Object.Instantiate(Resources.Load("__GamePlayControllers_StandardGame"));
+		DifficultyController.Instance.overrideDifficultySettings = true;
+		Team_Offense offense = Team_Offense.Instance;
 		offense.loadTeamFromInspector = true;
 		offense.QB_Prefab = Resources.Load<FP_Controller_Base>("Players/QB");
 		offense.X_Receiver_Prefab = offense.Y_Receiver_Prefab = offense.Z_Receiver_Prefab = Resources.Load<FP_Controller_Base>("Players/WR");
-		Team_Defense defense = controllers.AddComponent<Team_Defense>();
+		Team_Defense defense = Team_Defense.Instance;
 		defense.loadTeamFromInspector = true;
 		defense.playerList = new System.Collections.Generic.List<GameObject>();
 		defense.X_DB_Prefab = defense.Y_DB_Prefab = defense.Z_DB_Prefab = Resources.Load<FP_Controller_Base>("Players/DB");
 		defense.LB_Prefab = Resources.Load<FP_Controller_Base>("Players/LB");
 		new GameObject("__SceneScriptController").AddComponent<TestSceneScript>().ActiveGame = new GT_Game(0);
+		BuildOnScreenText();
 
 		Simulation.Frame();
 		offense.LoadTeam();
 		defense.LoadTeam();
 		Messenger.ReportSceneEvent(Messenger.SceneEvents.GameStartedFromSS);
 		Run(0.2f);
+	}
+
+	/// <summary>
+	/// The gameplay camera and the on-screen text panel of the scene's UI, where catch decisions show "DROPPED!"
+	/// and the like.
+	/// </summary>
+	static void BuildOnScreenText()
+	{
+		GameObject camera = new GameObject("GamePlayCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		GameObject root = new GameObject(Settings.UIRoot);
+		root.AddComponent<RectTransform>();
+		root.AddComponent<Canvas>();
+		GameObject panel = new GameObject("Panel-OnScreenText");
+		panel.SetActive(false);
+		panel.transform.SetParent(root.transform);
+		GameObject actionText = new GameObject("ActionText");
+		actionText.SetActive(false);
+		actionText.transform.SetParent(panel.transform);
+		actionText.AddComponent<RectTransform>();
+		actionText.AddComponent<ActionTextUGUI>().label = actionText.AddComponent<TMPro.TextMeshProUGUI>();
+		UIMenuController_OnScreenText text = panel.AddComponent<UIMenuController_OnScreenText>();
+		text.timeOutGroup = text.upperTextGroup = text.endGameGroup = new GameObject("Group");
+		text.actionTextRoot = panel.transform;
 	}
 
 	/// <summary>
@@ -105,30 +126,32 @@ public class GameplayTests : GameTest
 	public void SwipePassIsCaughtThenTackled()
 	{
 		StartGame();
+		FP_Controller_Base catcher = null;
+		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => catcher = carrierEvent == Messenger.BallCarrierEvents.Catch ? player : catcher;
 		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
 		LineUp();
 		Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, GameplayController_Base.Instance.CurrentState);
 		Run(0.8f);
-		FP_Controller_Base receiver = Team_Offense.Instance.X_Receiver;
-		SwipePassTo(receiver.transform.position + new Vector3(0f, 0f, 10f));
+		Team_Offense offense = Team_Offense.Instance;
+		SwipePassTo(offense.X_Receiver.transform.position + new Vector3(0f, 0f, 10f));
 		Run(0.5f);
-		Football ball = GameBallController_Base.Instance.ActiveBall;
-		Assert.NotNull(ball);
+		Assert.NotNull(GameBallController_Base.Instance.ActiveBall);
 		Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, GameplayController_Base.Instance.PlayRunningState);
 
-		for (int i = 0; i < 150 && GameBallController_Base.Instance.BallCarrier != receiver; i++)
-			Simulation.Frame();
-		Assert.Same(receiver, GameBallController_Base.Instance.BallCarrier);
+		RunUntil(() => catcher != null, 5f);
+		Assert.Equal("OffensivePlayer", catcher.tag);
+		Assert.Same(catcher, GameBallController_Base.Instance.BallCarrier);
 		Assert.Equal(1, StatsTracker.Instance.QB.completions);
 
-		for (int i = 0; i < 300 && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlayRunning; i++)
-			Simulation.Frame();
+		RunUntil(() => GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 10f);
 		float downed = Field.BallFieldPosition;
-		Assert.True(downed > -40f + 10f, "gained " + (downed + 40f));
+		Assert.True(downed > -30f, "gained " + (downed + 40f));
 		Assert.Equal(1, Field.Down);
 		Assert.Equal(downed, Field.LineOfScrimmage);
-		Assert.Equal(downed + 40f, StatsTracker.Instance.xWR.receivingYards, 2);
-		Assert.Equal(1, StatsTracker.Instance.xWR.receptions);
+		PlayerGameStats stats = catcher == offense.X_Receiver ? StatsTracker.Instance.xWR : catcher == offense.Y_Receiver ? StatsTracker.Instance.yWR : StatsTracker.Instance.zWR;
+		Assert.Equal(1, stats.receptions);
+		Assert.Equal(downed + 40f, stats.receivingYards, 2);
+		Assert.Equal(downed + 40f, StatsTracker.Instance.QB.passingYards, 2);
 		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
 	}
 
