@@ -313,10 +313,12 @@ public class FP_Controller_Base : MessengerEnabledBehavior
 	}
 
 	/// <summary>
-	/// The QB takes off with the ball instead of passing.
+	/// The QB takes off with the ball instead of passing (only while he still has it).
 	/// </summary>
 	public void Scramble()
 	{
+		if (!_isBallCarrier || _beenTackled)
+			return;
 		Messenger.ReportBallCarrierEvent(Messenger.BallCarrierEvents.QBScramble, this);
 		CurrentState = PlayerStates.RunToEndzone;
 	}

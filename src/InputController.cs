@@ -308,6 +308,25 @@ public class InputController : MessengerEnabledBehavior
 		yield return null;
 	}
 
+	protected override IEnumerator Incomplete(Football football)
+	{
+		_currentState = ControlStates.None;
+		yield return null;
+	}
+
+	protected override IEnumerator Intercepted(Football football)
+	{
+		_currentState = ControlStates.None;
+		yield return null;
+	}
+
+	protected override IEnumerator Down(FP_Controller_Base ballCarrier)
+	{
+		_currentState = ControlStates.None;
+		EndJoystick();
+		yield return null;
+	}
+
 	protected override IEnumerator Tackled(FP_Controller_Base ballCarrier)
 	{
 		StartVibratePhone(VibrateDurations.Short);
