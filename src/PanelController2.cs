@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -104,12 +105,12 @@ public class PanelController2 : MonoBehaviour
 		{
 			return;
 		}
+		dialogue.ShowPanel(true);
 		Transform root = dialogue.transform;
 		root.Find("Title").GetComponent<TextMeshProUGUI>().text = title;
 		root.Find("Message").GetComponent<TextMeshProUGUI>().text = message;
 		SetDialogueButton(dialogue, root.Find("ButtonL"), buttonTextL, target, "Cancel");
 		SetDialogueButton(dialogue, root.Find("ButtonR"), buttonTextR, target, functionName ?? "Confirm");
-		dialogue.ShowPanel(true);
 	}
 
 	void SetDialogueButton(Panel_Base dialogue, Transform buttonRoot, string text, GameObject target, string functionName)
@@ -193,46 +194,50 @@ public class PanelController2 : MonoBehaviour
 	#endregion
 
 	#region On-screen texts
-	UIMenuController_OnScreenText OnScreenText()
+	/// <summary>Opens the on-screen texts panel and has it show a text; nothing when the scene has no such panel.</summary>
+	void ShowOnScreenText(Action<UIMenuController_OnScreenText> show)
 	{
 		GameObject panel = FetchPanelGameObject("OnScreenText");
-		panel.SetActive(true);
-		return panel.GetComponent<UIMenuController_OnScreenText>();
+		if (panel != null)
+		{
+			panel.SetActive(true);
+			show(panel.GetComponent<UIMenuController_OnScreenText>());
+		}
 	}
 
 	public void OpenAndShowActionText(string text, Vector3 worldPos)
 	{
-		OnScreenText().ShowActionText(text, worldPos);
+		ShowOnScreenText(onScreen => onScreen.ShowActionText(text, worldPos));
 	}
 
 	public void ShowTouchdownText()
 	{
-		OnScreenText().ShowTouchdown();
+		ShowOnScreenText(onScreen => onScreen.ShowTouchdown());
 	}
 
 	public void ShowSuddenDeathText()
 	{
-		OnScreenText().ShowSuddenDeath();
+		ShowOnScreenText(onScreen => onScreen.ShowSuddenDeath());
 	}
 
 	public void ShowFirstDownText()
 	{
-		OnScreenText().ShowFirstDown();
+		ShowOnScreenText(onScreen => onScreen.ShowFirstDown());
 	}
 
 	public void ShowFailedConversionText()
 	{
-		OnScreenText().ShowFailedConversion();
+		ShowOnScreenText(onScreen => onScreen.ShowFailedConversion());
 	}
 
 	public void ShowInterceptionText()
 	{
-		OnScreenText().ShowInterception();
+		ShowOnScreenText(onScreen => onScreen.ShowInterception());
 	}
 
 	public void ShowSafetyText()
 	{
-		OnScreenText().ShowSafety();
+		ShowOnScreenText(onScreen => onScreen.ShowSafety());
 	}
 	#endregion
 
