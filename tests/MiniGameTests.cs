@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The target mini-game (J27) through its scene script, controllers and data, played with taps and swipes.
+/// </summary>
+public class MiniGameTests : GameTest
+{
+	#region Helpers
+	/// <summary>
+	/// The scene objects the engine scene would hold (pools, camera, ground, audio), then MiniGame1 through the
+	/// mode controller, at the given level (counted from 1).
+	/// </summary>
+	static SceneScript_MiniGame1 Launch(int level)
+	{
+		GameObject audio = new GameObject("AudioController"); audio.AddComponent<AudioController>(); audio.AddComponent<FP_ManageListeners>();
+		UnityEngine.Object.Instantiate(Resources.Load("Gameplay/__GameplayPools"));
+		GameObject ground = new GameObject("Ground");
+		ground.tag = "GroundPlane";
+		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
+		groundBox.size = new Vector3(200f, 1f, 200f);
+		groundBox.center = new Vector3(0f, -0.5f, 0f);
+		GameObject camera = new GameObject("GamePlayCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+
+		GT_GameModeController.Instance.ChangeMode(GT_GameModeController.GameModes.MiniGame1);
+		SceneScript_MiniGame1 scene = null;
+		RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<SceneScript_MiniGame1>()) != null, 2f);
+		scene.MiniGameLevel = level;
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameRunning && LiveTargets() > 0, 5f);
+		return scene;
+	}
+
+	static void RunUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; !done() && t < seconds; t += Simulation.DefaultFrameTime)
+			Simulation.Frame();
+		Assert.True(done());
+	}
+
+	static int LiveTargets()
+	{
+		return UnityEngine.Object.FindObjectsOfType<TargetGroupManager_Base>().Count(t => t.IsLive && t.targetType == TargetRigNode.TargetTypes.Target);
+	}
+
+	/// <summary>
+	/// Snaps with a tap, then swipes from the QB towards the field point (x, z) yards from the line of scrimmage.
+	/// </summary>
+	static void Pass(float x, float z)
+	{
+		RunUntil(() => InputController.Instance.CurrentState == InputController.ControlStates.PreSnap, 10f);
+		Vector2 qb = new Vector2(Screen.width * 0.5f, Screen.height * 0.25f);
+		Input.Tap(qb);
+		RunUntil(() => InputController.Instance.CurrentState == InputController.ControlStates.Pass, 2f);
+		Input.Swipe(qb, qb + new Vector2(x, z + 3.5f) * (Screen.height / 60f), 0.2f);
+		Simulation.Run(0.3f);
+	}
+	#endregion
+
+	[Fact]
+	public void WavesLevelScoresSpawnsTheNextWaveAndEndsWhenTheBallsRunOut()
+	{
+		SceneScript_MiniGame1 scene = Launch(1);
+		Assert.Equal(LevelSettings_Base.GameTypes.Waves, LevelController_Base.Instance.CurrentLevel.gameType);
+
+		Pass(0f, 15f);
+		RunUntil(() => LiveTargets() == 2, 5f);
+		Assert.Equal(150, ScoreKeeper_Base.Instance.CurrentScore);
+		Assert.Equal(1, MG_StatsTracker.Instance.TargetsHit);
+
+		for (int i = 0; i < 3; i++)
+			Pass(-15f, 10f);
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameSummary, 6f);
+		Assert.Equal(0, GameBallController_Base.Instance.BallsRemaining);
+		Assert.Equal(4, MG_StatsTracker.Instance.PassesThrown);
+		Assert.Equal(1, ScoreKeeper_Base.Instance.FinalScoreTierLevel());
+	}
+
+	[Fact]
+	public void HighScoreEndsOnTimeAndABonusTargetAddsTime()
+	{
+		SceneScript_MiniGame1 scene = Launch(3);
+		RunUntil(() => UnityEngine.Object.FindObjectsOfType<TargetGroupManager_Base>().Any(t => t.targetType == TargetRigNode.TargetTypes.BonusTime), 2f);
+		Pass(6f, 12f);
+		Simulation.Run(2f);
+		Assert.InRange(Clocks.Instance.WelsaRix, 33f, 40f);
+		Assert.Equal(0, ScoreKeeper_Base.Instance.CurrentScore);
+
+		Simulation.Run(40f);
+		Assert.Equal(SceneScript_Base.SceneStates.GameRunning, scene.CurrentState);
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameSummary, 15f);
+	}
+
+	[Fact]
+	public void TheDriveMovesTheLineWithEachHitAndEndsInTheEndzone()
+	{
+		SceneScript_MiniGame1 scene = Launch(4);
+		RunUntil(() => UnityEngine.Object.FindObjectsOfType<TargetGroupManager_Base>().Any(t => t.targetType == TargetRigNode.TargetTypes.BonusBalls), 2f);
+		Pass(5f, 10f);
+		RunUntil(() => GameBallController_Base.Instance.BallsRemaining == 7, 3f);
+
+		Pass(0f, 15f);
+		RunUntil(() => DownAndDistanceController.Instance.LineOfScrimmage == 15f, 5f);
+		Pass(0f, 20f);
+		RunUntil(() => DownAndDistanceController.Instance.LineOfScrimmage == 35f, 5f);
+		Pass(0f, 15f);
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameSummary, 5f);
+		Assert.True(ScoreKeeper_Base.Instance.CheckObjectiveCompleted());
+		Assert.Equal(2, ScoreKeeper_Base.Instance.FinalScoreTierLevel());
+	}
+
+	[Fact]
+	public void ClusterAndBlastBallsReportTheirHits()
+	{
+		Launch(1);
+		MiniGame_BoostButtonsUI boost = UnityEngine.Object.FindObjectOfType<MiniGame_BoostButtonsUI>();
+
+		Pass(0f, 12f);
+		boost.EngageBlastBall();
+		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 1, 4f);
+		Assert.Equal(150, ScoreKeeper_Base.Instance.CurrentScore);
+
+		RunUntil(() => LiveTargets() == 2, 5f);
+		Pass(4f, 23f);
+		boost.EngageClusterBall();
+		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 2, 4f);
+		Assert.Equal(350, ScoreKeeper_Base.Instance.CurrentScore);
+		Assert.Equal(1, LiveTargets());
+	}
+}
