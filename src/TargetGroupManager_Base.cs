@@ -36,7 +36,7 @@ public class TargetGroupManager_Base : TargetRigNode
 	/// A hit on a live target: scores (or gives its bonus) once. A target that goes on Completed leaves
 	/// after the destroy delay; one that goes on NextSpawnGroup stays until its wave is cleared.
 	/// </summary>
-	public virtual void Hit()
+	protected virtual void Hit()
 	{
 		if (!_isLive)
 			return;
