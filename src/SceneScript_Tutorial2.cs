@@ -1,23 +1,21 @@
-using UnityEngine;
 using System;
 
 /// <summary>
 /// Scene script of the Tutorial mode: it waits in LevelSelect with the lesson menu on show; a lesson chosen there
-/// (SelectStateFromMenu) runs as an in-game tutorial with that lesson's instructions and plays.
+/// (SelectStateFromMenu) runs as an in-game tutorial with that lesson's instructions.
 /// </summary>
 public class SceneScript_Tutorial2 : SceneScript_InGameTutorial
 {
 	public enum TutorialStates { BasicPass, ReceiverPass1, HotRoutes, RunGame1 }
 
 	/// <summary>
-	/// A lesson's instructions and the plays of its game.
+	/// A lesson's instructions.
 	/// </summary>
 	[Serializable]
 	public class Lesson
 	{
 		public TutorialStates state;
 		public string[] instructions;
-		public int plays = 1;
 	}
 
 	#region Fields
@@ -47,7 +45,6 @@ public class SceneScript_Tutorial2 : SceneScript_InGameTutorial
 		Lesson lesson = Array.Find(lessons, l => l.state == state);
 		_currentLesson = state;
 		_instructions = lesson.instructions;
-		_gamePlays = lesson.plays;
 		PanelController2.Instance.HidePanel("TutorialMenu");
 		BeginInstructions();
 	}
