@@ -5,49 +5,59 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
-	/// <summary>Each scene's start objects: object name and the scripts on it, as the engine scene would hold them.</summary>
-	static readonly (string scene, (string name, string[] scripts)[] objects)[] SceneTable =
+	/// <summary>Each scene's start objects, as the engine scene would hold them.</summary>
+	static readonly (string scene, Action build)[] SceneTable =
 	{
-		("Preloader", new[] { ("Preloader", new[] { "Preloader" }) }),
-		("GT_Loader", new[]
+		("Preloader", () => new GameObject("Preloader").AddComponent<Preloader>()),
+		("GT_Loader", () =>
 		{
-			("__Messenger", new[] { "Messenger" }),
-			("__MenuControllers", new[] { "MenuScriptsController", "EnergyController", "AccountController" }),
-			("GameplaySceneLaunch", new[] { "GameplaySceneLaunch" }),
-			("__GameModeController", new[] { "GT_GameModeController" }),
+			new GameObject("__Messenger").AddComponent<Messenger>();
+			GameObject menuControllers = new GameObject("__MenuControllers");
+			menuControllers.AddComponent<MenuScriptsController>();
+			menuControllers.AddComponent<EnergyController>();
+			menuControllers.AddComponent<AccountController>();
+			new GameObject("IAPManager").AddComponent<SISDBEncryptChanger>();
+			Transform uiRoot = new GameObject(Settings.UIRoot).transform;
+			Panel("MainMenu", uiRoot);
+			Panel("TopMenuBar", uiRoot).overlay = true;
+			new GameObject("GameplaySceneLaunch").AddComponent<GameplaySceneLaunch>();
+			new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
 		}),
 	};
 
-	static void Main(string[] args)
+	static Panel_Base Panel(string name, Transform uiRoot)
 	{
-		foreach (var (scene, objects) in SceneTable)
-			Simulation.Scenes[scene] = () => Build(objects);
-		Application.LoadLevel(args.Length > 0 ? args[0] : "Preloader");
-		string line;
-		while ((line = Console.ReadLine()) != null)
-		{
-			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0 || w[0].StartsWith("#")) continue;
-			if (w[0] == "quit") break;
-			try { Command(w); }
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
-		}
+		GameObject go = new GameObject("Panel-" + name);
+		go.transform.SetParent(uiRoot);
+		go.AddComponent<RectTransform>();
+		return go.AddComponent<Panel_Base>();
 	}
 
-	static void Build((string name, string[] scripts)[] objects)
+	static void Main(string[] args)
 	{
-		foreach (var (name, scripts) in objects)
-		{
-			var go = new GameObject(name);
-			foreach (string script in scripts)
-			{
-				Type t = Type.GetType(script + ", Assembly-CSharp");
-				if (t != null) go.AddComponent(t);
-				else Debug.LogWarning("Host: no script " + script);
-			}
-		}
+		Boot(args.Length > 0 ? args[0] : "Preloader");
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+			Execute(line);
+	}
+
+	/// <summary>Fills the scene table and loads the first scene.</summary>
+	public static void Boot(string firstScene)
+	{
+		foreach (var (scene, build) in SceneTable)
+			Simulation.Scenes[scene] = build;
+		Application.LoadLevel(firstScene);
+	}
+
+	/// <summary>Carries out one command line: wait, frame, key, tap, swipe, send, list.</summary>
+	public static void Execute(string line)
+	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		try { Command(w); }
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
 	}
 
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
