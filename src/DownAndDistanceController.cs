@@ -107,7 +107,7 @@ public class DownAndDistanceController : MessengerEnabledBehavior
 		bool conversionTry = ScoreKeeper_Base.Instance.ConvertMode == ScoreKeeper_Base.ConvertModes.Start;
 		if (spot >= goalLine)
 		{
-			Messenger.ReportGameplayEvent(Messenger.GameplayEvents.Score);
+			StartCoroutine(ReportScore());
 			if (conversionTry)
 				NewDrive();
 			else
@@ -122,6 +122,16 @@ public class DownAndDistanceController : MessengerEnabledBehavior
 		}
 		else
 			NextDown(spot);
+	}
+
+	/// <summary>
+	/// A frame later, so the score comes after every handler of the carrier's Down (the stats then count a
+	/// touchdown to the goal line).
+	/// </summary>
+	IEnumerator ReportScore()
+	{
+		yield return null;
+		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.Score);
 	}
 
 	void NextDown(float spot)

@@ -169,7 +169,7 @@ public class FP_Controller_Base : MessengerEnabledBehavior
 	protected virtual IEnumerator RunRoute()
 	{
 		_motor.DesiredFacingDirection = FP_Motor.DesiredFacingDirections.CurrentVelocity;
-		_motor.MyArrivalType = FP_Motor.ArrivalType.Impact;
+		_motor.MyArrivalType = FP_Motor.ArrivalType.None;
 		while (_currentState == PlayerStates.RunRoute)
 		{
 			WayPoint wayPoint = _routes != null ? _routes.CurrentWayPoint : null;
@@ -259,7 +259,7 @@ public class FP_Controller_Base : MessengerEnabledBehavior
 	{
 		DownAndDistanceController field = DownAndDistanceController.Instance;
 		_motor.DesiredFacingDirection = FP_Motor.DesiredFacingDirections.CurrentVelocity;
-		_motor.MyArrivalType = FP_Motor.ArrivalType.Impact;
+		_motor.MyArrivalType = FP_Motor.ArrivalType.None;
 		while (_currentState == PlayerStates.RunToEndzone)
 		{
 			Vector3 position = transform.position;
@@ -431,8 +431,7 @@ public class FP_Controller_Base : MessengerEnabledBehavior
 		float lengthSquared = ab.sqrMagnitude;
 		if (lengthSquared < 0.000001f)
 			return b;
-		float t = Mathf.Clamp((point.x - a.x) * ab.x / lengthSquared + (point.y - a.y) * ab.y / lengthSquared + (point.z - a.z) * ab.z / lengthSquared, 0f, 1f);
-		return a + ab * t;
+		return a + ab * Mathf.Clamp01(Vector3.Dot(point - a, ab) / lengthSquared);
 	}
 
 	IEnumerator HideHighlight()

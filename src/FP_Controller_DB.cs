@@ -30,7 +30,7 @@ public class FP_Controller_DB : FP_Controller_Base
 	IEnumerator Coverage()
 	{
 		_motor.DesiredFacingDirection = FP_Motor.DesiredFacingDirections.DownField;
-		_motor.MyArrivalType = FP_Motor.ArrivalType.Impact;
+		_motor.MyArrivalType = FP_Motor.ArrivalType.None;
 		while (_currentState == PlayerStates.Coverage)
 		{
 			_target.SetTarget(new WayPoint(WayPoint.WayPointTypes.End, CoverPosition(), 1f));
@@ -45,7 +45,7 @@ public class FP_Controller_DB : FP_Controller_Base
 	IEnumerator Pursue()
 	{
 		_motor.DesiredFacingDirection = FP_Motor.DesiredFacingDirections.CurrentVelocity;
-		_motor.MyArrivalType = FP_Motor.ArrivalType.Impact;
+		_motor.MyArrivalType = FP_Motor.ArrivalType.None;
 		while (_currentState == PlayerStates.Pursue)
 		{
 			FP_Controller_Base carrier = GameBallController_Base.Instance.BallCarrier;
@@ -94,7 +94,17 @@ public class FP_Controller_DB : FP_Controller_Base
 		case DefenderAssignments.Cover.SplitDeepest: return SplitDeepest();
 		case DefenderAssignments.Cover.Zone: return ZonePosition();
 		}
-		return man == null ? transform.position : man.transform.position + new Vector3(0f, 0f, 1.5f);
+		return man == null ? transform.position : Shadow(man);
+	}
+
+	/// <summary>
+	/// A yard deeper than where the receiver was one reaction time ago: 0.1 s plus 0.006 s per point of Awareness
+	/// under 100 (0.31 s at 65), so a fast receiver gains a step on a slow-reading defender.
+	/// </summary>
+	Vector3 Shadow(FP_Controller_Base receiver)
+	{
+		float reactionTime = 0.1f + 0.006f * (100f - _attributes.Awareness);
+		return receiver.transform.position - receiver.Motor.CurrentVelocity * reactionTime + new Vector3(0f, 0f, 1f);
 	}
 
 	/// <summary>
@@ -107,7 +117,7 @@ public class FP_Controller_DB : FP_Controller_Base
 		Vector3 zone = ZoneController.Instance.ZonePosition(_zones[0]);
 		FP_Controller_Base nearest = Receiver(r => -(r.transform.position - zone).magnitude);
 		if (nearest != null && (nearest.transform.position - zone).magnitude <= zoneRadius)
-			return nearest.transform.position + new Vector3(0f, 0f, 1.5f);
+			return Shadow(nearest);
 		return zone;
 	}
 

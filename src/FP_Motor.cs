@@ -7,8 +7,8 @@ using UnityEngine;
 public class FP_Motor : MonoBehaviour
 {
 	/// <summary>
-	/// None holds still, Idle slows to a stop, OnTime reaches the target at ArrivalTime (never faster than top
-	/// speed), Impact runs at top speed.
+	/// None runs to the target at top speed (stands without one), Idle slows to a stop, OnTime reaches the target
+	/// at ArrivalTime (never faster than top speed), Impact runs through the target at top speed.
 	/// </summary>
 	public enum ArrivalType { None, Idle, OnTime, Impact }
 	public enum DesiredFacingDirections { DownField, CurrentVelocity }
@@ -99,10 +99,14 @@ public class FP_Motor : MonoBehaviour
 		_target = wayPoint;
 	}
 
+	/// <summary>
+	/// Stops at once and forgets the target and the throw facing.
+	/// </summary>
 	public void StopMotion()
 	{
 		_velocity = Vector3.zero;
 		_lookDirection = Vector3.zero;
+		_target = null;
 	}
 
 	/// <summary>
@@ -120,17 +124,12 @@ public class FP_Motor : MonoBehaviour
 		if (!_processMotor)
 			return;
 		float dt = Time.deltaTime;
-		if (_arrivalType == ArrivalType.None)
-			_velocity = Vector3.zero;
-		else
-		{
-			Vector3 change = DesiredVelocity(dt) - _velocity;
-			float maxChange = Acceleration * dt;
-			if (change.magnitude > maxChange)
-				change = change.normalized * maxChange;
-			_velocity += change;
-			transform.position += _velocity * dt;
-		}
+		Vector3 change = DesiredVelocity(dt) - _velocity;
+		float maxChange = Acceleration * dt;
+		if (change.magnitude > maxChange)
+			change = change.normalized * maxChange;
+		_velocity += change;
+		transform.position += _velocity * dt;
 		if (_lookDirection != Vector3.zero)
 			Face(_lookDirection);
 		else

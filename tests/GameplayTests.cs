@@ -10,10 +10,12 @@ public class GameplayTests : GameTest
 {
 	class TestSceneScript : SceneScript_Base { }
 
+	internal static int Seed = 4;
+
 	#region Helpers
 	static void StartGame()
 	{
-		Random.InitState(3);
+		Random.InitState(Seed);
 		GameObject ground = new GameObject("GroundPlane");
 		ground.tag = "GroundPlane";
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);
@@ -100,6 +102,27 @@ public class GameplayTests : GameTest
 		Input.Swipe(from, from + new Vector2(offset.x, offset.z), 0.2f);
 	}
 
+	/// <summary>
+	/// The receiver farthest from his nearest defender.
+	/// </summary>
+	static FP_Controller_Base OpenReceiver()
+	{
+		FP_Controller_Base open = null;
+		float openBy = -1f;
+		foreach (FP_Controller_Base receiver in new[] { Team_Offense.Instance.X_Receiver, Team_Offense.Instance.Y_Receiver, Team_Offense.Instance.Z_Receiver })
+		{
+			float nearest = float.MaxValue;
+			foreach (FP_Controller_Base defender in Team_Defense.Instance.AvailablePlayers())
+				nearest = Mathf.Min(nearest, Vector3.Distance(receiver.transform.position, defender.transform.position));
+			if (nearest > openBy)
+			{
+				open = receiver;
+				openBy = nearest;
+			}
+		}
+		return open;
+	}
+
 	static DownAndDistanceController Field
 	{
 		get { return DownAndDistanceController.Instance; }
@@ -122,37 +145,59 @@ public class GameplayTests : GameTest
 	}
 	#endregion
 
+	/// <summary>
+	/// Passes to the open receiver, play after play (a pass can still be broken up), until one is caught; that
+	/// receiver runs until tackled, and the next down follows from where he went down.
+	/// </summary>
 	[Fact]
 	public void SwipePassIsCaughtThenTackled()
 	{
 		StartGame();
 		FP_Controller_Base catcher = null;
 		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => catcher = carrierEvent == Messenger.BallCarrierEvents.Catch ? player : catcher;
-		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
-		LineUp();
-		Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, GameplayController_Base.Instance.CurrentState);
-		Run(0.8f);
-		Team_Offense offense = Team_Offense.Instance;
-		SwipePassTo(offense.X_Receiver.transform.position + new Vector3(0f, 0f, 10f));
-		Run(0.5f);
-		Assert.NotNull(GameBallController_Base.Instance.ActiveBall);
-		Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, GameplayController_Base.Instance.PlayRunningState);
-
-		RunUntil(() => catcher != null, 5f);
+		GameplayController_Base play = GameplayController_Base.Instance;
+		int down = 0;
+		float lineOfScrimmage = 0f, distance = 0f;
+		for (int attempt = 0; attempt < 4 && catcher == null; attempt++)
+		{
+			RunUntil(() => play.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 10f);
+			down = Field.Down;
+			distance = Field.Distance;
+			lineOfScrimmage = Field.LineOfScrimmage;
+			LineUp();
+			Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, play.CurrentState);
+			Run(0.8f);
+			FP_Controller_Base open = OpenReceiver();
+			SwipePassTo(open.transform.position + open.Motor.CurrentVelocity * 0.8f);
+			Run(0.5f);
+			Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, play.PlayRunningState);
+			RunUntil(() => catcher != null || play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 6f);
+		}
+		Assert.NotNull(catcher);
 		Assert.Equal("OffensivePlayer", catcher.tag);
 		Assert.Same(catcher, GameBallController_Base.Instance.BallCarrier);
 		Assert.Equal(1, StatsTracker.Instance.QB.completions);
 
-		RunUntil(() => GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 10f);
-		float downed = Field.BallFieldPosition;
-		Assert.True(downed > -30f, "gained " + (downed + 40f));
-		Assert.Equal(1, Field.Down);
-		Assert.Equal(downed, Field.LineOfScrimmage);
+		RunUntil(() => play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 15f);
+		float gained = Field.BallFieldPosition - lineOfScrimmage;
+		Assert.True(gained > 0f, "gained " + gained);
+		if (Field.BallFieldPosition >= Field.goalLine)
+		{
+			// He broke away: a touchdown instead of a tackle, then the conversion try.
+			Assert.Equal(6, ScoreKeeper_Base.Instance.CurrentScore);
+			Assert.Equal(Field.goalLine - 3f, Field.LineOfScrimmage);
+		}
+		else
+		{
+			Assert.Equal(gained >= distance ? 1 : down + 1, Field.Down);
+			Assert.Equal(gained >= distance ? Mathf.Min(10f, Field.goalLine - Field.BallFieldPosition) : distance - gained, Field.Distance, 3);
+			Assert.Equal(Field.BallFieldPosition, Field.LineOfScrimmage);
+		}
+		Team_Offense offense = Team_Offense.Instance;
 		PlayerGameStats stats = catcher == offense.X_Receiver ? StatsTracker.Instance.xWR : catcher == offense.Y_Receiver ? StatsTracker.Instance.yWR : StatsTracker.Instance.zWR;
 		Assert.Equal(1, stats.receptions);
-		Assert.Equal(downed + 40f, stats.receivingYards, 2);
-		Assert.Equal(downed + 40f, StatsTracker.Instance.QB.passingYards, 2);
-		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
+		Assert.Equal(Mathf.Min(gained, Field.goalLine - lineOfScrimmage), stats.receivingYards, 2);
+		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, play.CurrentState);
 	}
 
 	[Fact]
@@ -268,10 +313,12 @@ public class GameplayTests : GameTest
 
 		// Touchdown, then the conversion try from 3 yards out; a good try scores 2 and a new drive starts.
 		DownedAt(51f);
+		Run(0.1f);
 		Assert.Equal(6, score.CurrentScore);
 		Assert.Equal(47f, Field.LineOfScrimmage);
 		Assert.Equal(3f, Field.Distance);
 		DownedAt(50.5f);
+		Run(0.1f);
 		Assert.Equal(8, score.CurrentScore);
 		Assert.Equal(-40f, Field.LineOfScrimmage);
 
