@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A defender (defensive backs, and linebackers through FP_Controller_LB). At the snap it takes its Snap
-/// assignment from the defensive play: man coverage shadows a receiver a step deeper, zone coverage drops to its
-/// zone and picks up a receiver who comes near, the field covers hold a spot, and a pass rush goes after the
-/// passer. After a catch it pursues the ball carrier and tackles him.
+/// assignment from the defensive play: man coverage shadows a receiver (a reaction time behind, a yard deeper),
+/// zone coverage drops to its zone and picks up a receiver who comes near, the field covers hold a spot, and a
+/// pass rush goes after the passer. After a catch it pursues the ball carrier and tackles him.
 /// </summary>
 public class FP_Controller_DB : FP_Controller_Base
 {

@@ -2,13 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Moves its player on the field plane toward the target way point and turns the rotator to the wanted facing.
-/// Top speed and acceleration come from the player's Speed and Acceleration ratings. Nothing moves unless the controller calls UpdateMotor.
+/// Top speed and acceleration come from the player's Speed and Acceleration ratings. Nothing moves unless the
+/// controller calls UpdateMotor.
 /// </summary>
 public class FP_Motor : MonoBehaviour
 {
 	/// <summary>
-	/// None runs to the target at top speed (stands without one), Idle slows to a stop, OnTime reaches the target
-	/// at ArrivalTime (never faster than top speed), Impact runs through the target at top speed.
+	/// None and Impact run to the target at top speed (standing without one; a contested chase keeps Impact), Idle
+	/// slows to a stop, OnTime reaches the target at ArrivalTime, never faster than top speed.
 	/// </summary>
 	public enum ArrivalType { None, Idle, OnTime, Impact }
 	public enum DesiredFacingDirections { DownField, CurrentVelocity }
