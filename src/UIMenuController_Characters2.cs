@@ -37,7 +37,7 @@ public class UIMenuController_Characters2 : MonoBehaviour
 	void SetButton(Button button, string text)
 	{
 		button.gameObject.SetActive(text != "hide");
-		button.GetComponentInChildren<TextMeshProUGUI>().text = text;
+		button.GetComponentInChildren<TextMeshProUGUI>(true).text = text;
 	}
 
 	/// <summary>Left button click.</summary>
