@@ -145,14 +145,19 @@ public class PanelController2 : MonoBehaviour
 		panel.ShowPanel(true);
 	}
 
-	/// <summary>The intro graphic shows the name of the offense or the defense team.</summary>
+	/// <summary>The intro graphic shows the name of the offense or the defense team; nothing when the scene has none.</summary>
 	public void IntroTeamPanel(bool visible, bool isOffense)
 	{
-		SetOverlayVisible("IntroTeam", visible);
+		GameObject panel = FetchPanelGameObject("IntroTeam");
+		if (panel == null)
+		{
+			return;
+		}
+		panel.SetActive(visible);
 		if (visible)
 		{
 			string teamName = isOffense ? Team_Offense.Instance.TeamName : Team_Defense.Instance.TeamName;
-			FetchPanelGameObject("IntroTeam").GetComponentInChildren<TextMeshProUGUI>().text = teamName.ToUpper();
+			panel.GetComponentInChildren<TextMeshProUGUI>().text = teamName.ToUpper();
 		}
 	}
 	#endregion
