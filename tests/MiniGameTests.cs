@@ -10,13 +10,12 @@ public class MiniGameTests : GameTest
 {
 	#region Helpers
 	/// <summary>
-	/// The scene objects the engine scene would hold (pools, camera, ground, audio), then MiniGame1 through the
+	/// The scene objects the engine scene would hold (camera, ground, audio), then MiniGame1 through the
 	/// mode controller, at the given level (counted from 1).
 	/// </summary>
 	static SceneScript_MiniGame1 Launch(int level)
 	{
 		GameObject audio = new GameObject("AudioController"); audio.AddComponent<AudioController>(); audio.AddComponent<FP_ManageListeners>();
-		UnityEngine.Object.Instantiate(Resources.Load("Gameplay/__GameplayPools"));
 		GameObject ground = new GameObject("Ground");
 		ground.tag = "GroundPlane";
 		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
