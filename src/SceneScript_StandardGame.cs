@@ -54,11 +54,13 @@ public class SceneScript_StandardGame : SceneScript_Base
 		SetActive(IntroGameItems, true);
 		UseCamera(IntroCamera);
 		Messenger.ReportSceneEvent(Messenger.SceneEvents.IntroStarted);
-		yield return StartCoroutine(PlayIntroSequence());
+		IEnumerator sequence = PlayIntroSequence();
+		StartCoroutine(sequence);
 		while (CurrentState == SceneStates.Intro)
 		{
 			yield return null;
 		}
+		StopCoroutine(sequence);
 		SetActive(IntroGameItems, false);
 	}
 
@@ -181,10 +183,7 @@ public class SceneScript_StandardGame : SceneScript_Base
 		_introEvents.ShowDefenseName();
 		yield return new WaitForSeconds(introNameTime);
 		_introEvents.DismissDefenseName();
-		if (CurrentState == SceneStates.Intro)
-		{
-			_introEvents.animationEnded();
-		}
+		_introEvents.animationEnded();
 	}
 
 	/// <summary>
