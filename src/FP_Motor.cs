@@ -2,13 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Moves its player on the field plane toward the target way point and turns the rotator to the wanted facing.
-/// Top speed and acceleration come from the player's Speed and Acceleration ratings. Nothing moves unless the controller calls UpdateMotor.
+/// Top speed and acceleration come from the player's Speed and Acceleration ratings. Nothing moves unless the
+/// controller calls UpdateMotor.
 /// </summary>
 public class FP_Motor : MonoBehaviour
 {
 	/// <summary>
-	/// None holds still, Idle slows to a stop, OnTime reaches the target at ArrivalTime (never faster than top
-	/// speed), Impact runs at top speed.
+	/// None and Impact run to the target at top speed (standing without one; a contested chase keeps Impact), Idle
+	/// slows to a stop, OnTime reaches the target at ArrivalTime, never faster than top speed.
 	/// </summary>
 	public enum ArrivalType { None, Idle, OnTime, Impact }
 	public enum DesiredFacingDirections { DownField, CurrentVelocity }
@@ -99,10 +100,14 @@ public class FP_Motor : MonoBehaviour
 		_target = wayPoint;
 	}
 
+	/// <summary>
+	/// Stops at once and forgets the target and the throw facing.
+	/// </summary>
 	public void StopMotion()
 	{
 		_velocity = Vector3.zero;
 		_lookDirection = Vector3.zero;
+		_target = null;
 	}
 
 	/// <summary>
@@ -120,17 +125,12 @@ public class FP_Motor : MonoBehaviour
 		if (!_processMotor)
 			return;
 		float dt = Time.deltaTime;
-		if (_arrivalType == ArrivalType.None)
-			_velocity = Vector3.zero;
-		else
-		{
-			Vector3 change = DesiredVelocity(dt) - _velocity;
-			float maxChange = Acceleration * dt;
-			if (change.magnitude > maxChange)
-				change = change.normalized * maxChange;
-			_velocity += change;
-			transform.position += _velocity * dt;
-		}
+		Vector3 change = DesiredVelocity(dt) - _velocity;
+		float maxChange = Acceleration * dt;
+		if (change.magnitude > maxChange)
+			change = change.normalized * maxChange;
+		_velocity += change;
+		transform.position += _velocity * dt;
 		if (_lookDirection != Vector3.zero)
 			Face(_lookDirection);
 		else

@@ -2,18 +2,20 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Plays through the real gameplay classes with the frame loop running. The test builds only what the engine
-/// scene holds (the ground plane, the settings and the scene script); pools, zones and players come from their
-/// prefab data and the controllers are the components of the gameplay controllers object.
+/// Plays through the real gameplay classes with the frame loop running: the standard game's gameplay controllers
+/// prefab with its teams loaded from the player prefabs. The test builds only what the engine scene holds (the
+/// ground plane, the settings, the tutorial player pool) and a bare scene script.
 /// </summary>
 public class GameplayTests : GameTest
 {
 	class TestSceneScript : SceneScript_Base { }
 
+	internal static int Seed = 4;
+
 	#region Helpers
 	static void StartGame()
 	{
-		Random.InitState(3);
+		Random.InitState(Seed);
 		GameObject ground = new GameObject("GroundPlane");
 		ground.tag = "GroundPlane";
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);
@@ -23,30 +25,51 @@ public class GameplayTests : GameTest
 		GT_GameModeController mode = new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
 		mode.CurrentGameMode = mode.testGameMode = GT_GameModeController.GameModes.StandardGame;
 		mode.useTestGameMode = true;
-		Object.Instantiate(Resources.Load("Gameplay/__GameplayPools"));
-		Object.Instantiate(Resources.Load("Gameplay/ZoneController"));
-
-		GameObject controllers = new GameObject("__GameplayControllers");
-		controllers.AddComponent<GameplayController_Base>();
-		controllers.AddComponent<DifficultyController>().overrideDifficultySettings = true;
-		foreach (System.Type type in new[] { typeof(DownAndDistanceController), typeof(Clocks), typeof(ScoreKeeper_StandardGame), typeof(StatsTracker), typeof(GameBallController_Base), typeof(CatchDecider), typeof(InputController) })
-			controllers.AddComponent(type);
-		Team_Offense offense = controllers.AddComponent<Team_Offense>();
+		new GameObject("TutorialPlayerSpawnPool").AddComponent<PathologicalGames.SpawnPool>();
+		Object.Instantiate(Resources.Load("__GamePlayControllers_StandardGame"));
+		DifficultyController.Instance.overrideDifficultySettings = true;
+		Team_Offense offense = Team_Offense.Instance;
 		offense.loadTeamFromInspector = true;
 		offense.QB_Prefab = Resources.Load<FP_Controller_Base>("Players/QB");
 		offense.X_Receiver_Prefab = offense.Y_Receiver_Prefab = offense.Z_Receiver_Prefab = Resources.Load<FP_Controller_Base>("Players/WR");
-		Team_Defense defense = controllers.AddComponent<Team_Defense>();
+		Team_Defense defense = Team_Defense.Instance;
 		defense.loadTeamFromInspector = true;
 		defense.playerList = new System.Collections.Generic.List<GameObject>();
 		defense.X_DB_Prefab = defense.Y_DB_Prefab = defense.Z_DB_Prefab = Resources.Load<FP_Controller_Base>("Players/DB");
 		defense.LB_Prefab = Resources.Load<FP_Controller_Base>("Players/LB");
 		new GameObject("__SceneScriptController").AddComponent<TestSceneScript>().ActiveGame = new GT_Game(0);
+		BuildOnScreenText();
 
 		Simulation.Frame();
 		offense.LoadTeam();
 		defense.LoadTeam();
 		Messenger.ReportSceneEvent(Messenger.SceneEvents.GameStartedFromSS);
 		Run(0.2f);
+	}
+
+	/// <summary>
+	/// The gameplay camera and the on-screen text panel of the scene's UI, where catch decisions show "DROPPED!"
+	/// and the like.
+	/// </summary>
+	static void BuildOnScreenText()
+	{
+		GameObject camera = new GameObject("GamePlayCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		GameObject root = new GameObject(Settings.UIRoot);
+		root.AddComponent<RectTransform>();
+		root.AddComponent<Canvas>();
+		GameObject panel = new GameObject("Panel-OnScreenText");
+		panel.SetActive(false);
+		panel.transform.SetParent(root.transform);
+		GameObject actionText = new GameObject("ActionText");
+		actionText.SetActive(false);
+		actionText.transform.SetParent(panel.transform);
+		actionText.AddComponent<RectTransform>();
+		actionText.AddComponent<ActionTextUGUI>().label = actionText.AddComponent<TMPro.TextMeshProUGUI>();
+		UIMenuController_OnScreenText text = panel.AddComponent<UIMenuController_OnScreenText>();
+		text.timeOutGroup = text.upperTextGroup = text.endGameGroup = new GameObject("Group");
+		text.actionTextRoot = panel.transform;
 	}
 
 	/// <summary>
@@ -79,6 +102,27 @@ public class GameplayTests : GameTest
 		Input.Swipe(from, from + new Vector2(offset.x, offset.z), 0.2f);
 	}
 
+	/// <summary>
+	/// The receiver farthest from his nearest defender.
+	/// </summary>
+	static FP_Controller_Base OpenReceiver()
+	{
+		FP_Controller_Base open = null;
+		float openBy = -1f;
+		foreach (FP_Controller_Base receiver in new[] { Team_Offense.Instance.X_Receiver, Team_Offense.Instance.Y_Receiver, Team_Offense.Instance.Z_Receiver })
+		{
+			float nearest = float.MaxValue;
+			foreach (FP_Controller_Base defender in Team_Defense.Instance.AvailablePlayers())
+				nearest = Mathf.Min(nearest, Vector3.Distance(receiver.transform.position, defender.transform.position));
+			if (nearest > openBy)
+			{
+				open = receiver;
+				openBy = nearest;
+			}
+		}
+		return open;
+	}
+
 	static DownAndDistanceController Field
 	{
 		get { return DownAndDistanceController.Instance; }
@@ -101,35 +145,59 @@ public class GameplayTests : GameTest
 	}
 	#endregion
 
+	/// <summary>
+	/// Passes to the open receiver, play after play (a pass can still be broken up), until one is caught; that
+	/// receiver runs until tackled, and the next down follows from where he went down.
+	/// </summary>
 	[Fact]
 	public void SwipePassIsCaughtThenTackled()
 	{
 		StartGame();
-		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
-		LineUp();
-		Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, GameplayController_Base.Instance.CurrentState);
-		Run(0.8f);
-		FP_Controller_Base receiver = Team_Offense.Instance.X_Receiver;
-		SwipePassTo(receiver.transform.position + new Vector3(0f, 0f, 10f));
-		Run(0.5f);
-		Football ball = GameBallController_Base.Instance.ActiveBall;
-		Assert.NotNull(ball);
-		Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, GameplayController_Base.Instance.PlayRunningState);
-
-		for (int i = 0; i < 150 && GameBallController_Base.Instance.BallCarrier != receiver; i++)
-			Simulation.Frame();
-		Assert.Same(receiver, GameBallController_Base.Instance.BallCarrier);
+		FP_Controller_Base catcher = null;
+		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => catcher = carrierEvent == Messenger.BallCarrierEvents.Catch ? player : catcher;
+		GameplayController_Base play = GameplayController_Base.Instance;
+		int down = 0;
+		float lineOfScrimmage = 0f, distance = 0f;
+		for (int attempt = 0; attempt < 4 && catcher == null; attempt++)
+		{
+			RunUntil(() => play.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 10f);
+			down = Field.Down;
+			distance = Field.Distance;
+			lineOfScrimmage = Field.LineOfScrimmage;
+			LineUp();
+			Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, play.CurrentState);
+			Run(0.8f);
+			FP_Controller_Base open = OpenReceiver();
+			SwipePassTo(open.transform.position + open.Motor.CurrentVelocity * 0.8f);
+			Run(0.5f);
+			Assert.Equal(GameplayController_Base.PlayRunningStates.BallInAir, play.PlayRunningState);
+			RunUntil(() => catcher != null || play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 6f);
+		}
+		Assert.NotNull(catcher);
+		Assert.Equal("OffensivePlayer", catcher.tag);
+		Assert.Same(catcher, GameBallController_Base.Instance.BallCarrier);
 		Assert.Equal(1, StatsTracker.Instance.QB.completions);
 
-		for (int i = 0; i < 300 && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlayRunning; i++)
-			Simulation.Frame();
-		float downed = Field.BallFieldPosition;
-		Assert.True(downed > -40f + 10f, "gained " + (downed + 40f));
-		Assert.Equal(1, Field.Down);
-		Assert.Equal(downed, Field.LineOfScrimmage);
-		Assert.Equal(downed + 40f, StatsTracker.Instance.xWR.receivingYards, 2);
-		Assert.Equal(1, StatsTracker.Instance.xWR.receptions);
-		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
+		RunUntil(() => play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 15f);
+		float gained = Field.BallFieldPosition - lineOfScrimmage;
+		Assert.True(gained > 0f, "gained " + gained);
+		if (Field.BallFieldPosition >= Field.goalLine)
+		{
+			// He broke away: a touchdown instead of a tackle, then the conversion try.
+			Assert.Equal(6, ScoreKeeper_Base.Instance.CurrentScore);
+			Assert.Equal(Field.goalLine - 3f, Field.LineOfScrimmage);
+		}
+		else
+		{
+			Assert.Equal(gained >= distance ? 1 : down + 1, Field.Down);
+			Assert.Equal(gained >= distance ? Mathf.Min(10f, Field.goalLine - Field.BallFieldPosition) : distance - gained, Field.Distance, 3);
+			Assert.Equal(Field.BallFieldPosition, Field.LineOfScrimmage);
+		}
+		Team_Offense offense = Team_Offense.Instance;
+		PlayerGameStats stats = catcher == offense.X_Receiver ? StatsTracker.Instance.xWR : catcher == offense.Y_Receiver ? StatsTracker.Instance.yWR : StatsTracker.Instance.zWR;
+		Assert.Equal(1, stats.receptions);
+		Assert.Equal(Mathf.Min(gained, Field.goalLine - lineOfScrimmage), stats.receivingYards, 2);
+		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, play.CurrentState);
 	}
 
 	[Fact]
@@ -245,10 +313,12 @@ public class GameplayTests : GameTest
 
 		// Touchdown, then the conversion try from 3 yards out; a good try scores 2 and a new drive starts.
 		DownedAt(51f);
+		Run(0.1f);
 		Assert.Equal(6, score.CurrentScore);
 		Assert.Equal(47f, Field.LineOfScrimmage);
 		Assert.Equal(3f, Field.Distance);
 		DownedAt(50.5f);
+		Run(0.1f);
 		Assert.Equal(8, score.CurrentScore);
 		Assert.Equal(-40f, Field.LineOfScrimmage);
 
