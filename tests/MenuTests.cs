@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
+using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -95,6 +96,54 @@ public class MenuTests : GameTest
 	{
 		return PanelController2.Instance.FetchPanelGameObject(panelName).activeInHierarchy;
 	}
+
+	/// <summary>The scene's pool of object renderers for player renders and thumbnails.</summary>
+	static void RendererPool()
+	{
+		GameObject pool = new GameObject("ObjectRendererSpawnPool");
+		pool.SetActive(false);
+		pool.AddComponent<SpawnPool>().prefabList.Add(Resources.Load<GameObject>("UI/UIObjectRenderer").transform);
+		pool.SetActive(true);
+	}
+
+	static void PlayerRenderer(GameObject on)
+	{
+		on.AddComponent<UI_PlayerRenderer>().playerTargetImage = Add<RawImage>("Render", on.transform);
+	}
+
+	/// <summary>A template to instantiate: active itself, under an inactive holder so it stays out of play.</summary>
+	static GameObject Template(string name)
+	{
+		GameObject holder = GameObject.Find("/Templates") ?? UI("Templates", null, false);
+		return UI(name, holder.transform);
+	}
+
+	static GameObject ScrollSlotTemplate()
+	{
+		UI_ScrollPlayerSlot slot = Template("Slot").AddComponent<UI_ScrollPlayerSlot>();
+		slot.gameObject.AddComponent<Image>();
+		slot.nameTMP = Label(slot.transform);
+		slot.playerLevelTMP = Label(slot.transform);
+		slot.playerImage = Add<RawImage>("Image", slot.transform);
+		return slot.gameObject;
+	}
+
+	static UI_AttributeMeter2 Meter(Transform parent)
+	{
+		UI_AttributeMeter2 meter = Add<UI_AttributeMeter2>("Meter", parent);
+		meter.meterLabel = Label(meter.transform);
+		meter.meterValueLabel = Label(meter.transform);
+		meter.valueFill = Add<Image>("Value", meter.transform);
+		meter.modifierFill = Add<Image>("Modifier", meter.transform);
+		meter.potentialFill = Add<Image>("Potential", meter.transform);
+		return meter;
+	}
+
+	static Career NewCareer()
+	{
+		Career.Instance.CheckForAndCreateCareer();
+		return Career.Instance;
+	}
 	#endregion
 
 	[Fact]
@@ -184,5 +233,344 @@ public class MenuTests : GameTest
 		Assert.True(previews[3].lockedGroup.activeSelf);
 		Assert.Equal(0, OffensivePlaybook.LoadOffensivePlay(3).PlayStatus);
 		Assert.True(playbook.unlockPlaysButton.transform.Find("Layout").gameObject.activeSelf);
+	}
+
+	/// <summary>A new receiver on the career team's bench.</summary>
+	static int BenchReceiver(Career career)
+	{
+		int playerID = PlayerFileManagement.RandomReceiver(1, 2, 1);
+		PlayerFileManagement.SetPlayerInt("nCareerID", career.CareerID, playerID);
+		PlayerFileManagement.SetPlayerInt("nTeamID", career.CareerTeamID, playerID);
+		PlayerFileManagement.SetPlayerInt("nStatus", 2, playerID);
+		return playerID;
+	}
+
+	[Fact]
+	public void J6_TeamManagerSwapMovesABenchPlayerToTheActiveRoster()
+	{
+		RendererPool();
+		Career career = NewCareer();
+		BenchReceiver(career);
+		UIMenuController_TeamManager2.AutoMoveFromBenchToActive(PlayerFileManagement.GetTeamActivePlayerIDs(), PlayerFileManagement.GetTeamBenchPlayerIDs());
+		int benchID = BenchReceiver(career);
+		UIMenuController_TeamManager2 teamManager = Screen<UIMenuController_TeamManager2>("TeamManager", t =>
+		{
+			t.playerSlotsRoot = UI("Slots", t.transform).transform;
+			t.playerSlotsRoot.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
+			UITeamPlayerSlot2 slot = Template("PlayerSlot").AddComponent<UITeamPlayerSlot2>();
+			PlayerRenderer(slot.gameObject);
+			slot.playerRenderer = slot.GetComponent<UI_PlayerRenderer>();
+			slot.nameLabel = Label(slot.transform);
+			slot.levelLabel = Label(slot.transform);
+			slot.upgradeNowBar = UI("Upgrade", slot.transform);
+			t.playerSlotPrefab = slot.gameObject;
+			t.addPlayerSlot = UI("AddPlayer", t.transform);
+			t.spawnGroupRoot = UI("Spawn", t.transform).transform;
+			t.teamStatsPanelRoot = UI("Stats", t.transform).transform;
+			t.hideStatsButton = UI("HideStats", t.transform);
+			t.showStatsButton = UI("ShowStats", t.transform);
+			t.teamName = Label(t.transform);
+			t.levelLabel = Label(t.transform);
+			t.roundLabel = Label(t.transform);
+			t.loadingLabel = Label(t.transform);
+			UI_SwapPlayerController swap = UI("Swap", t.transform, false).AddComponent<UI_SwapPlayerController>();
+			swap.swapSlotPrefab = ScrollSlotTemplate();
+			swap.scrollSlotRoot = UI("List", swap.transform).transform;
+			swap.layoutRoot = UI("Layout", swap.transform).GetComponent<RectTransform>();
+			swap.activeLabel = UI("Active", swap.transform).GetComponent<RectTransform>();
+			swap.benchLabel = UI("Bench", swap.transform).GetComponent<RectTransform>();
+			swap.freeAgentMessage = UI("NoPlayers", swap.transform).GetComponent<RectTransform>();
+			swap.loadingIndicator = UI("Loading", swap.transform);
+			t.swapPlayerController = swap;
+		});
+		PanelController2.Instance.ShowPanel("TeamManager");
+		Run(3f);
+		UITeamPlayerSlot2 receiverSlot = teamManager.playerSlotsRoot.GetChild(1).GetComponent<UITeamPlayerSlot2>();
+		int receiverID = receiverSlot.slotPlayerID;
+		Assert.Equal(PlayerFileManagement.GetTeamActivePlayerIDs(), teamManager.playerSlotsRoot.GetComponentsInChildren<UITeamPlayerSlot2>().Select(slot => slot.slotPlayerID));
+
+		receiverSlot.SlotPressed();
+		Run(2f);
+		teamManager.swapPlayerController.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Single(slot => slot.playerID == benchID).PlayerButtonSelected();
+		Assert.Contains(benchID, PlayerFileManagement.GetTeamActivePlayerIDs());
+		Assert.Equal(new List<int> { receiverID }, PlayerFileManagement.GetTeamBenchPlayerIDs());
+		Assert.Equal(benchID, receiverSlot.slotPlayerID);
+		Assert.False(teamManager.swapPlayerController.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J7_FreeAgencyBuysWithCashAndAsksForTheStoreWhenShort()
+	{
+		RendererPool();
+		ConfirmDialogue();
+		Panel("Store", true);
+		Career career = NewCareer();
+		UIMenuController_FreeAgency2 freeAgency = Screen<UIMenuController_FreeAgency2>("FreeAgency", f =>
+		{
+			PlayerRenderer(f.gameObject);
+			f.playerName = Label(f.transform);
+			f.playerPosition = Label(f.transform);
+			f.bioLabelColumn1 = Label(f.transform);
+			f.bioLabelColumn2 = Label(f.transform);
+			f.playerLevelLabel = Label(f.transform);
+			f.playerPotentialLabel = Label(f.transform);
+			f.purchaseButton = Button(f.transform, "Buy");
+			f.costLabel = Label(UI("Cost", f.transform).transform);
+			f.lockedCostLabel = Label(UI("LockedCost", f.transform).transform);
+			f.lockedButtomMessage = Label(f.transform);
+			f.speedMeter = Meter(f.transform);
+			f.strengthMeter = Meter(f.transform);
+			f.catchOrThrowMeter = Meter(f.transform);
+			f.scrollSlotPrefab = ScrollSlotTemplate();
+			f.scrollSlotRoot = UI("List", f.transform).transform;
+			f.scrollWindowMessageLabel = Label(f.transform).gameObject;
+		});
+		PanelController2.Instance.ShowPanel("FreeAgency");
+		Run(3f);
+		UI_ScrollPlayerSlot agentSlot = freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().First(slot => PlayerFileManagement.GetFreeAgentInt("nStatus", slot.playerID) != 3);
+		int agentID = agentSlot.playerID;
+		int cost = PlayerFileManagement.GetFreeAgentInt("nCost", agentID);
+		int teamSize = PlayerFileManagement.GetTeamPlayerIDs().Count;
+
+		AccountController.Instance.Cash = cost - 1;
+		agentSlot.PlayerButtonSelected();
+		freeAgency.BuyPlayer();
+		Assert.Equal("NOT ENOUGH CASH!", DialogueText("Title"));
+		Press("ButtonR");
+		Run(1f);
+		Assert.True(Shown("Store"));
+		Assert.Equal(cost - 1, AccountController.Instance.Cash);
+		Assert.Equal(teamSize, PlayerFileManagement.GetTeamPlayerIDs().Count);
+
+		AccountController.Instance.Cash = cost + 100;
+		freeAgency.BuyPlayer();
+		Assert.Equal("Purchase Player", DialogueText("Title"));
+		Press("ButtonR");
+		Run(2f);
+		Assert.Equal(100, AccountController.Instance.Cash);
+		Assert.Equal(teamSize + 1, PlayerFileManagement.GetTeamPlayerIDs().Count);
+		Assert.Equal(0, PlayerFileManagement.GetFreeAgentInt("nFreeAgentID", agentID));
+		Assert.DoesNotContain(agentID, freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Select(slot => slot.playerID));
+	}
+
+	static UI_UniformThumbnail Thumbnail(Transform grid)
+	{
+		UI_UniformThumbnail thumbnail = Add<UI_UniformThumbnail>("Thumb", grid);
+		thumbnail.thumbnailImage = thumbnail.gameObject.AddComponent<Image>();
+		return thumbnail;
+	}
+
+	[Fact]
+	public void J10_EquipSavesTheTeamUniformAndALockedPackCannotBeEquipped()
+	{
+		RendererPool();
+		Career career = NewCareer();
+		UIMenuController_Uniforms uniforms = Screen<UIMenuController_Uniforms>("Uniforms", u =>
+		{
+			PlayerRenderer(u.gameObject);
+			u.thumbGrid = UI("Thumbs", u.transform).transform;
+			for (int i = 0; i < 8; i++)
+			{
+				Thumbnail(u.thumbGrid);
+			}
+			u.unlockIcon = UI("UnlockIcon", u.transform);
+			u.unlockButton = UI("Unlock", u.transform);
+			u.equipButton = UI("Equip", u.transform);
+			u.moreUniformsIndicator = UI("More", u.transform);
+			u.previewLockGroup = UI("PreviewLock", u.transform).transform;
+			u.previewText = Label(u.transform);
+			u.previewLockIcon = UI("PreviewLockIcon", u.transform).transform;
+			u.packUnlockedMessage = UI("PackUnlocked", u.transform).transform;
+			u.unlockAllPrice = Label(u.transform);
+			u.IAPRoot = UI("IAP", u.transform).transform;
+			u.packName = Label(u.transform);
+			u.packPrice = Label(u.transform);
+			u.unlockAllButton = UI("UnlockAll", u.transform);
+		});
+		PanelController2.Instance.ShowPanel("Uniforms");
+		Run(1f);
+		Assert.Equal("CURRENT UNIFORM", uniforms.previewText.text);
+
+		uniforms.thumbGrid.GetChild(2).GetComponent<UI_UniformThumbnail>().ThumbnailPressed();
+		Assert.True(uniforms.equipButton.activeSelf);
+		uniforms.EquipUniform();
+		Assert.Equal(3, new GT_Team(career.CareerTeamID).Uniform);
+
+		uniforms.NextPack();
+		Assert.Equal("UNIFORM PACK #1", uniforms.packName.text);
+		uniforms.thumbGrid.GetChild(0).GetComponent<UI_UniformThumbnail>().ThumbnailPressed();
+		Assert.False(uniforms.equipButton.activeSelf);
+		Assert.Equal("LOCKED", uniforms.previewText.text);
+		Assert.Equal(3, new GT_Team(career.CareerTeamID).Uniform);
+	}
+
+	static Helmet2 Helmet(Transform parent)
+	{
+		Helmet2 helmet = Add<Helmet2>("Helmet", parent);
+		helmet.helmetBase = Add<Image>("Base", helmet.transform);
+		helmet.helmetTrim = Add<Image>("Trim", helmet.transform);
+		return helmet;
+	}
+
+	static void TourneySlot(Transform bracket)
+	{
+		UI_TourneySlot2 slot = Add<UI_TourneySlot2>("Game", bracket);
+		slot.content = UI("Content", slot.transform);
+		slot.activeGameHighlight = UI("Active", slot.transform);
+		slot.topName = Label(slot.content.transform);
+		slot.bottomName = Label(slot.content.transform);
+		slot.topScore = Label(slot.content.transform);
+		slot.bottomScore = Label(slot.content.transform);
+		slot.topHelmet = Helmet(slot.content.transform);
+		slot.bottomHelmet = Helmet(slot.content.transform);
+		slot.topWinner = UI("TopWinner", slot.content.transform);
+		slot.bottomWinner = UI("BottomWinner", slot.content.transform);
+	}
+
+	[Fact]
+	public void J11_BracketShowsTheLevelsGamesAndLaunchesTheNextOneBehindTheEnergyGate()
+	{
+		Panel("GameLoading");
+		Panel("Recharge", true);
+		Career career = NewCareer();
+		UIMenuController_GameModes2 gameModes = Screen<UIMenuController_GameModes2>("GameModes", g =>
+		{
+			g.mapController = Add<UIMenuController_LevelMap>("Map", g.transform);
+			g.mapController.mapContent = UI("Levels", g.mapController.transform).GetComponent<RectTransform>();
+			g.roundLevelLabel = Label(g.transform);
+			g.advanceLevelLabel = Label(g.transform);
+			g.toggleTestElementsButton = Button(g.transform, "TestElements");
+			g.debugAdvanceButton = UI("Advance", g.transform);
+			g.debugResetButton = UI("Reset", g.transform);
+			g.debugLevelAdvanceButton = UI("LevelAdvance", g.transform);
+			UIMenuController_Tourney2 t = Add<UIMenuController_Tourney2>("Bracket", g.transform);
+			for (int i = 0; i < 7; i++)
+			{
+				TourneySlot(t.transform);
+			}
+			t.RoundValueLabel_1 = Label(t.transform);
+			t.RoundValueLabel_2 = Label(t.transform);
+			t.RoundValueLabel_3 = Label(t.transform);
+			t.tourneyLevelLabel = Label(t.transform);
+			t.tourneyLevelAndRound = Label(t.transform);
+			t.tourneyGameValue = Label(t.transform);
+			t.startButton = Button(t.transform, "Start");
+			t.roundHighlight1 = UI("Round1", t.transform);
+			t.roundHighlight2 = UI("Round2", t.transform);
+			t.roundHighlight3 = UI("Round3", t.transform);
+			t.debugAdvanceButton = UI("Advance", t.transform);
+			t.debugResetButton = UI("Reset", t.transform);
+			t.GameModesController = g.gameObject;
+			g.tourneyController = t;
+		});
+		PanelController2.Instance.ShowPanel("GameModes");
+		Run(1f);
+		Assert.Equal(1, gameModes.mapController.CurrentMapLevel);
+
+		gameModes.ChangeBracket(1);
+		UIMenuController_Tourney2 tourney = gameModes.tourneyController;
+		UI_TourneySlot2[] slots = tourney.GetComponentsInChildren<UI_TourneySlot2>(true);
+		GT_Game first = new GT_Game(DB.QueryInt("SELECT nGameID FROM Games WHERE nTourneyID = ? ORDER BY nGameID", "nGameID", tourney.GetTourneyIDFromDB()));
+		Assert.Equal(new GT_Team(first.Team1).TeamName.ToUpper(), slots[0].topName.text);
+		Assert.Equal(new GT_Team(first.Team2).TeamName.ToUpper(), slots[0].bottomName.text);
+		Assert.Equal("LEVEL 1/ROUND 1", tourney.tourneyLevelAndRound.text.ToUpper());
+		Assert.True(tourney.startButton.gameObject.activeSelf);
+
+		while (EnergyController.Instance.CanPlay())
+		{
+			EnergyController.Instance.IncrementDrain();
+		}
+		tourney.LaunchTournament();
+		Run(1f);
+		Assert.True(Shown("Recharge") && Shown("GameModes"));
+		Assert.False(Shown("GameLoading"));
+
+		EnergyController.Instance.FillEnergyMax();
+		tourney.LaunchTournament();
+		Run(1f);
+		Assert.True(Shown("GameLoading"));
+		Assert.False(Shown("GameModes"));
+		Assert.Equal(1, DB.QueryInt("SELECT COUNT(*) AS n FROM Games WHERE nGameStatus = 1 AND nCareerID = ?", "n", career.CareerID));
+	}
+
+	[Fact]
+	public void J15_CoachDialogueShowsACareerEventOnceAndClosesOnOK()
+	{
+		Career career = NewCareer();
+		UIMenuController_Characters2 characters = Screen<UIMenuController_Characters2>("Characters", c =>
+		{
+			c.headerLabel = Label(c.transform);
+			c.bodyLabel = Label(c.transform);
+			c.buttonL = Button(c.transform, "Left");
+			c.buttonR = Button(c.transform, "Right");
+		});
+		EventController.Instance.ProcessCareerEvents(EventController.EventTypes.Coach, career.CareerLevel);
+		Assert.True(Shown("Characters"));
+		Assert.False(string.IsNullOrEmpty(characters.headerLabel.text));
+		Assert.False(characters.buttonL.gameObject.activeSelf);
+		Assert.Equal("OK", characters.buttonR.GetComponentInChildren<TextMeshProUGUI>().text);
+
+		characters.ButtonRPressed();
+		Run(1f);
+		Assert.False(Shown("Characters"));
+		EventController.Instance.ProcessCareerEvents(EventController.EventTypes.Coach, career.CareerLevel);
+		Assert.False(Shown("Characters"));
+	}
+
+	static Transform SettingsSlot(Transform parent, string name, params Type[] controls)
+	{
+		Transform slot = UI(name, parent).transform;
+		Label(slot);
+		foreach (Type control in controls)
+		{
+			UI(control.Name, slot).AddComponent(control);
+		}
+		return slot;
+	}
+
+	[Fact]
+	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOnce()
+	{
+		ConfirmDialogue();
+		Panel("Blocker", true);
+		Career career = NewCareer();
+		UIMenuController_Settings2 settings = Screen<UIMenuController_Settings2>("Settings", s =>
+		{
+			Transform t = s.transform;
+			s.vibrateSlot = SettingsSlot(t, "Vibrate", typeof(Toggle));
+			s.shadowsSlot = SettingsSlot(t, "Shadows", typeof(Toggle));
+			s.recordReplaysSlot = SettingsSlot(t, "Replays", typeof(Toggle));
+			s.replayFaceCamSlot = SettingsSlot(t, "FaceCam", typeof(Toggle));
+			s.musicSlot = SettingsSlot(t, "Music", typeof(Slider));
+			s.soundFXSlot = SettingsSlot(t, "SoundFX", typeof(Slider));
+			s.qualitySlot = SettingsSlot(t, "Quality", typeof(Slider));
+			s.resetAchievementsSlot = SettingsSlot(t, "ResetAchievements", typeof(Button));
+			s.bracketResetSlot = SettingsSlot(t, "BracketReset", typeof(Button));
+			s.qualitySlot.GetComponentInChildren<Slider>(true).maxValue = 3f;
+			s.versionDisplayTMP = Label(t);
+			s.qualityLevelTMP = Label(t);
+		});
+		PanelController2.Instance.ShowPanel("Settings");
+		Run(0.5f);
+		settings.VibrateToggle(false);
+		settings.QualitySettingsChanged(2f);
+		PanelController2.Instance.HidePanel("Settings", false);
+		PanelController2.Instance.ShowPanel("Settings", false);
+		Assert.False(settings.vibrateSlot.GetComponentInChildren<Toggle>().isOn);
+		Assert.Equal(2f, settings.qualitySlot.GetComponentInChildren<Slider>().value);
+		Assert.Equal(1, RCPrefs.GetEncryptedInt("DisableVibrate"));
+
+		int tourneyID = TourneyFileManager.TourneyID(1);
+		TourneyFileManager.SimulatePlayerGame(1, career.CareerTeamID);
+		TourneyFileManager.UpdateTourneyStatus(1, career.CareerID, career.CareerTeamID);
+		int playedGames = DB.QueryInt("SELECT COUNT(*) AS n FROM Games WHERE nTourneyID = ? AND nGameWinner > 0", "n", tourneyID);
+		Assert.True(playedGames > 0);
+		settings.EmergencyBracketReset();
+		Assert.Equal("RESET ALL ACTIVE BRACKETS", DialogueText("Title"));
+		Press("ButtonR");
+		Run(0.5f);
+		Assert.Equal(0, DB.QueryInt("SELECT COUNT(*) AS n FROM Games WHERE nTourneyID = ? AND nGameWinner > 0", "n", TourneyFileManager.TourneyID(1)));
+		settings.EmergencyBracketReset();
+		Assert.Equal("BRACKETS ALREADY RESET!", DialogueText("Title"));
 	}
 }
