@@ -53,7 +53,7 @@ public class ServicesTests : GameTest, System.IDisposable
 		RCPrefs.SetEncryptedInt("gt2_pro_cash_value", 12500);
 		foreach (string id in new[] { "gt2_pro_cash", "gt2_playbook_all", "gt2_unlimited_energy" })
 		{
-			DBManager.SetPurchasedForTests(id);
+			PlayerPrefs.SetString("SIS_purchased", PlayerPrefs.GetString("SIS_purchased") + "\n" + id); // as a paid purchase records it
 			listener.HandleSuccessfulPurchase(id);
 		}
 

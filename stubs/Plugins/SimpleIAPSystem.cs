@@ -122,12 +122,5 @@ namespace SIS
 		{
 			return !string.IsNullOrEmpty(id) && Array.IndexOf(PlayerPrefs.GetString(PurchasedKey).Split('\n'), id) >= 0;
 		}
-
-		/// <summary>Marks a product purchased. Only tests may call this: the billing stand-in never pays.</summary>
-		public static void SetPurchasedForTests(string id)
-		{
-			if (!isPurchased(id))
-				PlayerPrefs.SetString(PurchasedKey, PlayerPrefs.GetString(PurchasedKey) + "\n" + id);
-		}
 	}
 }
