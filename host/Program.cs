@@ -18,7 +18,9 @@ public static class Program
 			menuControllers.AddComponent<MenuScriptsController>();
 			menuControllers.AddComponent<EnergyController>();
 			menuControllers.AddComponent<AccountController>();
-			new GameObject("IAPManager").AddComponent<SISDBEncryptChanger>();
+			GameObject store = new GameObject("IAPManager");
+			store.AddComponent<SIS.IAPListener>();
+			store.AddComponent<SISDBEncryptChanger>();
 			Transform uiRoot = new GameObject(Settings.UIRoot).transform;
 			Panel("MainMenu", uiRoot);
 			Panel("TopMenuBar", uiRoot).overlay = true;

@@ -9,10 +9,6 @@ public class InAppPurchaseController : MonoBehaviour
 	//Start
 	IEnumerator Start()
 	{
-		// The store's fulfilment listener is started once, here (Init subscribes with +=).
-		IAPListener listener = FindObjectOfType(typeof(IAPListener)) as IAPListener;
-		if(listener != null)
-			listener.Init();
 		StartOrEnable();
 		yield return null;
 	}

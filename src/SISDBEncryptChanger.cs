@@ -10,6 +10,12 @@ public class SISDBEncryptChanger : MonoBehaviour {
 		// unset or 0.
 		if(PlayerPrefs.GetInt(VERSION_KEY)==0)
             DBManager.ClearAll();
+
+		// The store's purchase listener sits on this IAPManager object and is started once, here
+		// (Init subscribes with +=).
+		IAPListener listener = GetComponent<IAPListener>();
+		if(listener != null)
+			listener.Init();
 	}
 	
 	string VERSION_KEY = "GT_1_0_3";

@@ -38,9 +38,9 @@ public class ServicesTests : GameTest, System.IDisposable
 	[Fact]
 	public void J17_StoreAnswersUnpaidAndFulfilsPurchasesMarkedPaid()
 	{
-		GameObject store = new GameObject("Store");
+		GameObject store = new GameObject("IAPManager");
 		IAPListener listener = store.AddComponent<IAPListener>();
-		store.AddComponent<InAppPurchaseController>();
+		store.AddComponent<SISDBEncryptChanger>();
 		Run(0.1f);
 		int cash = AccountController.Instance.Cash;
 
