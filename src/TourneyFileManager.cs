@@ -126,10 +126,7 @@ public class TourneyFileManager
 	/// </summary>
 	public static string GetLevelName(int level)
 	{
-		SQLiteQuery qry = DB.Query("SELECT sName FROM TourneyLevels WHERE nLevel = ?", level);
-		string name = qry.Step() ? qry.GetString("sName") : null;
-		qry.Release();
-		return name ?? string.Empty;
+		return DB.QueryString("SELECT sName FROM TourneyLevels WHERE nLevel = ?", "sName", level);
 	}
 
 	/// <summary>

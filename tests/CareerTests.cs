@@ -154,7 +154,6 @@ public class CareerTests : GameTest
 	[Fact]
 	public void EnergyIsDrainedByGamesAndRefilled()
 	{
-		Career.Instance.CreateNewCareer();
 		EnergyController energy = EnergyController.Instance;
 		Assert.Equal("__MenuControllers", energy.gameObject.name);
 		UIMenuController_GameLoading2 loading = new GameObject("GameLoading").AddComponent<UIMenuController_GameLoading2>();
@@ -173,11 +172,12 @@ public class CareerTests : GameTest
 		energy.IncrementDrain();
 		Assert.False(energy.CanPlay());
 
-		// The unlimited purchase is only recorded when the store reports it paid.
+		// The unlimited purchase counts once the store reports it paid.
 		energy.CheckIfUnlimitedEnergyPurchased();
 		Assert.False(energy.CanPlay());
-
-		energy.FillEnergyMax();
+		SIS.DBManager.SetPurchasedForTests(EnergyController.UnlimitedEnergyProductID);
+		energy.CheckIfUnlimitedEnergyPurchased();
+		loading.LaunchTournament_CR().MoveNext();
 		Assert.True(energy.CanPlay());
 	}
 }
