@@ -175,7 +175,7 @@ public class CareerTests : GameTest
 		// The unlimited purchase counts once the store reports it paid.
 		energy.CheckIfUnlimitedEnergyPurchased();
 		Assert.False(energy.CanPlay());
-		SIS.DBManager.SetPurchasedForTests(EnergyController.UnlimitedEnergyProductID);
+		PlayerPrefs.SetString("SIS_purchased", EnergyController.UnlimitedEnergyProductID); // as a paid purchase records it
 		energy.CheckIfUnlimitedEnergyPurchased();
 		loading.LaunchTournament_CR().MoveNext();
 		Assert.True(energy.CanPlay());
