@@ -25,6 +25,36 @@ public abstract class GameTest : IDisposable
 		Simulation.Run(seconds);
 	}
 
+	/// <summary>Runs frames until <paramref name="done"/> holds or the time is up; tells whether it holds.</summary>
+	protected static bool RunUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; !done() && t < seconds; t += Simulation.DefaultFrameTime)
+			Simulation.Frame();
+		return done();
+	}
+
+	/// <summary>
+	/// Picks a play as the play screen does (X wide left on a go route, Y in the slot on a flat, Z wide right on a
+	/// curl) and snaps it with a tap; returns where the tap was.
+	/// </summary>
+	protected static Vector2 PickPlayAndSnap()
+	{
+		OffensivePlay play = new OffensivePlay();
+		play.XRoute = 9;
+		play.YRoute = 1;
+		play.ZRoute = 4;
+		play.XRouteStartPos = new Vector3(-12f, 0f, 0f);
+		play.YRouteStartPos = new Vector3(-5f, 0f, 1f);
+		play.ZRouteStartPos = new Vector3(12f, 0f, 0f);
+		play.QBStartPos = new Vector3(0f, 0f, 3f);
+		Team_Offense.Instance.SetPlay(play);
+		GameplayController_Base.Instance.PassSelected();
+		Run(0.5f);
+		Vector2 tap = new Vector2(Screen.width * 0.5f, Screen.height * 0.05f);
+		Input.Tap(tap);
+		return tap;
+	}
+
 	public void Dispose()
 	{
 		Simulation.Reset();

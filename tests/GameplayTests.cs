@@ -72,23 +72,9 @@ public class GameplayTests : GameTest
 		text.actionTextRoot = panel.transform;
 	}
 
-	/// <summary>
-	/// X wide left on a go route, Y in the slot on a flat, Z wide right on a curl.
-	/// </summary>
 	static void LineUp()
 	{
-		OffensivePlay play = new OffensivePlay();
-		play.XRoute = 9;
-		play.YRoute = 1;
-		play.ZRoute = 4;
-		play.XRouteStartPos = new Vector3(-12f, 0f, 0f);
-		play.YRouteStartPos = new Vector3(-5f, 0f, 1f);
-		play.ZRouteStartPos = new Vector3(12f, 0f, 0f);
-		play.QBStartPos = new Vector3(0f, 0f, 3f);
-		Team_Offense.Instance.SetPlay(play);
-		GameplayController_Base.Instance.PassSelected();
-		Run(0.5f);
-		Input.Tap(new Vector2(Screen.width * 0.5f, Screen.height * 0.05f));
+		PickPlayAndSnap();
 		Run(0.2f);
 	}
 
@@ -126,12 +112,6 @@ public class GameplayTests : GameTest
 	static DownAndDistanceController Field
 	{
 		get { return DownAndDistanceController.Instance; }
-	}
-
-	static void RunUntil(System.Func<bool> done, float seconds)
-	{
-		for (float t = 0f; t < seconds && !done(); t += Simulation.DefaultFrameTime)
-			Simulation.Frame();
 	}
 
 	/// <summary>

@@ -33,11 +33,9 @@ public class MiniGameTests : GameTest
 		return scene;
 	}
 
-	static void RunUntil(Func<bool> done, float seconds)
+	new static void RunUntil(Func<bool> done, float seconds)
 	{
-		for (float t = 0f; !done() && t < seconds; t += Simulation.DefaultFrameTime)
-			Simulation.Frame();
-		Assert.True(done());
+		Assert.True(GameTest.RunUntil(done, seconds));
 	}
 
 	static int LiveTargets()

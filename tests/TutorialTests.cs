@@ -147,25 +147,10 @@ public class TutorialTests : GameTest
 	/// </summary>
 	static void PlayOnePlay()
 	{
-		OffensivePlay play = new OffensivePlay();
-		play.XRoute = 9;
-		play.YRoute = 1;
-		play.ZRoute = 4;
-		play.XRouteStartPos = new Vector3(-12f, 0f, 0f);
-		play.YRouteStartPos = new Vector3(-5f, 0f, 1f);
-		play.ZRouteStartPos = new Vector3(12f, 0f, 0f);
-		play.QBStartPos = new Vector3(0f, 0f, 3f);
-		Team_Offense.Instance.SetPlay(play);
-		GameplayController_Base.Instance.PassSelected();
-		Run(0.5f);
-		Vector2 from = new Vector2(Screen.width * 0.5f, Screen.height * 0.05f);
-		Input.Tap(from);
+		Vector2 from = PickPlayAndSnap();
 		Run(1f);
 		Input.Swipe(from, from + new Vector2(Screen.width * 0.4f, -Screen.height * 0.04f), 0.2f);
-		for (float t = 0f; t < 10f && SceneScript_Base.Instance.CurrentState == SceneScript_Base.SceneStates.GameRunning; t += Simulation.DefaultFrameTime)
-		{
-			Simulation.Frame();
-		}
+		RunUntil(() => SceneScript_Base.Instance.CurrentState != SceneScript_Base.SceneStates.GameRunning, 10f);
 		Run(0.5f);
 	}
 }
