@@ -89,6 +89,7 @@ namespace UnityEngine
 				var comps = new List<(Component, JsonElement)>();
 				var root = BuildObject(e, null, comps);
 				foreach (var (c, fields) in comps) SetFields(c, fields, root);
+				foreach (var c in root.GetComponentsInChildren<Component>(true)) EmptyCollections(c);
 				return root;
 			}
 			finally { GameObject.s_assetMode = was; }
@@ -148,6 +149,16 @@ namespace UnityEngine
 				if (field != null) field.SetValue(target, value);
 				else prop.SetValue(target, value);
 			}
+		}
+
+		/// <summary>As Unity's deserialisation does, serialized lists and arrays left null start empty.</summary>
+		static void EmptyCollections(Component c)
+		{
+			for (var t = c.GetType(); t != null && t.Assembly != Object.EngineAssembly; t = t.BaseType)
+				foreach (var f in t.GetFields(Members | BindingFlags.DeclaredOnly))
+					if ((f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+						&& Object.IsSerialized(f) && f.GetValue(c) == null)
+						f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 		}
 
 		static object Convert(JsonElement v, Type t, GameObject root)
