@@ -1,4 +1,4 @@
-// The start: does Unity's part and no more. It fills the scene table with each scene's start scripts, loads the
+// The start: does Unity's part and no more. It fills the scene table with each scene's objects, loads the
 // first scene, and runs the frame loop, reading between frames the commands that stand for what a player does.
 using System;
 using System.Globalization;
@@ -7,35 +7,8 @@ using UnityEngine;
 
 public static class Program
 {
-	/// <summary>Each scene's start objects, as the engine scene would hold them.</summary>
-	static readonly (string scene, Action build)[] SceneTable =
-	{
-		("Preloader", () => new GameObject("Preloader").AddComponent<Preloader>()),
-		("GT_Loader", () =>
-		{
-			new GameObject("__Messenger").AddComponent<Messenger>();
-			GameObject menuControllers = new GameObject("__MenuControllers");
-			menuControllers.AddComponent<MenuScriptsController>();
-			menuControllers.AddComponent<EnergyController>();
-			menuControllers.AddComponent<AccountController>();
-			GameObject store = new GameObject("IAPManager");
-			store.AddComponent<SIS.IAPListener>();
-			store.AddComponent<SISDBEncryptChanger>();
-			Transform uiRoot = new GameObject(Settings.UIRoot).transform;
-			Panel("MainMenu", uiRoot);
-			Panel("TopMenuBar", uiRoot).overlay = true;
-			new GameObject("GameplaySceneLaunch").AddComponent<GameplaySceneLaunch>();
-			new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
-		}),
-	};
-
-	static Panel_Base Panel(string name, Transform uiRoot)
-	{
-		GameObject go = new GameObject("Panel-" + name);
-		go.transform.SetParent(uiRoot);
-		go.AddComponent<RectTransform>();
-		return go.AddComponent<Panel_Base>();
-	}
+	/// <summary>The scenes: each places its objects from the game's prefab data under Resources/Scenes.</summary>
+	static readonly string[] SceneTable = { "Preloader", "GT_Loader" };
 
 	static void Main(string[] args)
 	{
@@ -48,8 +21,8 @@ public static class Program
 	/// <summary>Fills the scene table and loads the first scene.</summary>
 	public static void Boot(string firstScene)
 	{
-		foreach (var (scene, build) in SceneTable)
-			Simulation.Scenes[scene] = build;
+		foreach (string scene in SceneTable)
+			Simulation.Scenes[scene] = () => Simulation.PlaceScene("Scenes/" + scene);
 		Application.LoadLevel(firstScene);
 	}
 

@@ -51,6 +51,25 @@ namespace UnityEngine
 			return found.Where(o => o != null).ToArray();
 		}
 
+		/// <summary>Instantiates each prefab in the folder under <paramref name="parent"/>, then each subfolder's under the object of its name.</summary>
+		internal static void Place(string folder, Transform parent, List<GameObject> roots)
+		{
+			var dir = Path.Combine(Root, folder);
+			foreach (var f in Directory.GetFiles(dir, "*.json").OrderBy(f => f, StringComparer.Ordinal))
+			{
+				var prefab = Load<GameObject>(folder + "/" + Path.GetFileNameWithoutExtension(f));
+				var go = Object.Instantiate(prefab, parent);
+				go.name = prefab.name;
+				if (parent == null) roots.Add(go);
+			}
+			foreach (var sub in Directory.GetDirectories(dir).OrderBy(f => f, StringComparer.Ordinal))
+			{
+				var name = Path.GetFileName(sub);
+				var holder = parent == null ? roots.Last(g => g.name == name).transform : parent.Find(name);
+				Place(folder + "/" + name, holder, roots);
+			}
+		}
+
 		public static void UnloadUnusedAssets() { }
 
 		static Object LoadFile(string path)

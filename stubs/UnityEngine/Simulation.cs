@@ -118,6 +118,20 @@ namespace UnityEngine
 			s_behaviours.RemoveAll(b => b._destroyed);
 		}
 
+		/// <summary>
+		/// Places a scene's objects from the prefab data under Resources/<paramref name="folder"/>, as loading a scene does:
+		/// every object is in place, named as in the data, before any Awake. A subfolder's prefabs go under the object
+		/// that the subfolder is named after.
+		/// </summary>
+		public static void PlaceScene(string folder)
+		{
+			var roots = new List<GameObject>();
+			GameObject.s_building++;
+			try { Resources.Place(folder, null, roots); }
+			finally { GameObject.s_building--; }
+			foreach (var go in roots) go.RefreshTree();
+		}
+
 		/// <summary>Application.LoadLevel: at the end of the current frame, or at once outside a frame.</summary>
 		internal static void LoadLevel(string name)
 		{
