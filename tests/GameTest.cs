@@ -19,6 +19,20 @@ public abstract class GameTest : IDisposable
 		Simulation.Reset();
 	}
 
+	/// <summary>Boots the host's scene as the start does and runs until the menu is up.</summary>
+	protected static void Boot()
+	{
+		Program.Boot("GT_Loader");
+		Run(3f);
+	}
+
+	/// <summary>Carries out the host's command lines, as a user types them.</summary>
+	protected static void Do(params string[] lines)
+	{
+		foreach (string line in lines)
+			Program.Execute(line);
+	}
+
 	/// <summary>Runs frames of simulated time.</summary>
 	protected static void Run(float seconds)
 	{
