@@ -10,19 +10,32 @@ public static class Program
 	/// <summary>The scenes: each places its objects from the game's prefab data under Resources/Scenes.</summary>
 	static readonly string[] SceneTable = { "Preloader", "GT_Loader" };
 
+	/// <summary>The scene's test game mode (the inspector's useTestGameMode and testGameMode), from the start argument.</summary>
+	static GT_GameModeController.GameModes s_testGameMode;
+
 	static void Main(string[] args)
 	{
-		Boot(args.Length > 0 ? args[0] : "Preloader");
+		Boot("Preloader", args.Length > 0 ? Enum.Parse<GT_GameModeController.GameModes>(args[0]) : GT_GameModeController.GameModes.None);
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			Execute(line);
 	}
 
 	/// <summary>Fills the scene table and loads the first scene.</summary>
-	public static void Boot(string firstScene)
+	public static void Boot(string firstScene, GT_GameModeController.GameModes testGameMode = GT_GameModeController.GameModes.None)
 	{
+		s_testGameMode = testGameMode;
 		foreach (string scene in SceneTable)
-			Simulation.Scenes[scene] = () => Simulation.PlaceScene("Scenes/" + scene);
+			Simulation.Scenes[scene] = () =>
+			{
+				Simulation.PlaceScene("Scenes/" + scene);
+				GT_GameModeController modes = UnityEngine.Object.FindObjectOfType<GT_GameModeController>();
+				if (modes != null && s_testGameMode != GT_GameModeController.GameModes.None)
+				{
+					modes.useTestGameMode = true;
+					modes.testGameMode = s_testGameMode;
+				}
+			};
 		Application.LoadLevel(firstScene);
 	}
 

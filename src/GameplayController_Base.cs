@@ -143,6 +143,8 @@ public class GameplayController_Base : MessengerEnabledBehavior
 	IEnumerator RunPlaySelection()
 	{
 		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.PlaySelection);
+		if (GT_GameModeController.Instance.CurrentGameMode == GT_GameModeController.GameModes.StandardGame)
+			PanelController2.Instance.ShowPanel("Playbook", false);
 		yield return StartCoroutine(WaitWhile(GameplayStates.PlaySelection));
 	}
 

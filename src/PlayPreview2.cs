@@ -16,9 +16,13 @@ public class PlayPreview2 : MonoBehaviour
 
 	/// <summary>Playbook status of an unlocked play.</summary>
 	const int Unlocked = 2;
+	int _playID;
+	bool _flipped;
 
 	public void SetAndUpdatePlay(int playID, bool flipped, bool highlighted, bool animate)
 	{
+		_playID = playID;
+		_flipped = flipped;
 		OffensivePlay play = OffensivePlaybook.LoadOffensivePlay(playID);
 		playNameLabel.text = play.PlayName.ToUpper();
 		lockedGroup.SetActive(play.PlayStatus != Unlocked);
@@ -28,6 +32,20 @@ public class PlayPreview2 : MonoBehaviour
 		{
 			StartCoroutine(Pop_CR());
 		}
+	}
+
+	/// <summary>The preview's button: while a game waits for a play, an unlocked play, flipped as shown, is the offense's next play.</summary>
+	public void PlayPressed()
+	{
+		OffensivePlay play = OffensivePlaybook.LoadOffensivePlay(_playID);
+		if (GameplayController_Base.Instance == null || GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlaySelection || play.PlayStatus != Unlocked)
+		{
+			return;
+		}
+		play.Flipped = _flipped;
+		Team_Offense.Instance.SetPlay(play);
+		PanelController2.Instance.HidePanel("Playbook", false);
+		GameplayController_Base.Instance.PassSelected();
 	}
 
 	/// <summary>The preview grows from 80% to full size.</summary>
