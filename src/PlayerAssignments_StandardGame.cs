@@ -68,7 +68,7 @@ public class PlayerAssignments_StandardGame : PlayerAssignments_Base {
     #region Static members
 	/// <summary>
 	/// Picks man or zone alignment from the override: 0 follows the play (zone only when Snap is
-	/// Zone0), 1 forces zone, 2 forces man, 3 flips a separate coin for each defender.
+	/// Zone), 1 forces zone, 2 forces man, 3 flips a separate coin for each defender.
 	/// </summary>
 	public static Vector3 GetAlignmentPosition(int alignOvr, DefenderAssignments da) {
 		

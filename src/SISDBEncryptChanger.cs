@@ -13,9 +13,7 @@ public class SISDBEncryptChanger : MonoBehaviour {
 
 		// The store's purchase listener sits on this IAPManager object and is started once, here
 		// (Init subscribes with +=).
-		IAPListener listener = GetComponent<IAPListener>();
-		if(listener != null)
-			listener.Init();
+		GetComponent<IAPListener>().Init();
 	}
 	
 	string VERSION_KEY = "GT_1_0_3";

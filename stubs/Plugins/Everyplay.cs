@@ -1,4 +1,5 @@
-// Stand-in for the Everyplay SDK: reports itself unsupported; recording calls do nothing.
+// Stand-in for the Everyplay SDK: supported, it keeps a recording state; playing or showing a recording shows nothing.
+// There is no face camera.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,10 +9,12 @@ public class Everyplay : MonoBehaviour
 
 	public static event FaceCamRecordingPermissionDelegate FaceCamRecordingPermission;
 
-	public static bool IsSupported() { return false; }
-	public static bool IsRecording() { return false; }
-	public static void StartRecording() { }
-	public static void StopRecording() { }
+	static bool s_recording;
+
+	public static bool IsSupported() { return true; }
+	public static bool IsRecording() { return s_recording; }
+	public static void StartRecording() { s_recording = true; }
+	public static void StopRecording() { s_recording = false; }
 	public static void PlayLastRecording() { }
 	public static void ShowWithPath(string path) { }
 	public static void SetMetadata(Dictionary<string, object> data) { }

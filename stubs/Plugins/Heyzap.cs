@@ -1,4 +1,5 @@
-// Stand-in for the Heyzap ads SDK: there are no ads; calls are logged.
+// Stand-in for the Heyzap ads SDK: a fetched placement is available until it is shown; nothing is displayed.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Heyzap
@@ -16,19 +17,21 @@ namespace Heyzap
 		}
 	}
 
-	/// <summary>Interstitials by tag: a fetch finds no ad, so none is ever available to show.</summary>
+	/// <summary>Interstitials by tag: a fetched one is available until it is shown.</summary>
 	public static class HZInterstitialAd
 	{
-		public static void Fetch(string tag) { Debug.Log("HZInterstitialAd.Fetch(" + tag + "): no ad to fetch."); }
-		public static bool IsAvailable(string tag) { return false; }
-		public static void Show(string tag) { Debug.Log("HZInterstitialAd.Show(" + tag + "): no ad to show."); }
+		static readonly HashSet<string> s_fetched = new HashSet<string>();
+		public static void Fetch(string tag) { s_fetched.Add(tag); }
+		public static bool IsAvailable(string tag) { return s_fetched.Contains(tag); }
+		public static void Show(string tag) { s_fetched.Remove(tag); }
 	}
 
-	/// <summary>Incentivised (rewarded) videos by tag: as interstitials, never available.</summary>
+	/// <summary>Incentivised (rewarded) videos by tag: as interstitials.</summary>
 	public static class HZIncentivizedAd
 	{
-		public static void Fetch(string tag) { Debug.Log("HZIncentivizedAd.Fetch(" + tag + "): no ad to fetch."); }
-		public static bool IsAvailable(string tag) { return false; }
-		public static void Show(string tag) { Debug.Log("HZIncentivizedAd.Show(" + tag + "): no ad to show."); }
+		static readonly HashSet<string> s_fetched = new HashSet<string>();
+		public static void Fetch(string tag) { s_fetched.Add(tag); }
+		public static bool IsAvailable(string tag) { return s_fetched.Contains(tag); }
+		public static void Show(string tag) { s_fetched.Remove(tag); }
 	}
 }

@@ -16,7 +16,6 @@ namespace GooglePlayGames
 		class Record
 		{
 			public bool SignedIn { get; set; }
-			public string LastShownUI { get; set; }
 			public Dictionary<string, int> Steps { get; set; } = new Dictionary<string, int>();
 			public List<string> Unlocked { get; set; } = new List<string>();
 			public Dictionary<string, List<long>> Scores { get; set; } = new Dictionary<string, List<long>>();
@@ -85,17 +84,13 @@ namespace GooglePlayGames
 			callback?.Invoke(ok);
 		}
 
-		public void ShowAchievementsUI() { Change(r => r.LastShownUI = "achievements"); }
+		public void ShowAchievementsUI() { }
 
-		public void ShowLeaderboardUI() { Change(r => r.LastShownUI = "leaderboards"); }
+		public void ShowLeaderboardUI() { }
 
-		public void ShowLeaderboardUI(string leaderboardId, LeaderboardTimeSpan span)
-		{
-			Change(r => r.LastShownUI = "leaderboard " + leaderboardId + " " + span);
-		}
+		public void ShowLeaderboardUI(string leaderboardId, LeaderboardTimeSpan span) { }
 
 		#region Read-back of what is kept locally
-		public string LastShownUI { get { return Load().LastShownUI; } }
 
 		public bool IsUnlocked(string achievementID) { return Load().Unlocked.Contains(achievementID); }
 

@@ -1,4 +1,4 @@
-// Stand-in for Prime31 Etcetera (Android): notifications and the progress dialog are recorded, not shown.
+// Stand-in for Prime31 Etcetera (Android): notifications are recorded, not shown; the progress dialog shows nothing.
 using System.Collections.Generic;
 
 namespace Prime31
@@ -17,8 +17,6 @@ namespace Prime31
 
 		/// <summary>Scheduled notifications not yet cancelled.</summary>
 		public static readonly List<Notification> notifications = new List<Notification>();
-		public static bool isProgressDialogShowing { get; private set; }
-		public static string progressDialogMessage { get; private set; }
 
 		public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
 		{
@@ -32,15 +30,8 @@ namespace Prime31
 			notifications.RemoveAll(n => n.id == notificationId);
 		}
 
-		public static void showProgressDialog(string title, string message)
-		{
-			isProgressDialogShowing = true;
-			progressDialogMessage = message;
-		}
+		public static void showProgressDialog(string title, string message) { }
 
-		public static void hideProgressDialog()
-		{
-			isProgressDialogShowing = false;
-		}
+		public static void hideProgressDialog() { }
 	}
 }

@@ -21,20 +21,17 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 		readonly HashSet<string> _triggers = new HashSet<string>();
 		public float speed = 1f;
-		/// <summary>The trigger most recently set (stand-in record for the host and tests).</summary>
-		public string lastTrigger { get; private set; }
-		/// <summary>The state most recently passed to Play.</summary>
-		public string currentState { get; private set; }
+		string _state;
 		public void SetInteger(string name, int value) => _ints[name] = value;
 		public int GetInteger(string name) => _ints.TryGetValue(name, out var v) ? v : 0;
 		public void SetFloat(string name, float value) => _floats[name] = value;
 		public float GetFloat(string name) => _floats.TryGetValue(name, out var v) ? v : 0;
 		public void SetBool(string name, bool value) => _bools[name] = value;
 		public bool GetBool(string name) => _bools.TryGetValue(name, out var v) ? v : _triggers.Contains(name);
-		public void SetTrigger(string name) { _triggers.Add(name); lastTrigger = name; }
+		public void SetTrigger(string name) => _triggers.Add(name);
 		public void ResetTrigger(string name) => _triggers.Remove(name);
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0) => currentState = stateName;
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { _name = currentState, length = 1 };
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0) => _state = stateName;
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { _name = _state, length = 1 };
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject

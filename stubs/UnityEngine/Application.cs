@@ -47,13 +47,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name) => Simulation.LoadLevel(name);
 		public static void LoadLevel(int index) => Simulation.LoadLevel(Simulation.Scenes.Keys.ElementAt(index));
 
-		/// <summary>The last URL passed to OpenURL (stand-in only).</summary>
-		public static string LastOpenedUrl { get; private set; }
-		public static void OpenURL(string url)
-		{
-			LastOpenedUrl = url;
-			Debug.Log("Application.OpenURL: " + url);
-		}
+		public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
 
 		public static void Quit()
 		{

@@ -24,16 +24,12 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		/// <summary>How many times Vibrate was called (stand-in record).</summary>
-		public static int VibrateCount;
-		/// <summary>Whether the activity indicator is showing (stand-in record).</summary>
-		public static bool ActivityIndicatorShown;
 		static AndroidActivityIndicatorStyle _style = AndroidActivityIndicatorStyle.DontShow;
-		public static void Vibrate() => VibrateCount++;
+		public static void Vibrate() { }
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) => _style = style;
 		public static int GetActivityIndicatorStyle() => (int)_style;
-		public static void StartActivityIndicator() => ActivityIndicatorShown = true;
-		public static void StopActivityIndicator() => ActivityIndicatorShown = false;
+		public static void StartActivityIndicator() { }
+		public static void StopActivityIndicator() { }
 	}
 
 	public static class QualitySettings

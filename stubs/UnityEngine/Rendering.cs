@@ -109,13 +109,11 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
 		public bool isStopped => !isPlaying && !isPaused;
-		/// <summary>Particles emitted since the last Clear (nothing is simulated).</summary>
-		public int particleCount { get; private set; }
 		public void Play(bool withChildren = true) { isPlaying = true; isPaused = false; }
 		public void Pause(bool withChildren = true) { if (isPlaying) { isPlaying = false; isPaused = true; } }
 		public void Stop(bool withChildren = true) { isPlaying = false; isPaused = false; }
-		public void Clear(bool withChildren = true) => particleCount = 0;
-		public void Emit(int count) => particleCount += count;
+		public void Clear(bool withChildren = true) { }
+		public void Emit(int count) { }
 	}
 
 	public class Texture : Object

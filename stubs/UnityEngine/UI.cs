@@ -44,11 +44,9 @@ namespace UnityEngine.UI
 		[SerializeField] protected Color m_Color = Color.white;
 		public bool raycastTarget = true;
 		public virtual Color color { get => m_Color; set => m_Color = value; }
-		/// <summary>The alpha last asked of CrossFadeAlpha (applied at once; stand-in record).</summary>
-		public float crossFadeAlpha { get; private set; } = 1f;
 		public RectTransform rectTransform => transform as RectTransform ?? GetComponent<RectTransform>();
 		public Rect GetPixelAdjustedRect() => rectTransform != null ? rectTransform.rect : default;
-		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => crossFadeAlpha = alpha;
+		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
 	}
 
 	public class MaskableGraphic : Graphic
