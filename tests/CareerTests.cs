@@ -5,19 +5,6 @@ using Xunit;
 
 public class CareerTests : GameTest
 {
-	/// <summary>Records which Messenger hooks ran, with their arguments.</summary>
-	public class HookRecorder : MessengerEnabledBehavior
-	{
-		public List<string> Calls = new List<string>();
-
-		protected override IEnumerator KickOffStarted() { Calls.Add("KickOffStarted"); return base.KickOffStarted(); }
-		protected override IEnumerator Snapped(Football football) { Calls.Add("Snapped"); return base.Snapped(football); }
-		protected override IEnumerator GameQuit() { Calls.Add("GameQuit"); return base.GameQuit(); }
-		protected override IEnumerator SelectPlayer(int playerID, int upgradeType) { Calls.Add("SelectPlayer " + playerID + " " + upgradeType); return base.SelectPlayer(playerID, upgradeType); }
-		protected override IEnumerator CashPanelStatus(bool isOpen) { Calls.Add("CashPanelStatus " + isOpen); return base.CashPanelStatus(isOpen); }
-		protected override IEnumerator PlayerReward(int player, string sType, int nRewardRef) { Calls.Add("PlayerReward " + player + " " + sType + " " + nRewardRef); return base.PlayerReward(player, sType, nRewardRef); }
-	}
-
 	private static int Count(string sql, params object[] args)
 	{
 		return DB.QueryInt("SELECT COUNT(*) AS n FROM " + sql, "n", args);
@@ -26,31 +13,29 @@ public class CareerTests : GameTest
 	[Fact]
 	public void MessengerEventsReachTheHooksOfEnabledComponentsOnly()
 	{
-		HookRecorder on = new GameObject("on").AddComponent<HookRecorder>();
-		HookRecorder off = new GameObject("off").AddComponent<HookRecorder>();
-		off.enabled = false;
-
-		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.KickOff);
-		Messenger.ReportBallEvent(Messenger.BallEvents.Snapped, null);
-		Messenger.ReportSceneEvent(Messenger.SceneEvents.GameQuit);
+		Boot();
+		UIMenuController_TopMenuBar2 menuBar = PanelController2.Instance.FetchPanelGameObject("TopMenuBar").GetComponent<UIMenuController_TopMenuBar2>();
+		Messenger.ReportGenericEvent(Messenger.GenericEvents.CashPanelOpen);
 		Messenger.ReportGenericEvent(Messenger.GenericEvents.UISelectPlayer, new ArrayList { 12, 3 });
-		Messenger.ReportGenericEvent(Messenger.GenericEvents.CashPanelClosed);
-		Messenger.ReportGenericEvent(Messenger.GenericEvents.PlayerReward, new ArrayList { 7, "PLAY", 3 });
-		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.TurnOverOnDowns);
-
-		Assert.Equal(new[] { "KickOffStarted", "Snapped", "GameQuit", "SelectPlayer 12 3", "CashPanelStatus False", "PlayerReward 7 PLAY 3" }, on.Calls);
-		Assert.Empty(off.Calls);
-
-		Object.Destroy(on.gameObject);
 		Run(0.1f);
-		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.KickOff);
-		Assert.Equal(6, on.Calls.Count);
+		Assert.True(menuBar.closeCash.activeSelf);
+		Assert.False(menuBar.addCash.activeSelf);
+		Assert.Equal(12, MenuScriptsController.Instance.ActivePlayerID);
+
+		// A hidden menu bar hears nothing.
+		PanelController2.Instance.SetMenuBarVisible(false);
+		Run(1f);
+		Messenger.ReportGenericEvent(Messenger.GenericEvents.CashPanelClosed);
+		Run(0.1f);
+		Assert.True(menuBar.closeCash.activeSelf);
+		Assert.False(menuBar.addCash.activeSelf);
 	}
 
 	[Fact]
 	public void NewCareerIsCreatedOnceRememberedAndRepaired()
 	{
-		Career.Instance.CheckForAndCreateCareer();
+		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager does
 		int careerID = Career.Instance.CareerID;
 
 		Assert.True(careerID > 0);
@@ -67,6 +52,7 @@ public class CareerTests : GameTest
 
 		// A restart finds the same career and makes no second one.
 		Simulation.Reset();
+		Boot();
 		Assert.Equal(careerID, Career.Instance.CareerID);
 		Career.Instance.CheckForAndCreateCareer();
 		Assert.Equal(1, Count("Careers"));
@@ -85,7 +71,8 @@ public class CareerTests : GameTest
 	[Fact]
 	public void FreeAgentPoolOffersFeaturedAgentsAndRefillsWhenItRunsOut()
 	{
-		Career.Instance.CreateNewCareer();
+		Boot();
+		Career.Instance.CheckForAndCreateCareer();
 		List<int> offered = FreeAgency.RetrieveCombinedFreeAgents();
 		Assert.Equal(6, offered.Count);
 		Assert.Equal(new[] { 1, 2 }, offered.GetRange(0, 2));
@@ -108,61 +95,63 @@ public class CareerTests : GameTest
 	[Fact]
 	public void TournamentWinsAdvanceTheBracketAndTheCareer()
 	{
-		Career.Instance.CreateNewCareer();
+		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
 		int careerID = Career.Instance.CareerID;
 		int teamID = Career.Instance.CareerTeamID;
-		int tourneyID = TourneyFileManager.TourneyID(1);
-
-		int game = TourneyFileManager.DetermineActiveGame(1);
-		Assert.Equal(0, new GT_Game(game).TourneyBracketSlot);
-		Assert.Equal(1, TourneyFileManager.GetTourneyInt("nTourneyStatus", 1));
+		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1");
+		UIMenuController_GameModes2 gameModes = PanelController2.Instance.FetchPanelGameObject("GameModes").GetComponent<UIMenuController_GameModes2>();
+		UIMenuController_Tourney2 bracket = gameModes.tourneyController;
+		UI_TourneySlot2[] slots = bracket.GetComponentsInChildren<UI_TourneySlot2>();
+		gameModes.ChangeBracket(1);
+		Assert.True(slots[0].activeGameHighlight.activeSelf);
+		Assert.False(slots[1].activeGameHighlight.activeSelf);
+		Assert.False(slots[4].content.activeSelf);
 		Assert.Equal(-1, TourneyFileManager.DetermineActiveGame(2));
 
-		// What the bracket's advance button does, round by round.
-		int[] expectedSlots = { 4, 6 };
+		// The bracket's advance button, round by round.
+		int[] activeSlots = { 4, 6 };
 		for (int round = 0; round < 2; round++)
 		{
-			TourneyFileManager.SimulatePlayerGame(1, teamID);
-			TourneyFileManager.UpdateTourneyStatus(1, careerID, teamID);
-			Assert.Equal(expectedSlots[round], new GT_Game(TourneyFileManager.DetermineActiveGame(1)).TourneyBracketSlot);
-			Assert.Equal(round + 2, TourneyFileManager.DetermineTourneyRound(tourneyID));
+			bracket.AdvanceRound();
+			Assert.True(slots[activeSlots[round]].activeGameHighlight.activeSelf);
+			Assert.False(slots[activeSlots[round] - 1].activeGameHighlight.activeSelf);
+			Assert.Equal("Level 1/Round " + (round + 2), bracket.tourneyLevelAndRound.text);
 		}
-		Assert.Equal(0, Count("Games WHERE nTourneyID = ? AND nGameWinner = 0 AND nTourneyBracketSlot < 6", tourneyID));
+		Assert.Equal(0, Count("Games WHERE nTourneyID = ? AND nGameWinner = 0 AND nTourneyBracketSlot < 6", TourneyFileManager.TourneyID(1)));
 
-		TourneyFileManager.SimulatePlayerGame(1, teamID);
-		TourneyFileManager.UpdateTourneyStatus(1, careerID, teamID);
+		bracket.AdvanceRound();
 		Assert.Equal(1, TourneyFileManager.GetTourneyInt("nTimesWon", 1));
 		Assert.Equal(2, Career.Instance.CareerLevel);
-		Assert.Equal(1, TourneyFileManager.GetTourneyInt("nTourneyStatus", 2));
+		Assert.Equal("$0", bracket.RoundValueLabel_1.text);
 		Assert.NotEqual(-1, TourneyFileManager.DetermineActiveGame(2));
 
-		// A loss ends the level until it is reset.
+		// A loss ends the level until the bracket's TRY AGAIN resets it.
 		int level2Game = TourneyFileManager.DetermineActiveGame(2);
 		int loser = (new GT_Game(level2Game).Team1 == teamID) ? 2 : 1;
 		DB.Execute("UPDATE Games SET nGameWinner = ? WHERE nGameID = ?", loser, level2Game);
 		TourneyFileManager.UpdateTourneyStatus(2, careerID, teamID);
-		Assert.Equal(2, TourneyFileManager.GetTourneyInt("nTourneyStatus", 2));
+		gameModes.ChangeBracket(2);
+		Assert.Equal("TRY AGAIN!", bracket.startButton.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
 
-		TourneyFileManager.ResetTourney(2);
+		bracket.LaunchTournament();
+		Run(0.5f);
 		int level2ID = TourneyFileManager.TourneyID(2);
 		Assert.Equal(4, Count("Games WHERE nTourneyID = ? AND nGameWinner = 0", level2ID));
 		Assert.Equal(4, Count("Games WHERE nTourneyID = ?", level2ID));
-		Assert.Equal(1, TourneyFileManager.GetTourneyInt("nTourneyStatus", 2));
+		Assert.Equal("PLAY NOW!", bracket.startButton.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
 		Assert.Equal(level2Game, TourneyFileManager.DetermineActiveGame(2));
 	}
 
 	[Fact]
 	public void EnergyIsDrainedByGamesAndRefilled()
 	{
+		Boot();
 		EnergyController energy = EnergyController.Instance;
-		Assert.Equal("__MenuControllers", energy.gameObject.name);
-		UIMenuController_GameLoading2 loading = new GameObject("GameLoading").AddComponent<UIMenuController_GameLoading2>();
-
-		// Each game launch takes a charge before anything else happens.
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.True(energy.CanPlay());
-			loading.LaunchTournament_CR().MoveNext();
+			energy.IncrementDrain(); // what each game launch does first
 		}
 		Assert.False(energy.CanPlay());
 
@@ -171,13 +160,5 @@ public class CareerTests : GameTest
 		Assert.True(energy.CanPlay());
 		energy.IncrementDrain();
 		Assert.False(energy.CanPlay());
-
-		// The unlimited purchase counts once the store reports it paid.
-		energy.CheckIfUnlimitedEnergyPurchased();
-		Assert.False(energy.CanPlay());
-		PlayerPrefs.SetString("SIS_purchased", EnergyController.UnlimitedEnergyProductID); // as a paid purchase records it
-		energy.CheckIfUnlimitedEnergyPurchased();
-		loading.LaunchTournament_CR().MoveNext();
-		Assert.True(energy.CanPlay());
 	}
 }

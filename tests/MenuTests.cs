@@ -353,119 +353,48 @@ public class MenuTests : GameTest
 		Assert.DoesNotContain(agentID, freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Select(slot => slot.playerID));
 	}
 
-	static UI_UniformThumbnail Thumbnail(Transform grid)
+	/// <summary>The scene's panel controller of the named screen.</summary>
+	static T Controller<T>(string panelName) where T : Component
 	{
-		UI_UniformThumbnail thumbnail = Add<UI_UniformThumbnail>("Thumb", grid);
-		thumbnail.thumbnailImage = thumbnail.gameObject.AddComponent<Image>();
-		return thumbnail;
+		return PanelController2.Instance.FetchPanelGameObject(panelName).GetComponent<T>();
 	}
 
 	[Fact]
-	public void J10_EquipSavesTheTeamUniformAndALockedPackCannotBeEquipped()
+	public void J10_EquipSavesTheTeamUniformAndABoughtPackUnlocksItsUniforms()
 	{
-		RendererPool();
-		Career career = NewCareer();
-		UIMenuController_Uniforms uniforms = Screen<UIMenuController_Uniforms>("Uniforms", u =>
-		{
-			PlayerRenderer(u.gameObject);
-			u.thumbGrid = UI("Thumbs", u.transform).transform;
-			for (int i = 0; i < 8; i++)
-			{
-				Thumbnail(u.thumbGrid);
-			}
-			u.unlockIcon = UI("UnlockIcon", u.transform);
-			u.unlockButton = UI("Unlock", u.transform);
-			u.equipButton = UI("Equip", u.transform);
-			u.moreUniformsIndicator = UI("More", u.transform);
-			u.previewLockGroup = UI("PreviewLock", u.transform).transform;
-			u.previewText = Label(u.transform);
-			u.previewLockIcon = UI("PreviewLockIcon", u.transform).transform;
-			u.packUnlockedMessage = UI("PackUnlocked", u.transform).transform;
-			u.unlockAllPrice = Label(u.transform);
-			u.IAPRoot = UI("IAP", u.transform).transform;
-			u.packName = Label(u.transform);
-			u.packPrice = Label(u.transform);
-			u.unlockAllButton = UI("UnlockAll", u.transform);
-		});
-		PanelController2.Instance.ShowPanel("Uniforms");
-		Run(1f);
+		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
+		Do("send Panel-MainMenu HideAndShowRight Uniforms", "wait 1");
+		UIMenuController_Uniforms uniforms = Controller<UIMenuController_Uniforms>("Uniforms");
 		Assert.Equal("CURRENT UNIFORM", uniforms.previewText.text);
 
 		uniforms.thumbGrid.GetChild(2).GetComponent<UI_UniformThumbnail>().ThumbnailPressed();
 		Assert.True(uniforms.equipButton.activeSelf);
 		uniforms.EquipUniform();
-		Assert.Equal(3, new GT_Team(career.CareerTeamID).Uniform);
+		Assert.Equal(3, new GT_Team(Career.Instance.CareerTeamID).Uniform);
 
 		uniforms.NextPack();
 		Assert.Equal("UNIFORM PACK #1", uniforms.packName.text);
 		uniforms.thumbGrid.GetChild(0).GetComponent<UI_UniformThumbnail>().ThumbnailPressed();
 		Assert.False(uniforms.equipButton.activeSelf);
 		Assert.Equal("LOCKED", uniforms.previewText.text);
-		Assert.Equal(3, new GT_Team(career.CareerTeamID).Uniform);
-	}
 
-	static Helmet2 Helmet(Transform parent)
-	{
-		Helmet2 helmet = Add<Helmet2>("Helmet", parent);
-		helmet.helmetBase = Add<Image>("Base", helmet.transform);
-		helmet.helmetTrim = Add<Image>("Trim", helmet.transform);
-		return helmet;
-	}
-
-	static void TourneySlot(Transform bracket)
-	{
-		UI_TourneySlot2 slot = Add<UI_TourneySlot2>("Game", bracket);
-		slot.content = UI("Content", slot.transform);
-		slot.activeGameHighlight = UI("Active", slot.transform);
-		slot.topName = Label(slot.content.transform);
-		slot.bottomName = Label(slot.content.transform);
-		slot.topScore = Label(slot.content.transform);
-		slot.bottomScore = Label(slot.content.transform);
-		slot.topHelmet = Helmet(slot.content.transform);
-		slot.bottomHelmet = Helmet(slot.content.transform);
-		slot.topWinner = UI("TopWinner", slot.content.transform);
-		slot.bottomWinner = UI("BottomWinner", slot.content.transform);
+		PlayerPrefs.SetString("SIS_purchased", "gt2_uniform_pack_1"); // as a paid purchase records it
+		GameObject.Find("IAPManager").GetComponent<SIS.IAPListener>().HandleSuccessfulPurchase("gt2_uniform_pack_1");
+		Assert.True(uniforms.equipButton.activeSelf);
+		Assert.True(uniforms.packUnlockedMessage.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void J11_BracketShowsTheLevelsGamesAndLaunchesTheNextOneBehindTheEnergyGate()
 	{
-		Panel("GameLoading");
-		Panel("Recharge", true);
-		Career career = NewCareer();
-		UIMenuController_GameModes2 gameModes = Screen<UIMenuController_GameModes2>("GameModes", g =>
-		{
-			g.mapController = Add<UIMenuController_LevelMap>("Map", g.transform);
-			g.mapController.mapContent = UI("Levels", g.mapController.transform).GetComponent<RectTransform>();
-			g.roundLevelLabel = Label(g.transform);
-			g.advanceLevelLabel = Label(g.transform);
-			g.toggleTestElementsButton = Button(g.transform, "TestElements");
-			g.debugAdvanceButton = UI("Advance", g.transform);
-			g.debugResetButton = UI("Reset", g.transform);
-			g.debugLevelAdvanceButton = UI("LevelAdvance", g.transform);
-			UIMenuController_Tourney2 t = Add<UIMenuController_Tourney2>("Bracket", g.transform);
-			for (int i = 0; i < 7; i++)
-			{
-				TourneySlot(t.transform);
-			}
-			t.RoundValueLabel_1 = Label(t.transform);
-			t.RoundValueLabel_2 = Label(t.transform);
-			t.RoundValueLabel_3 = Label(t.transform);
-			t.tourneyLevelLabel = Label(t.transform);
-			t.tourneyLevelAndRound = Label(t.transform);
-			t.tourneyGameValue = Label(t.transform);
-			t.startButton = Button(t.transform, "Start");
-			t.roundHighlight1 = UI("Round1", t.transform);
-			t.roundHighlight2 = UI("Round2", t.transform);
-			t.roundHighlight3 = UI("Round3", t.transform);
-			t.debugAdvanceButton = UI("Advance", t.transform);
-			t.debugResetButton = UI("Reset", t.transform);
-			t.GameModesController = g.gameObject;
-			g.tourneyController = t;
-		});
-		PanelController2.Instance.ShowPanel("GameModes");
-		Run(1f);
+		Boot();
+		Career career = Career.Instance;
+		career.CheckForAndCreateCareer(); // as opening the team manager first does
+		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1");
+		UIMenuController_GameModes2 gameModes = Controller<UIMenuController_GameModes2>("GameModes");
 		Assert.Equal(1, gameModes.mapController.CurrentMapLevel);
+		Assert.Equal("Career Progress - Level 1 of 16", gameModes.roundLevelLabel.text);
 
 		gameModes.ChangeBracket(1);
 		UIMenuController_Tourney2 tourney = gameModes.tourneyController;
@@ -474,7 +403,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new GT_Team(first.Team1).TeamName.ToUpper(), slots[0].topName.text);
 		Assert.Equal(new GT_Team(first.Team2).TeamName.ToUpper(), slots[0].bottomName.text);
 		Assert.Equal("LEVEL 1/ROUND 1", tourney.tourneyLevelAndRound.text.ToUpper());
-		Assert.True(tourney.startButton.gameObject.activeSelf);
+		Assert.Equal("PLAY NOW!", tourney.startButton.GetComponentInChildren<TextMeshProUGUI>().text);
 
 		while (EnergyController.Instance.CanPlay())
 		{
@@ -487,10 +416,12 @@ public class MenuTests : GameTest
 
 		EnergyController.Instance.FillEnergyMax();
 		tourney.LaunchTournament();
-		Run(1f);
+		Run(0.5f);
 		Assert.True(Shown("GameLoading"));
 		Assert.False(Shown("GameModes"));
+		Assert.Equal(new GT_Team(first.Team1).TeamName.ToUpper(), Controller<UIMenuController_GameLoading2>("GameLoading").teamOneLabel.text);
 		Assert.Equal(1, DB.QueryInt("SELECT COUNT(*) AS n FROM Games WHERE nGameStatus = 1 AND nCareerID = ?", "n", career.CareerID));
+		Assert.Equal(4, DB.QueryInt("SELECT nCharges AS n FROM Energy", "n"));
 	}
 
 	[Fact]
@@ -517,47 +448,20 @@ public class MenuTests : GameTest
 		Assert.False(Shown("Characters"));
 	}
 
-	static Transform SettingsSlot(Transform parent, string name, params Type[] controls)
-	{
-		Transform slot = UI(name, parent).transform;
-		Label(slot);
-		foreach (Type control in controls)
-		{
-			UI(control.Name, slot).AddComponent(control);
-		}
-		return slot;
-	}
-
 	[Fact]
 	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOnce()
 	{
-		ConfirmDialogue();
-		Panel("Blocker", true);
-		Career career = NewCareer();
-		UIMenuController_Settings2 settings = Screen<UIMenuController_Settings2>("Settings", s =>
-		{
-			Transform t = s.transform;
-			s.vibrateSlot = SettingsSlot(t, "Vibrate", typeof(Toggle));
-			s.shadowsSlot = SettingsSlot(t, "Shadows", typeof(Toggle));
-			s.recordReplaysSlot = SettingsSlot(t, "Replays", typeof(Toggle));
-			s.replayFaceCamSlot = SettingsSlot(t, "FaceCam", typeof(Toggle));
-			s.musicSlot = SettingsSlot(t, "Music", typeof(Slider));
-			s.soundFXSlot = SettingsSlot(t, "SoundFX", typeof(Slider));
-			s.qualitySlot = SettingsSlot(t, "Quality", typeof(Slider));
-			s.resetAchievementsSlot = SettingsSlot(t, "ResetAchievements", typeof(Button));
-			s.bracketResetSlot = SettingsSlot(t, "BracketReset", typeof(Button));
-			s.qualitySlot.GetComponentInChildren<Slider>(true).maxValue = 3f;
-			s.versionDisplayTMP = Label(t);
-			s.qualityLevelTMP = Label(t);
-		});
-		PanelController2.Instance.ShowPanel("Settings");
-		Run(0.5f);
+		Boot();
+		Career career = Career.Instance;
+		career.CheckForAndCreateCareer(); // as opening the team manager first does
+		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1");
+		UIMenuController_Settings2 settings = Controller<UIMenuController_Settings2>("Settings");
 		settings.VibrateToggle(false);
 		settings.QualitySettingsChanged(2f);
-		PanelController2.Instance.HidePanel("Settings", false);
-		PanelController2.Instance.ShowPanel("Settings", false);
+		Do("send Panel-Settings HideAndShowLeft MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight Settings", "wait 1");
 		Assert.False(settings.vibrateSlot.GetComponentInChildren<Toggle>().isOn);
 		Assert.Equal(2f, settings.qualitySlot.GetComponentInChildren<Slider>().value);
+		Assert.Equal("(Simple)", settings.qualityLevelTMP.text);
 		Assert.Equal(1, RCPrefs.GetEncryptedInt("DisableVibrate"));
 
 		int tourneyID = TourneyFileManager.TourneyID(1);

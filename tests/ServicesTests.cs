@@ -38,10 +38,8 @@ public class ServicesTests : GameTest, System.IDisposable
 	[Fact]
 	public void J17_StoreAnswersUnpaidAndFulfilsPurchasesMarkedPaid()
 	{
-		GameObject store = new GameObject("IAPManager");
-		IAPListener listener = store.AddComponent<IAPListener>();
-		store.AddComponent<SISDBEncryptChanger>();
-		Run(0.1f);
+		Boot();
+		IAPListener listener = GameObject.Find("IAPManager").GetComponent<IAPListener>();
 		int cash = AccountController.Instance.Cash;
 
 		InAppPurchaseController.PurchaseProduct("gt2_pro_cash");
@@ -69,8 +67,9 @@ public class ServicesTests : GameTest, System.IDisposable
 	[Fact]
 	public void J18_SmsInviteRewardIsPaidOncePerNumber()
 	{
-		Career.Instance.CheckForAndCreateCareer();
-		SMSController sms = new GameObject("SMS").AddComponent<SMSController>();
+		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager does
+		SMSController sms = GameObject.Find("SMSController").GetComponent<SMSController>();
 		int cash = AccountController.Instance.Cash;
 		int reward = SMSController.SMSRewardAmount();
 		Assert.True(reward > 0);
@@ -95,6 +94,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	[Fact]
 	public void J21_ScheduledNotificationIdsAreKeptInPrefsAndCancelledAfterARestart()
 	{
+		Boot();
 		GT_NotificationsWrapper.ScheduleLocalNotification(3600, "Your energy is full", "Play");
 		NotificationsController.TestNotifications();
 		string[] ids = PlayerPrefs.GetString("PendingNotificationIDs").Split(',');
@@ -102,6 +102,7 @@ public class ServicesTests : GameTest, System.IDisposable
 		Assert.All(ids, id => Assert.Contains(EtceteraAndroid.notifications, n => n.id.ToString() == id));
 
 		Simulation.Reset();
+		Boot();
 		GT_NotificationsWrapper.CancelAllLocalNotifications();
 
 		Assert.Equal("", PlayerPrefs.GetString("PendingNotificationIDs"));
@@ -142,7 +143,7 @@ public class ServicesTests : GameTest, System.IDisposable
 			PlayerPrefs.SetString("HouseAdsServerDirectory", directory);
 			PlayerPrefs.SetInt(GT_HouseAdsDownloader.HouseAdCountPref, 2);
 			PlayerPrefs.SetInt(GT_HouseAdsDownloader.RemoteAdVersionPref, 3);
-			new GameObject("HouseAds").AddComponent<GT_HouseAdsDownloader>();
+			Boot();
 
 			Stopwatch clock = Stopwatch.StartNew();
 			while (PlayerPrefs.GetInt(GT_HouseAdsDownloader.CurrentAdVersionPref) != 3 && clock.Elapsed.TotalSeconds < 10)
