@@ -10,22 +10,11 @@ public class MiniGameTests : GameTest
 {
 	#region Helpers
 	/// <summary>
-	/// The scene objects the engine scene would hold (camera, ground, audio), then MiniGame1 through the
-	/// mode controller, at the given level (counted from 1).
+	/// Starts the host's scene in MiniGame1 at the given level (counted from 1).
 	/// </summary>
 	static SceneScript_MiniGame1 Launch(int level)
 	{
-		GameObject audio = new GameObject("AudioController"); audio.AddComponent<AudioController>(); audio.AddComponent<FP_ManageListeners>();
-		GameObject ground = new GameObject("Ground");
-		ground.tag = "GroundPlane";
-		BoxCollider groundBox = ground.AddComponent<BoxCollider>();
-		groundBox.size = new Vector3(200f, 1f, 200f);
-		groundBox.center = new Vector3(0f, -0.5f, 0f);
-		GameObject camera = new GameObject("GamePlayCamera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-
-		GT_GameModeController.Instance.ChangeMode(GT_GameModeController.GameModes.MiniGame1);
+		Program.Boot("GT_Loader", GT_GameModeController.GameModes.MiniGame1);
 		SceneScript_MiniGame1 scene = null;
 		RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<SceneScript_MiniGame1>()) != null, 2f);
 		scene.MiniGameLevel = level;
@@ -49,16 +38,14 @@ public class MiniGameTests : GameTest
 	static void Pass(float x, float z)
 	{
 		RunUntil(() => InputController.Instance.CurrentState == InputController.ControlStates.PreSnap, 10f);
-		Vector2 qb = new Vector2(Screen.width * 0.5f, Screen.height * 0.25f);
-		Input.Tap(qb);
+		Do("tap 960 270");
 		RunUntil(() => InputController.Instance.CurrentState == InputController.ControlStates.Pass, 2f);
-		Input.Swipe(qb, qb + new Vector2(x, z + 3.5f) * (Screen.height / 60f), 0.2f);
-		Simulation.Run(0.3f);
+		Do("swipe 960 270 " + Mathf.RoundToInt(960 + x * 18) + " " + Mathf.RoundToInt(270 + (z + 3.5f) * 18));
 	}
 	#endregion
 
 	[Fact]
-	public void WavesLevelScoresSpawnsTheNextWaveAndEndsWhenTheBallsRunOut()
+	public void J27_WavesLevelScoresSpawnsTheNextWaveAndEndsWhenTheBallsRunOut()
 	{
 		SceneScript_MiniGame1 scene = Launch(1);
 		Assert.Equal(LevelSettings_Base.GameTypes.Waves, LevelController_Base.Instance.CurrentLevel.gameType);
@@ -113,16 +100,14 @@ public class MiniGameTests : GameTest
 	public void ClusterAndBlastBallsReportTheirHits()
 	{
 		Launch(1);
-		MiniGame_BoostButtonsUI boost = UnityEngine.Object.FindObjectOfType<MiniGame_BoostButtonsUI>();
-
 		Pass(0f, 12f);
-		boost.EngageBlastBall();
+		Do("send BoostButtons EngageBlastBall");
 		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 1, 4f);
 		Assert.Equal(150, ScoreKeeper_Base.Instance.CurrentScore);
 
 		RunUntil(() => LiveTargets() == 2, 5f);
 		Pass(4f, 23f);
-		boost.EngageClusterBall();
+		Do("send BoostButtons EngageClusterBall");
 		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 2, 4f);
 		Assert.Equal(350, ScoreKeeper_Base.Instance.CurrentScore);
 		Assert.Equal(1, LiveTargets());
