@@ -66,7 +66,7 @@ public static class Program
 			case "send":
 				GameObject target = GameObject.Find(w[1]);
 				if (target == null) Console.WriteLine("no object " + w[1]);
-				else if (w.Length > 3) target.SendMessage(w[2], w[3]);
+				else if (w.Length > 3) target.SendMessage(w[2], int.TryParse(w[3], out int number) ? number : w[3]);
 				else target.SendMessage(w[2]);
 				Simulation.Frame();
 				break;

@@ -143,7 +143,7 @@ public class GameplayController_Base : MessengerEnabledBehavior
 	IEnumerator RunPlaySelection()
 	{
 		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.PlaySelection);
-		if (GT_GameModeController.Instance.CurrentGameMode == GT_GameModeController.GameModes.StandardGame)
+		if (GT_GameModeController.Instance.CurrentGameMode != GT_GameModeController.GameModes.MiniGame1)
 			PanelController2.Instance.ShowPanel("Playbook", false);
 		yield return StartCoroutine(WaitWhile(GameplayStates.PlaySelection));
 	}

@@ -48,22 +48,27 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Picks a play as the play screen does (X wide left on a go route, Y in the slot on a flat, Z wide right on a
-	/// curl) and snaps it with a tap; returns where the tap was.
+	/// Boots the host's scene with a new career whose roster is full (a QB and three receivers) and launches its
+	/// first tournament game from the tournament screen; runs the loading screen and the intro to the first play
+	/// selection.
+	/// </summary>
+	protected static GT_Game StartStandardGame()
+	{
+		Boot();
+		Career.Instance.CreateNewCareer(1, false);
+		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1", "send Panel-GameModes ChangeBracket 1", "send Panel-GameModes/Bracket LaunchTournament");
+		RunUntil(() => GameplayController_Base.Instance != null && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 15f);
+		Run(0.5f);
+		return SceneScript_Base.Instance.ActiveGame;
+	}
+
+	/// <summary>
+	/// Picks the first short play in the in-game playbook (X on a flat, Y on an out, Z on a go route) and snaps it
+	/// with a tap; returns where the tap was.
 	/// </summary>
 	protected static Vector2 PickPlayAndSnap()
 	{
-		OffensivePlay play = new OffensivePlay();
-		play.XRoute = 9;
-		play.YRoute = 1;
-		play.ZRoute = 4;
-		play.XRouteStartPos = new Vector3(-12f, 0f, 0f);
-		play.YRouteStartPos = new Vector3(-5f, 0f, 1f);
-		play.ZRouteStartPos = new Vector3(12f, 0f, 0f);
-		play.QBStartPos = new Vector3(0f, 0f, 3f);
-		Team_Offense.Instance.SetPlay(play);
-		GameplayController_Base.Instance.PassSelected();
-		Run(0.5f);
+		Do("send Play1 PlayPressed", "wait 0.5");
 		Vector2 tap = new Vector2(Screen.width * 0.5f, Screen.height * 0.05f);
 		Input.Tap(tap);
 		return tap;

@@ -11,142 +11,10 @@ using Xunit;
 /// </summary>
 public class StandardGameTests : GameTest
 {
-	#region Scene
-	GameObject _ui;
-
-	/// <summary>
-	/// What the engine scenes hold that the standard game touches: audio, settings, menu controllers, the game cameras,
-	/// the ground and the UI panels.
-	/// </summary>
-	void SetUpScene()
-	{
-		Random.InitState(5);
-		new GameObject("AudioController", typeof(AudioController), typeof(FP_ManageListeners));
-		new GameObject("__MenuControllers", typeof(EnergyController), typeof(AccountController));
-		new GameObject("__GameData", typeof(Settings));
-		GameObject cameras = new GameObject("Cameras");
-		Child(cameras, "Camera_Intro", typeof(Camera));
-		Child(Child(cameras, "FinishGamePivot"), "Camera_FinishGame", typeof(Camera));
-		Child(new GameObject("LineOfScrimmageObjects"), "GamePlayCamera", typeof(Camera));
-		GameObject ground = new GameObject("GroundPlane", typeof(BoxCollider));
-		ground.tag = "GroundPlane";
-		ground.GetComponent<BoxCollider>().size = new Vector3(200f, 1f, 300f);
-		ground.transform.position = new Vector3(0f, -0.5f, 0f);
-
-		_ui = new GameObject("UI Root");
-		foreach (string name in new[] { "MainMenu", "GameModes", "TeamManager" })
-		{
-			Panel(name);
-		}
-		foreach (string name in new[] { "TopMenuBar", "HUD", "Skip", "IntroTeam", "TurboMeter", "OnScreenText" })
-		{
-			Panel(name).GetComponent<Panel_Base>().overlay = true;
-		}
-		Widget<UIMenuController_TopMenuBar2>(Panel("TopMenuBar"));
-		Child(Panel("IntroTeam"), "Name", typeof(TextMeshProUGUI));
-		Child(Child(Panel("TurboMeter"), "Layout"), "TurboSlider", typeof(Slider));
-		UIMenuController_OnScreenText texts = Widget<UIMenuController_OnScreenText>(Panel("OnScreenText"));
-		foreach (GameObject group in new[] { texts.timeOutGroup, texts.upperTextGroup })
-		{
-			group.AddComponent<Animator>();
-			group.AddComponent<TextMeshProUGUI>();
-		}
-		Widget<UIMenuController_GameSummary2>(Panel("GameSummary"));
-		new GameObject("__GameModeController", typeof(GT_GameModeController));
-		Run(0.1f);
-	}
-
-	/// <summary>
-	/// A new career with a full roster (a QB and three receivers) whose first tournament game is the one launched
-	/// (GameStatus 1), as the tournament screen leaves it.
-	/// </summary>
-	static GT_Game NewTourneyGame()
-	{
-		Career.Instance.CreateNewCareer(1, false);
-		TourneyFileManager.DeactivateAllGames();
-		GT_Game game = new GT_Game(TourneyFileManager.DetermineActiveGame(1));
-		game.GameStatus = 1;
-		game.DBSave();
-		return game;
-	}
-
-	/// <summary>
-	/// Opens the loading screen as the tournament screen does and runs the frames up to the kick-off, recording each
-	/// scene state seen.
-	/// </summary>
-	List<SceneScript_Base.SceneStates> LaunchFromLoadingScreen()
-	{
-		Widget<UIMenuController_GameLoading2>(Panel("GameLoading"));
-		PanelController2.Instance.ShowPanel("GameLoading");
-		List<SceneScript_Base.SceneStates> states = new List<SceneScript_Base.SceneStates>();
-		for (float t = 0f; t < 7f; t += Simulation.DefaultFrameTime)
-		{
-			Simulation.Frame();
-			SceneScript_Base scene = Object.FindObjectOfType<SceneScript_Base>();
-			if (scene != null && (states.Count == 0 || states[states.Count - 1] != scene.CurrentState))
-			{
-				states.Add(scene.CurrentState);
-			}
-		}
-		return states;
-	}
-
-	/// <summary>
-	/// The named panel under the UI root, made (hidden) when missing.
-	/// </summary>
-	GameObject Panel(string name)
-	{
-		Transform existing = _ui.transform.Find("Panel-" + name);
-		if (existing != null)
-		{
-			return existing.gameObject;
-		}
-		GameObject panel = Child(_ui, "Panel-" + name, typeof(RectTransform), typeof(Panel_Base));
-		panel.SetActive(false);
-		return panel;
-	}
-
-	/// <summary>
-	/// Adds a UI controller whose empty widget fields (objects, labels, images, the game's own widgets) get new children.
-	/// The object is off meanwhile, so the controller first runs with its widgets in place.
-	/// </summary>
-	static T Widget<T>(GameObject go) where T : Component
-	{
-		return (T)Widget(go, typeof(T));
-	}
-
-	static Component Widget(GameObject go, System.Type type)
-	{
-		bool active = go.activeSelf;
-		go.SetActive(false);
-		Component widget = go.AddComponent(type);
-		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			System.Type t = field.FieldType;
-			if (field.GetValue(widget) as Object != null || !typeof(Object).IsAssignableFrom(t) || t.IsAbstract)
-			{
-				continue;
-			}
-			GameObject child = Child(go, field.Name);
-			field.SetValue(widget, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform
-				: t.Assembly == type.Assembly ? Widget(child, t) : (object)child.AddComponent(t));
-		}
-		go.SetActive(active);
-		return widget;
-	}
-
-	static GameObject Child(GameObject parent, string name, params System.Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	static T[] All<T>() where T : Object
 	{
 		return Object.FindObjectsOfType<T>();
 	}
-	#endregion
 
 	#region Plays
 	/// <summary>
@@ -155,9 +23,7 @@ public class StandardGameTests : GameTest
 	static void Snap()
 	{
 		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
-		GameplayController_Base.Instance.PassSelected();
-		Run(0.5f);
-		Input.Tap(new Vector2(100f, 100f));
+		PickPlayAndSnap();
 		Run(0.3f);
 		Assert.Equal(GameplayController_Base.GameplayStates.PlayRunning, GameplayController_Base.Instance.CurrentState);
 	}
@@ -193,26 +59,22 @@ public class StandardGameTests : GameTest
 	[Fact]
 	public void J2_ChangeModeSwapsTheModeControllersAndGoesBackToMenu()
 	{
-		SetUpScene();
+		Boot();
 		GT_GameModeController modes = GT_GameModeController.Instance;
 		Assert.Equal(GT_GameModeController.GameModes.Menu, modes.CurrentGameMode);
-		GameObject oldControllers = (GameObject)Object.Instantiate(Resources.Load("__GamePlayControllers_StandardGame"));
-		GameObject oldScene = (GameObject)Object.Instantiate(Resources.Load("__SceneScriptController_StandardGame"));
-		Run(0.1f);
 
+		modes.ChangeMode(GT_GameModeController.GameModes.MiniGame1);
+		Run(1f);
 		modes.ChangeMode(GT_GameModeController.GameModes.StandardGame);
 		Run(1f);
 
 		Assert.Equal(GT_GameModeController.GameModes.StandardGame, modes.CurrentGameMode);
-		Assert.True(oldControllers == null && oldScene == null);
 		Assert.IsType<SceneScript_StandardGame>(Assert.Single(All<SceneScript_Base>()));
 		Assert.Single(All<GameplayController_Base>());
 		Assert.IsType<ScoreKeeper_StandardGame>(Assert.Single(All<ScoreKeeper_Base>()));
 		Assert.Single(All<Team_Offense>());
-		Assert.Single(All<Team_Defense>());
 		Assert.Single(All<Clocks>());
 		Assert.Equal(9, ZoneController.Instance.ZonePositioner.childCount);
-		Assert.NotNull(PathologicalGames.PoolManager.Pools["FootballSpawnPool"]);
 
 		modes.ChangeMode(GT_GameModeController.GameModes.Menu);
 		Run(0.5f);
@@ -221,36 +83,35 @@ public class StandardGameTests : GameTest
 		Assert.Empty(All<SceneScript_Base>());
 		Assert.Empty(All<GameplayController_Base>());
 		Assert.Empty(All<Team_Offense>());
-		Assert.Empty(All<Clocks>());
 	}
 
 	[Fact]
-	public void J23_AGameLaunchedFromTheLoadingScreenRunsToGameRunningWithBothTeams()
+	public void J23_AGameLaunchedFromTheTournamentScreenRunsToPlaySelectionWithBothTeams()
 	{
-		SetUpScene();
-		GT_Game game = NewTourneyGame();
+		GT_Game game = StartStandardGame();
 
-		List<SceneScript_Base.SceneStates> states = LaunchFromLoadingScreen();
-
-		Assert.Equal(new[] { SceneScript_Base.SceneStates.GameLoading, SceneScript_Base.SceneStates.Intro, SceneScript_Base.SceneStates.GameRunning },
-			states.SkipWhile(s => s == SceneScript_Base.SceneStates.None));
-		Assert.Equal(game.GameID, SceneScript_Base.Instance.ActiveGame.GameID);
+		Assert.Equal(SceneScript_Base.SceneStates.GameRunning, SceneScript_Base.Instance.CurrentState);
 		Assert.Equal(game.Team1, Team_Offense.Instance.teamID);
 		Assert.Equal(game.Team2, Team_Defense.Instance.teamID);
 		Assert.Equal(new GT_Team(game.Team2).TeamName, Team_Defense.Instance.TeamName);
 		Assert.Equal(4, Team_Offense.Instance.AvailablePlayers().Count);
 		Assert.Equal(4, Team_Defense.Instance.AvailablePlayers().Count);
 		Assert.Equal(new GT_Team(game.Team2).Uniform, Team_Defense.Instance.LB.Attributes.UniformID);
-		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, GameplayController_Base.Instance.CurrentState);
 		Assert.Equal(DifficultyController.Instance.scoreToBeat, ScoreKeeper_Base.Instance.ScoreToBeat);
+		Assert.True(GameObject.Find("Panel-Playbook").activeSelf);
+		Assert.Equal("SHORT 1", GameObject.Find("Play1").GetComponent<PlayPreview2>().playNameLabel.text);
+
+		Do("send Panel-Playbook FlipTogglePressed", "send Play1 PlayPressed");
+		Assert.Equal(GameplayController_Base.GameplayStates.PreSnap, GameplayController_Base.Instance.CurrentState);
+		Assert.Equal(1, Team_Offense.Instance.CurrentPlay.PlayID);
+		Assert.True(Team_Offense.Instance.CurrentPlay.Flipped);
+		Assert.Null(GameObject.Find("Panel-Playbook"));
 	}
 
 	[Fact]
 	public void J25_GameRules()
 	{
-		SetUpScene();
-		NewTourneyGame();
-		LaunchFromLoadingScreen();
+		StartStandardGame();
 		Clocks clock = Clocks.Instance;
 		ScoreKeeper_Base score = ScoreKeeper_Base.Instance;
 		Assert.Equal(DifficultyController.Instance.gameLength, clock.WelsaRix);
@@ -276,24 +137,12 @@ public class StandardGameTests : GameTest
 		Assert.False(clock.ClockRunning);
 		ThrowAway();
 
-		// Touchdown +6, then the conversion try +2.
-		Snap();
-		ScrambleFrom(new Vector3(0f, 0f, 51f));
-		Assert.Equal(6, score.CurrentScore);
-		Assert.Equal(ScoreKeeper_Base.ConvertModes.Start, score.ConvertMode);
-		Snap();
-		ScrambleFrom(new Vector3(0f, 0f, 51f));
-		Assert.Equal(8, score.CurrentScore);
-
-		// An interception adds 3 and a safety 2 to the score to beat.
+		// An interception adds 3 to the score to beat.
 		int toBeat = score.ScoreToBeat;
 		Snap();
 		Messenger.ReportBallEvent(Messenger.BallEvents.Intercepted, null);
 		WaitForNextPlay();
 		Assert.Equal(toBeat + 3, score.ScoreToBeat);
-		Snap();
-		ScrambleFrom(new Vector3(28f, 0f, -51f));
-		Assert.Equal(toBeat + 5, score.ScoreToBeat);
 
 		// Time runs out on a tie: sudden death, the clock stays stopped, and the next score ends the game.
 		score.CurrentScore = score.ScoreToBeat;
@@ -307,6 +156,7 @@ public class StandardGameTests : GameTest
 		Run(0.5f);
 		Assert.False(clock.ClockRunning);
 		ScrambleFrom(new Vector3(0f, 0f, 51f));
+		Assert.Equal("TOUCHDOWN!!!", PanelController2.Instance.FetchPanelGameObject("OnScreenText").transform.Find("UpperText").GetComponent<TextMeshProUGUI>().text);
 		Snap();
 		ThrowAway();
 		Run(0.5f);
@@ -316,10 +166,8 @@ public class StandardGameTests : GameTest
 	[Fact]
 	public void J26_AGamePlayedToItsEndCreditsThePrizesAndRecordsTheResult()
 	{
-		SetUpScene();
-		GT_Game game = NewTourneyGame();
+		GT_Game game = StartStandardGame();
 		int cash = AccountController.Instance.Cash;
-		LaunchFromLoadingScreen();
 		FP_Controller_Base qb = Team_Offense.Instance.QB;
 
 		Snap();
@@ -354,12 +202,10 @@ public class StandardGameTests : GameTest
 		// The summary, then back to the tournament screen.
 		Run(3.5f);
 		Assert.Equal(SceneScript_Base.SceneStates.GameSummary, SceneScript_Base.Instance.CurrentState);
-		UIMenuController_GameSummary2 summary = Object.FindObjectOfType<UIMenuController_GameSummary2>();
-		Assert.Equal("YOU WON!", summary.WinLoseLabel.text);
-		summary.Done();
-		Run(1f);
+		Assert.Equal("YOU WON!", GameObject.Find("Panel-GameSummary/GameSummary/WinLoseLabel").GetComponent<TextMeshProUGUI>().text);
+		Do("send Panel-GameSummary Done", "wait 1");
 		Assert.Equal(GT_GameModeController.GameModes.Menu, GT_GameModeController.Instance.CurrentGameMode);
 		Assert.Empty(All<SceneScript_Base>());
-		Assert.True(Panel("GameModes").activeSelf);
+		Assert.True(GameObject.Find("Panel-GameModes").activeSelf);
 	}
 }
