@@ -5,19 +5,18 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs resting on the database: cash (J5), career stats (J14) and player upgrades (J13).
+/// Jobs resting on the database: cash (J5), career stats (J14) and player upgrades (J13), in the host's scene.
 /// </summary>
 public class CoreDataTests : GameTest
 {
-	/// <summary>A career row made active, with a generated team of a quarterback and three receivers.</summary>
-	private static void NewCareer()
+	/// <summary>Boots the scene and opens the team manager, which creates the career on first run.</summary>
+	static void BootWithCareer()
 	{
-		DB.Execute("INSERT INTO Careers (nTeamID) VALUES (-1)");
-		Career.Instance.CareerID = (int)DB.Instance.db.LastInsertRowId();
-		Career.Instance.CareerTeamID = PlayerFileManagement.GenerateTeam(1, 3, 0);
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-TeamManager HideAndShowRight MainMenu", "wait 1");
 	}
 
-	private static PlayerAttributes StoredAttributes(int playerID)
+	static PlayerAttributes StoredAttributes(int playerID)
 	{
 		SQLiteQuery q = DB.Query("SELECT * FROM Players WHERE nPlayerID = ?", playerID);
 		Assert.True(q.Step());
@@ -26,43 +25,17 @@ public class CoreDataTests : GameTest
 		return attributes;
 	}
 
-	private static GameObject Child(Transform parent, string name)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent);
-		return go;
-	}
-
-	/// <summary>The "UI Root" with the Confirm dialogue and the Store panel, both hidden.</summary>
-	private static void BuildStoreUI()
-	{
-		Transform root = new GameObject(Settings.UIRoot).transform;
-		foreach (string panelName in new[] { "Panel-Confirm", "Panel-Store" })
-		{
-			Child(root, panelName).AddComponent<Panel_Base>().gameObject.SetActive(false);
-		}
-		Transform confirm = root.Find("Panel-Confirm");
-		Child(confirm, "Title").AddComponent<TextMeshProUGUI>();
-		Child(confirm, "Message").AddComponent<TextMeshProUGUI>();
-		foreach (string buttonName in new[] { "ButtonL", "ButtonR" })
-		{
-			GameObject button = Child(confirm, buttonName);
-			button.AddComponent<Button>();
-			Child(button.transform, "Label").AddComponent<TextMeshProUGUI>();
-		}
-	}
-
 	[Fact]
 	public void J5_CashIsAddedWithdrawnAndShortfallLeadsToTheStore()
 	{
-		BuildStoreUI();
-		AccountController account = AccountController.Instance;
+		Boot();
+		AccountController account = Object.FindObjectOfType<AccountController>();
 		Assert.Equal(5000, account.Cash);
 
 		account.AddCash(250);
 		Assert.Equal(4750, account.CashWithdrawl(500));
 		Assert.True(account.HasEnoughCash(4750));
-		GameObject confirm = GameObject.Find(Settings.UIRoot).transform.Find("Panel-Confirm").gameObject;
+		GameObject confirm = PanelController2.Instance.FetchPanelGameObject("Confirm");
 		Assert.False(confirm.activeSelf);
 
 		Assert.False(account.HasEnoughCash(4751));
@@ -71,51 +44,43 @@ public class CoreDataTests : GameTest
 		Assert.Equal("GET CASH", confirm.transform.Find("ButtonR").GetComponentInChildren<TextMeshProUGUI>().text);
 		confirm.transform.Find("ButtonR").GetComponent<Button>().onClick.Invoke();
 		Run(0.5f);
-		Assert.True(GameObject.Find(Settings.UIRoot).transform.Find("Panel-Store").gameObject.activeSelf);
+		Assert.True(PanelController2.Instance.FetchPanelGameObject("Store").activeSelf);
 		Assert.Equal(4750, account.Cash);
 	}
 
 	[Fact]
-	public void J14_GameStatsAddUpToCareerTotals()
+	public void J14_GameStatsAddUpToTheCareerStatsScreen()
 	{
-		NewCareer();
+		BootWithCareer();
 		int qb = PlayerFileManagement.GetTeamActivePlayerIDs()[0];
-
 		new PlayerCareerStats(qb, new PlayerGameStats { completions = 12, attempts = 20, passingYards = 180.5f, passingTDs = 2, longestRush = 9f });
 		new PlayerCareerStats(qb, new PlayerGameStats { completions = 3, attempts = 5, passingYards = 40f, interceptions = 1, longestRush = 4f });
+		Assert.Equal(2, new PlayerCareerStats(qb).gamesPlayed);
 
-		PlayerCareerStats totals = new PlayerCareerStats(qb);
-		Assert.Equal(2, totals.gamesPlayed);
-		Assert.Equal(15, totals.completions);
-		Assert.Equal(25, totals.attempts);
-		Assert.Equal(220.5f, totals.passingYards);
-		Assert.Equal(2, totals.passingTDs);
-		Assert.Equal(1, totals.interceptions);
-		Assert.Equal(9f, totals.longestRush);
+		Do("send Panel-MainMenu HideAndShowRight CareerStats", "wait 1");
+		UI_StatsRow2[] rows = PanelController2.Instance.FetchPanelGameObject("CareerStats").GetComponentsInChildren<UI_StatsRow2>();
+		Assert.Contains(rows, r => r.column1.text == "15/25" && r.column2.text == "60.0" && r.column3.text == "220.5" && r.column5.text == "2" && r.column6.text == "1");
+		Assert.Contains(rows, r => r.column6.text == "9.0" && r.column7.text == string.Empty);
 	}
 
 	[Fact]
 	public void J13_CompletedUpgradeRaisesRatingsUpToPotential()
 	{
-		NewCareer();
+		BootWithCareer();
+		Assert.NotNull(Object.FindObjectOfType<UpgradesController>());
 		int receiver = PlayerFileManagement.GetTeamActivePlayerIDs()[1];
 		DB.Execute("UPDATE Players SET nSpeed = 60, nSpeedP = 61, nCatch = 50, nCatchP = 70 WHERE nPlayerID = ?", receiver);
-		PlayerAttributes before = StoredAttributes(receiver);
+		// Seed Game Changer (5): +3 speed and catch at most, up to potential; 180 s x 1.3 = 234 s.
 		const int gameChanger = 5;
-		DB.Execute("UPDATE UpgradeTypes SET nTime = 10 WHERE nID = ?", gameChanger);
-		int increment = UpgradesController.GetUpgradeTypesInt(gameChanger, "nSpeedMod");
 
-		new GameObject("Upgrades").AddComponent<UpgradesController>();
-		Run(0.1f);
 		Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, new ArrayList { gameChanger, receiver });
-		Run(6f);
+		Run(230f);
 		Assert.Equal(60f, StoredAttributes(receiver)._speed);
+		Assert.Empty(UpgradesController.GetCompletedUpgradeIDs(receiver));
 
-		Run(8f);
+		Run(6f);
 		PlayerAttributes after = StoredAttributes(receiver);
 		Assert.Equal(61f, after._speed);
-		Assert.Equal(60f + before.GetMaxPossible("speed", increment), after._speed);
-		Assert.Equal(50f + before.GetMaxPossible("catch", increment), after._catch);
 		Assert.Equal(53f, after._catch);
 		Assert.Contains(gameChanger, UpgradesController.GetCompletedUpgradeIDs(receiver).ToArray());
 	}

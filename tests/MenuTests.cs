@@ -245,95 +245,54 @@ public class MenuTests : GameTest
 		return playerID;
 	}
 
+	/// <summary>Boots the scene and opens the team manager from the main menu (the career is created on first run).</summary>
+	static void OpenTeamManager()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2");
+	}
+
 	[Fact]
 	public void J6_TeamManagerSwapMovesABenchPlayerToTheActiveRoster()
 	{
-		RendererPool();
-		Career career = NewCareer();
-		BenchReceiver(career);
+		OpenTeamManager();
+		// A fourth receiver joins the active roster, as a purchase does (the swap reads four slots), and one waits on the bench.
+		BenchReceiver(Career.Instance);
 		UIMenuController_TeamManager2.AutoMoveFromBenchToActive(PlayerFileManagement.GetTeamActivePlayerIDs(), PlayerFileManagement.GetTeamBenchPlayerIDs());
-		int benchID = BenchReceiver(career);
-		UIMenuController_TeamManager2 teamManager = Screen<UIMenuController_TeamManager2>("TeamManager", t =>
-		{
-			t.playerSlotsRoot = UI("Slots", t.transform).transform;
-			t.playerSlotsRoot.gameObject.AddComponent<DG.Tweening.DOTweenAnimation>();
-			UITeamPlayerSlot2 slot = Template("PlayerSlot").AddComponent<UITeamPlayerSlot2>();
-			PlayerRenderer(slot.gameObject);
-			slot.playerRenderer = slot.GetComponent<UI_PlayerRenderer>();
-			slot.nameLabel = Label(slot.transform);
-			slot.levelLabel = Label(slot.transform);
-			slot.upgradeNowBar = UI("Upgrade", slot.transform);
-			t.playerSlotPrefab = slot.gameObject;
-			t.addPlayerSlot = UI("AddPlayer", t.transform);
-			t.spawnGroupRoot = UI("Spawn", t.transform).transform;
-			t.teamStatsPanelRoot = UI("Stats", t.transform).transform;
-			t.hideStatsButton = UI("HideStats", t.transform);
-			t.showStatsButton = UI("ShowStats", t.transform);
-			t.teamName = Label(t.transform);
-			t.levelLabel = Label(t.transform);
-			t.roundLabel = Label(t.transform);
-			t.loadingLabel = Label(t.transform);
-			UI_SwapPlayerController swap = UI("Swap", t.transform, false).AddComponent<UI_SwapPlayerController>();
-			swap.swapSlotPrefab = ScrollSlotTemplate();
-			swap.scrollSlotRoot = UI("List", swap.transform).transform;
-			swap.layoutRoot = UI("Layout", swap.transform).GetComponent<RectTransform>();
-			swap.activeLabel = UI("Active", swap.transform).GetComponent<RectTransform>();
-			swap.benchLabel = UI("Bench", swap.transform).GetComponent<RectTransform>();
-			swap.freeAgentMessage = UI("NoPlayers", swap.transform).GetComponent<RectTransform>();
-			swap.loadingIndicator = UI("Loading", swap.transform);
-			t.swapPlayerController = swap;
-		});
-		PanelController2.Instance.ShowPanel("TeamManager");
-		Run(3f);
+		int benchID = BenchReceiver(Career.Instance);
+		Do("send Panel-TeamManager HideAndShowRight MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight TeamManager", "wait 2");
+		UIMenuController_TeamManager2 teamManager = PanelController2.Instance.FetchPanelGameObject("TeamManager").GetComponent<UIMenuController_TeamManager2>();
 		UITeamPlayerSlot2 receiverSlot = teamManager.playerSlotsRoot.GetChild(1).GetComponent<UITeamPlayerSlot2>();
 		int receiverID = receiverSlot.slotPlayerID;
 		Assert.Equal(PlayerFileManagement.GetTeamActivePlayerIDs(), teamManager.playerSlotsRoot.GetComponentsInChildren<UITeamPlayerSlot2>().Select(slot => slot.slotPlayerID));
 
 		receiverSlot.SlotPressed();
 		Run(2f);
-		teamManager.swapPlayerController.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Single(slot => slot.playerID == benchID).PlayerButtonSelected();
+		UI_ScrollPlayerSlot benchSlot = teamManager.swapPlayerController.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Single(slot => slot.playerID == benchID);
+		string benchName = benchSlot.nameTMP.text.ToUpper();
+		benchSlot.PlayerButtonSelected();
+		Run(0.5f);
 		Assert.Contains(benchID, PlayerFileManagement.GetTeamActivePlayerIDs());
 		Assert.Equal(new List<int> { receiverID }, PlayerFileManagement.GetTeamBenchPlayerIDs());
-		Assert.Equal(benchID, receiverSlot.slotPlayerID);
+		Assert.Equal(benchName, receiverSlot.nameLabel.text);
 		Assert.False(teamManager.swapPlayerController.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void J7_FreeAgencyBuysWithCashAndAsksForTheStoreWhenShort()
 	{
-		RendererPool();
-		ConfirmDialogue();
-		Panel("Store", true);
-		Career career = NewCareer();
-		UIMenuController_FreeAgency2 freeAgency = Screen<UIMenuController_FreeAgency2>("FreeAgency", f =>
-		{
-			PlayerRenderer(f.gameObject);
-			f.playerName = Label(f.transform);
-			f.playerPosition = Label(f.transform);
-			f.bioLabelColumn1 = Label(f.transform);
-			f.bioLabelColumn2 = Label(f.transform);
-			f.playerLevelLabel = Label(f.transform);
-			f.playerPotentialLabel = Label(f.transform);
-			f.purchaseButton = Button(f.transform, "Buy");
-			f.costLabel = Label(UI("Cost", f.transform).transform);
-			f.lockedCostLabel = Label(UI("LockedCost", f.transform).transform);
-			f.lockedButtomMessage = Label(f.transform);
-			f.speedMeter = Meter(f.transform);
-			f.strengthMeter = Meter(f.transform);
-			f.catchOrThrowMeter = Meter(f.transform);
-			f.scrollSlotPrefab = ScrollSlotTemplate();
-			f.scrollSlotRoot = UI("List", f.transform).transform;
-			f.scrollWindowMessageLabel = Label(f.transform).gameObject;
-		});
-		PanelController2.Instance.ShowPanel("FreeAgency");
-		Run(3f);
-		UI_ScrollPlayerSlot agentSlot = freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().First(slot => PlayerFileManagement.GetFreeAgentInt("nStatus", slot.playerID) != 3);
+		OpenTeamManager();
+		Do("send Panel-TeamManager FreeAgencyButtonPressed", "wait 3");
+		UIMenuController_FreeAgency2 freeAgency = PanelController2.Instance.FetchPanelGameObject("FreeAgency").GetComponent<UIMenuController_FreeAgency2>();
+		UI_ScrollPlayerSlot agentSlot = freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>()
+			.First(slot => slot.playerPosition != FP_PlayerAttributes.Positions.QB && PlayerFileManagement.GetFreeAgentInt("nStatus", slot.playerID) != 3);
 		int agentID = agentSlot.playerID;
 		int cost = PlayerFileManagement.GetFreeAgentInt("nCost", agentID);
 		int teamSize = PlayerFileManagement.GetTeamPlayerIDs().Count;
 
 		AccountController.Instance.Cash = cost - 1;
 		agentSlot.PlayerButtonSelected();
+		Assert.Equal(agentSlot.nameTMP.text.ToUpper(), freeAgency.playerName.text);
 		freeAgency.BuyPlayer();
 		Assert.Equal("NOT ENOUGH CASH!", DialogueText("Title"));
 		Press("ButtonR");
@@ -349,7 +308,7 @@ public class MenuTests : GameTest
 		Run(2f);
 		Assert.Equal(100, AccountController.Instance.Cash);
 		Assert.Equal(teamSize + 1, PlayerFileManagement.GetTeamPlayerIDs().Count);
-		Assert.Equal(0, PlayerFileManagement.GetFreeAgentInt("nFreeAgentID", agentID));
+		Assert.Equal(4, PlayerFileManagement.GetTeamActivePlayerIDs().Count);
 		Assert.DoesNotContain(agentID, freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Select(slot => slot.playerID));
 	}
 
@@ -496,24 +455,17 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J15_CoachDialogueShowsACareerEventOnceAndClosesOnOK()
 	{
-		Career career = NewCareer();
-		UIMenuController_Characters2 characters = Screen<UIMenuController_Characters2>("Characters", c =>
-		{
-			c.headerLabel = Label(c.transform);
-			c.bodyLabel = Label(c.transform);
-			c.buttonL = Button(c.transform, "Left");
-			c.buttonR = Button(c.transform, "Right");
-		});
-		EventController.Instance.ProcessCareerEvents(EventController.EventTypes.Coach, career.CareerLevel);
+		OpenTeamManager();
+		UIMenuController_Characters2 characters = PanelController2.Instance.FetchPanelGameObject("Characters").GetComponent<UIMenuController_Characters2>();
 		Assert.True(Shown("Characters"));
-		Assert.False(string.IsNullOrEmpty(characters.headerLabel.text));
+		Assert.Equal("Welcome, rookie", characters.headerLabel.text);
 		Assert.False(characters.buttonL.gameObject.activeSelf);
 		Assert.Equal("OK", characters.buttonR.GetComponentInChildren<TextMeshProUGUI>().text);
 
-		characters.ButtonRPressed();
-		Run(1f);
+		Do("send Panel-Characters ButtonRPressed", "wait 1");
 		Assert.False(Shown("Characters"));
-		EventController.Instance.ProcessCareerEvents(EventController.EventTypes.Coach, career.CareerLevel);
+		Do("send Panel-TeamManager HideAndShowRight MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight TeamManager", "wait 2");
+		Assert.True(Shown("TeamManager"));
 		Assert.False(Shown("Characters"));
 	}
 
