@@ -48,12 +48,13 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Boots the host's scene with a new career whose roster is full (a QB and three receivers) and launches its
+	/// Boots the host's scene (random numbers seeded) with a new career whose roster is full (a QB and three receivers) and launches its
 	/// first tournament game from the tournament screen; runs the loading screen and the intro to the first play
 	/// selection.
 	/// </summary>
-	protected static GT_Game StartStandardGame()
+	protected static GT_Game StartStandardGame(int seed = 5)
 	{
+		UnityEngine.Random.InitState(seed);
 		Boot();
 		Career.Instance.CreateNewCareer(1, false);
 		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1", "send Panel-GameModes ChangeBracket 1", "send Panel-GameModes/Bracket LaunchTournament");

@@ -2,76 +2,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Plays through the real gameplay classes with the frame loop running: the standard game's gameplay controllers
-/// prefab with its teams loaded from the player prefabs. The test builds only what the engine scene holds (the
-/// ground plane, the settings, the tutorial player pool) and a bare scene script.
+/// Plays through the real gameplay classes of a standard game launched from the host's scene.
 /// </summary>
 public class GameplayTests : GameTest
 {
-	class TestSceneScript : SceneScript_Base { }
-
-	internal static int Seed = 4;
-
 	#region Helpers
-	static void StartGame()
-	{
-		Random.InitState(Seed);
-		GameObject ground = new GameObject("GroundPlane");
-		ground.tag = "GroundPlane";
-		ground.transform.position = new Vector3(0f, -0.5f, 0f);
-		ground.AddComponent<BoxCollider>().size = new Vector3(120f, 1f, 240f);
-		new GameObject("__GameData").AddComponent<Settings>();
-		AudioController.Instance.gameObject.AddComponent<FP_ManageListeners>();
-		GT_GameModeController mode = new GameObject("__GameModeController").AddComponent<GT_GameModeController>();
-		mode.CurrentGameMode = mode.testGameMode = GT_GameModeController.GameModes.StandardGame;
-		mode.useTestGameMode = true;
-		new GameObject("TutorialPlayerSpawnPool").AddComponent<PathologicalGames.SpawnPool>();
-		Object.Instantiate(Resources.Load("__GamePlayControllers_StandardGame"));
-		DifficultyController.Instance.overrideDifficultySettings = true;
-		Team_Offense offense = Team_Offense.Instance;
-		offense.loadTeamFromInspector = true;
-		offense.QB_Prefab = Resources.Load<FP_Controller_Base>("Players/QB");
-		offense.X_Receiver_Prefab = offense.Y_Receiver_Prefab = offense.Z_Receiver_Prefab = Resources.Load<FP_Controller_Base>("Players/WR");
-		Team_Defense defense = Team_Defense.Instance;
-		defense.loadTeamFromInspector = true;
-		defense.playerList = new System.Collections.Generic.List<GameObject>();
-		defense.X_DB_Prefab = defense.Y_DB_Prefab = defense.Z_DB_Prefab = Resources.Load<FP_Controller_Base>("Players/DB");
-		defense.LB_Prefab = Resources.Load<FP_Controller_Base>("Players/LB");
-		new GameObject("__SceneScriptController").AddComponent<TestSceneScript>().ActiveGame = new GT_Game(0);
-		BuildOnScreenText();
-
-		Simulation.Frame();
-		offense.LoadTeam();
-		defense.LoadTeam();
-		Messenger.ReportSceneEvent(Messenger.SceneEvents.GameStartedFromSS);
-		Run(0.2f);
-	}
-
-	/// <summary>
-	/// The gameplay camera and the on-screen text panel of the scene's UI, where catch decisions show "DROPPED!"
-	/// and the like.
-	/// </summary>
-	static void BuildOnScreenText()
-	{
-		GameObject camera = new GameObject("GamePlayCamera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		GameObject root = new GameObject(Settings.UIRoot);
-		root.AddComponent<RectTransform>();
-		root.AddComponent<Canvas>();
-		GameObject panel = new GameObject("Panel-OnScreenText");
-		panel.SetActive(false);
-		panel.transform.SetParent(root.transform);
-		GameObject actionText = new GameObject("ActionText");
-		actionText.SetActive(false);
-		actionText.transform.SetParent(panel.transform);
-		actionText.AddComponent<RectTransform>();
-		actionText.AddComponent<ActionTextUGUI>().label = actionText.AddComponent<TMPro.TextMeshProUGUI>();
-		UIMenuController_OnScreenText text = panel.AddComponent<UIMenuController_OnScreenText>();
-		text.timeOutGroup = text.upperTextGroup = text.endGameGroup = new GameObject("Group");
-		text.actionTextRoot = panel.transform;
-	}
-
 	static void LineUp()
 	{
 		PickPlayAndSnap();
@@ -126,18 +61,16 @@ public class GameplayTests : GameTest
 	#endregion
 
 	/// <summary>
-	/// Passes to the open receiver, play after play (a pass can still be broken up), until one is caught; that
-	/// receiver runs until tackled, and the next down follows from where he went down.
+	/// Passes to the open receiver, play after play (a pass can still be broken up), until one is caught; runs until
+	/// the ball is dead. Returns the catcher, with the down, the distance and the line of scrimmage of that play.
 	/// </summary>
-	[Fact]
-	public void SwipePassIsCaughtThenTackled()
+	static FP_Controller_Base CatchAPass(out int down, out float distance, out float lineOfScrimmage)
 	{
-		StartGame();
 		FP_Controller_Base catcher = null;
 		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => catcher = carrierEvent == Messenger.BallCarrierEvents.Catch ? player : catcher;
 		GameplayController_Base play = GameplayController_Base.Instance;
-		int down = 0;
-		float lineOfScrimmage = 0f, distance = 0f;
+		down = 0;
+		distance = lineOfScrimmage = 0f;
 		for (int attempt = 0; attempt < 4 && catcher == null; attempt++)
 		{
 			RunUntil(() => play.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 10f);
@@ -157,33 +90,51 @@ public class GameplayTests : GameTest
 		Assert.Equal("OffensivePlayer", catcher.tag);
 		Assert.Same(catcher, GameBallController_Base.Instance.BallCarrier);
 		Assert.Equal(1, StatsTracker.Instance.QB.completions);
-
-		RunUntil(() => play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 15f);
-		float gained = Field.BallFieldPosition - lineOfScrimmage;
-		Assert.True(gained > 0f, "gained " + gained);
-		if (Field.BallFieldPosition >= Field.goalLine)
-		{
-			// He broke away: a touchdown instead of a tackle, then the conversion try.
-			Assert.Equal(6, ScoreKeeper_Base.Instance.CurrentScore);
-			Assert.Equal(Field.goalLine - 3f, Field.LineOfScrimmage);
-		}
-		else
-		{
-			Assert.Equal(gained >= distance ? 1 : down + 1, Field.Down);
-			Assert.Equal(gained >= distance ? Mathf.Min(10f, Field.goalLine - Field.BallFieldPosition) : distance - gained, Field.Distance, 3);
-			Assert.Equal(Field.BallFieldPosition, Field.LineOfScrimmage);
-		}
-		Team_Offense offense = Team_Offense.Instance;
-		PlayerGameStats stats = catcher == offense.X_Receiver ? StatsTracker.Instance.xWR : catcher == offense.Y_Receiver ? StatsTracker.Instance.yWR : StatsTracker.Instance.zWR;
-		Assert.Equal(1, stats.receptions);
-		Assert.Equal(Mathf.Min(gained, Field.goalLine - lineOfScrimmage), stats.receivingYards, 2);
+		RunUntil(() => play.CurrentState != GameplayController_Base.GameplayStates.PlayRunning, 40f);
 		Assert.Equal(GameplayController_Base.GameplayStates.PlaySelection, play.CurrentState);
+		return catcher;
+	}
+
+	static PlayerGameStats ReceiverStats(FP_Controller_Base receiver)
+	{
+		Team_Offense offense = Team_Offense.Instance;
+		return receiver == offense.X_Receiver ? StatsTracker.Instance.xWR : receiver == offense.Y_Receiver ? StatsTracker.Instance.yWR : StatsTracker.Instance.zWR;
+	}
+
+	/// <summary>The receiver is tackled short of the goal line: the next down follows from where he went down.</summary>
+	[Fact]
+	public void SwipePassIsCaughtThenTackled()
+	{
+		StartStandardGame(1);
+		FP_Controller_Base catcher = CatchAPass(out int down, out float distance, out float lineOfScrimmage);
+
+		float gained = Field.BallFieldPosition - lineOfScrimmage;
+		Assert.InRange(Field.BallFieldPosition, lineOfScrimmage + 0.1f, Field.goalLine - 0.1f);
+		Assert.Equal(0, ScoreKeeper_Base.Instance.CurrentScore);
+		Assert.Equal(gained >= distance ? 1 : down + 1, Field.Down);
+		Assert.Equal(gained >= distance ? Mathf.Min(10f, Field.goalLine - Field.BallFieldPosition) : distance - gained, Field.Distance, 3);
+		Assert.Equal(Field.BallFieldPosition, Field.LineOfScrimmage);
+		Assert.Equal(1, ReceiverStats(catcher).receptions);
+		Assert.Equal(gained, ReceiverStats(catcher).receivingYards, 2);
+	}
+
+	/// <summary>The receiver outruns the defense into the end zone: a touchdown, then the conversion try.</summary>
+	[Fact]
+	public void SwipePassIsCaughtAndRunInForATouchdown()
+	{
+		StartStandardGame(5);
+		FP_Controller_Base catcher = CatchAPass(out int down, out float distance, out float lineOfScrimmage);
+
+		Assert.Equal(6, ScoreKeeper_Base.Instance.CurrentScore);
+		Assert.Equal(Field.goalLine - 3f, Field.LineOfScrimmage);
+		Assert.Equal(1, ReceiverStats(catcher).receptions);
+		Assert.Equal(Field.goalLine - lineOfScrimmage, ReceiverStats(catcher).receivingYards, 2);
 	}
 
 	[Fact]
 	public void PassThatHitsTheGroundIsIncomplete()
 	{
-		StartGame();
+		StartStandardGame();
 		bool incomplete = false, caught = false;
 		Messenger.BallEventOccurred += (ballEvent, football) => incomplete |= ballEvent == Messenger.BallEvents.Incomplete;
 		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => caught |= carrierEvent == Messenger.BallCarrierEvents.Catch;
@@ -217,7 +168,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void CatchRules()
 	{
-		StartGame();
+		StartStandardGame();
 		FP_Controller_Base dropper = null;
 		bool intercepted = false;
 		Messenger.BallCarrierEventOccurred += (carrierEvent, player) => dropper = carrierEvent == Messenger.BallCarrierEvents.Dropped ? player : dropper;
@@ -266,7 +217,7 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void DownAndDistanceRules()
 	{
-		StartGame();
+		StartStandardGame();
 		ScoreKeeper_Base score = ScoreKeeper_Base.Instance;
 		Assert.Equal(-40f, Field.LineOfScrimmage);
 
