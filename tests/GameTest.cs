@@ -49,15 +49,19 @@ public abstract class GameTest : IDisposable
 
 	/// <summary>
 	/// Boots the host's scene (random numbers seeded) with a new career whose roster is full (a QB and three receivers) and launches its
-	/// first tournament game from the tournament screen; runs the loading screen and the intro to the first play
+	/// tournament game of the round from the tournament screen (earlier rounds won with the bracket's advance
+	/// button); runs the loading screen and the intro to the first play
 	/// selection.
 	/// </summary>
-	protected static GT_Game StartStandardGame(int seed = 5)
+	protected static GT_Game StartStandardGame(int seed = 5, int round = 1)
 	{
 		UnityEngine.Random.InitState(seed);
 		Boot();
 		Career.Instance.CreateNewCareer(1, false);
-		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1", "send Panel-GameModes ChangeBracket 1", "send Panel-GameModes/Bracket LaunchTournament");
+		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1", "send Panel-GameModes ChangeBracket 1");
+		for (int r = 1; r < round; r++)
+			Do("send Panel-GameModes/Bracket AdvanceRound");
+		Do("send Panel-GameModes/Bracket LaunchTournament");
 		RunUntil(() => GameplayController_Base.Instance != null && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 15f);
 		Run(0.5f);
 		return SceneScript_Base.Instance.ActiveGame;
