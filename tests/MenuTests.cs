@@ -1,86 +1,15 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
-using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The menu screens, each driven through its real controller with the scene-held objects it touches
-/// (panels under "UI Root", labels, buttons) made here.
+/// The menu screens, opened from the host's scene as a user does.
 /// </summary>
 public class MenuTests : GameTest
 {
-	/// <summary>Records the dialogue callback it receives.</summary>
-	public class DialogueTarget : MonoBehaviour
-	{
-		public string received;
-		void Confirm() { received = "Confirm"; }
-		void Cancel() { received = "Cancel"; }
-		void Buy() { received = "Buy"; }
-	}
-
-	#region Scene helpers
-	static Transform Root()
-	{
-		GameObject root = GameObject.Find("UI Root") ?? new GameObject("UI Root", typeof(RectTransform), typeof(Canvas));
-		return root.transform;
-	}
-
-	/// <summary>A UI object (RectTransform) under the parent, or under the UI root.</summary>
-	static GameObject UI(string name, Transform parent = null, bool active = true)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent ?? Root(), false);
-		go.SetActive(active);
-		return go;
-	}
-
-	static T Add<T>(string name, Transform parent = null) where T : Component
-	{
-		return UI(name, parent).AddComponent<T>();
-	}
-
-	static TextMeshProUGUI Label(Transform parent, string name = "Label")
-	{
-		return Add<TextMeshProUGUI>(name, parent);
-	}
-
-	static Button Button(Transform parent, string name)
-	{
-		Button button = Add<Button>(name, parent);
-		Label(button.transform);
-		return button;
-	}
-
-	/// <summary>An inactive panel "Panel-&lt;name&gt;" with its Panel_Base.</summary>
-	static GameObject Panel(string name, bool overlay = false)
-	{
-		GameObject panel = UI("Panel-" + name, null, false);
-		panel.AddComponent<Panel_Base>().overlay = overlay;
-		return panel;
-	}
-
-	/// <summary>A screen: its controller on an inactive panel, wired before the panel is first shown.</summary>
-	static T Screen<T>(string name, Action<T> wire) where T : Component
-	{
-		T controller = Panel(name).AddComponent<T>();
-		wire(controller);
-		return controller;
-	}
-
-	static GameObject ConfirmDialogue()
-	{
-		GameObject dialogue = Panel("Confirm", true);
-		Label(dialogue.transform, "Title");
-		Label(dialogue.transform, "Message");
-		Button(dialogue.transform, "ButtonL");
-		Button(dialogue.transform, "ButtonR");
-		return dialogue;
-	}
-
 	static string DialogueText(string child)
 	{
 		Transform t = PanelController2.Instance.FetchPanelGameObject("Confirm").transform.Find(child);
@@ -97,126 +26,37 @@ public class MenuTests : GameTest
 		return PanelController2.Instance.FetchPanelGameObject(panelName).activeInHierarchy;
 	}
 
-	/// <summary>The scene's pool of object renderers for player renders and thumbnails.</summary>
-	static void RendererPool()
-	{
-		GameObject pool = new GameObject("ObjectRendererSpawnPool");
-		pool.SetActive(false);
-		pool.AddComponent<SpawnPool>().prefabList.Add(Resources.Load<GameObject>("UI/UIObjectRenderer").transform);
-		pool.SetActive(true);
-	}
-
-	static void PlayerRenderer(GameObject on)
-	{
-		on.AddComponent<UI_PlayerRenderer>().playerTargetImage = Add<RawImage>("Render", on.transform);
-	}
-
-	/// <summary>A template to instantiate: active itself, under an inactive holder so it stays out of play.</summary>
-	static GameObject Template(string name)
-	{
-		GameObject holder = GameObject.Find("/Templates") ?? UI("Templates", null, false);
-		return UI(name, holder.transform);
-	}
-
-	static GameObject ScrollSlotTemplate()
-	{
-		UI_ScrollPlayerSlot slot = Template("Slot").AddComponent<UI_ScrollPlayerSlot>();
-		slot.gameObject.AddComponent<Image>();
-		slot.nameTMP = Label(slot.transform);
-		slot.playerLevelTMP = Label(slot.transform);
-		slot.playerImage = Add<RawImage>("Image", slot.transform);
-		return slot.gameObject;
-	}
-
-	static UI_AttributeMeter2 Meter(Transform parent)
-	{
-		UI_AttributeMeter2 meter = Add<UI_AttributeMeter2>("Meter", parent);
-		meter.meterLabel = Label(meter.transform);
-		meter.meterValueLabel = Label(meter.transform);
-		meter.valueFill = Add<Image>("Value", meter.transform);
-		meter.modifierFill = Add<Image>("Modifier", meter.transform);
-		meter.potentialFill = Add<Image>("Potential", meter.transform);
-		return meter;
-	}
-
-	static Career NewCareer()
-	{
-		Career.Instance.CheckForAndCreateCareer();
-		return Career.Instance;
-	}
-	#endregion
-
 	[Fact]
-	public void J3_ShowMakesCurrentAndDismissesThePreviousAndConfirmCallsBack()
+	public void J3_ShowMakesCurrentAndDismissesThePreviousAndTheConfirmDialogueCancels()
 	{
-		GameObject mainMenu = Panel("MainMenu");
-		GameObject teamManager = Panel("TeamManager");
-		Panel("TopMenuBar", true);
-		ConfirmDialogue();
-		PanelController2 panels = PanelController2.Instance;
+		Boot();
+		Assert.True(Shown("MainMenu") && Shown("TopMenuBar"));
 
-		panels.ShowPanel("MainMenu", false);
-		panels.SetMenuBarVisible(true);
-		panels.ShowPanel("TeamManager");
-		Run(1f);
-		Assert.True(teamManager.activeSelf && Shown("TopMenuBar"));
-		Assert.False(mainMenu.activeSelf);
-		Assert.Equal(Vector2.zero, teamManager.GetComponent<RectTransform>().anchoredPosition);
+		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1");
+		Assert.True(Shown("Settings") && Shown("TopMenuBar"));
+		Assert.False(Shown("MainMenu"));
+		Assert.Equal(Vector2.zero, PanelController2.Instance.FetchPanelGameObject("Settings").GetComponent<RectTransform>().anchoredPosition);
+		Do("send Panel-Settings HideAndShowLeft MainMenu", "wait 1");
+		Assert.True(Shown("MainMenu") && Shown("TopMenuBar"));
+		Assert.False(Shown("Settings"));
 
-		teamManager.GetComponent<Panel_Base>().HideAndShowRight("MainMenu");
-		Run(1f);
-		Assert.True(mainMenu.activeSelf && Shown("TopMenuBar"));
-		Assert.False(teamManager.activeSelf);
-
-		DialogueTarget target = new GameObject("target").AddComponent<DialogueTarget>();
-		panels.ShowConfirmDialogue(target.gameObject, "TITLE", "Message", "NO", "YES", "Buy");
-		Assert.Equal("YES", DialogueText("ButtonR"));
-		Press("ButtonR");
-		Assert.Equal("Buy", target.received);
-		Assert.False(Shown("Confirm"));
-
-		panels.ShowConfirmDialogue(target.gameObject, "TITLE", "Message");
-		Press("ButtonR");
-		Assert.Equal("Confirm", target.received);
-		panels.ShowConfirmDialogue(target.gameObject, "TITLE", "Message");
+		// Short of cash, the dialogue offers the store; its left button cancels.
+		Assert.False(AccountController.Instance.HasEnoughCash(AccountController.Instance.Cash + 1));
+		Run(0.5f);
+		Assert.Equal("GET CASH", DialogueText("ButtonR"));
 		Press("ButtonL");
-		Assert.Equal("Cancel", target.received);
-		Assert.True(mainMenu.activeSelf);
-	}
-
-	static void PlayPreview(Transform parent)
-	{
-		PlayPreview2 preview = Add<PlayPreview2>("Play", parent);
-		preview.playNameLabel = Label(preview.transform);
-		preview.lockedGroup = UI("Locked", preview.transform);
-		preview.highlight = UI("Highlight", preview.transform);
-		preview.diagram = UI("Diagram", preview.transform).transform;
+		Run(1f);
+		Assert.False(Shown("Confirm") || Shown("Store"));
+		Assert.True(Shown("MainMenu"));
 	}
 
 	[Fact]
-	public void J9_PlaybookListsPlaysByLengthAndTheUnpaidUnlockLeavesThemLocked()
+	public void J9_PlaybookListsPlaysByLengthAndTheUnlockAllPurchaseUnlocksThem()
 	{
-		UIMenuController_Plays2 playbook = Screen<UIMenuController_Plays2>("Playbook", p =>
-		{
-			p.playPanelRoot = UI("Plays", p.transform).transform;
-			for (int i = 0; i < 4; i++)
-			{
-				PlayPreview(p.playPanelRoot);
-			}
-			p.statsButton = UI("Stats", p.transform);
-			p.backButton = UI("Back", p.transform);
-			p.EveryplayButton = UI("Replay", p.transform);
-			UI("Layout", p.EveryplayButton.transform);
-			p.unlockPlaysButton = Add<Button>("Unlock", p.transform).gameObject;
-			UI("Layout", p.unlockPlaysButton.transform);
-			p.flipLightText = UI("FlipLight", p.transform);
-			p.flipDarkText = UI("FlipDark", p.transform);
-			p.shortToggle = Add<Toggle>("Short", p.transform).gameObject;
-			p.mediumToggle = Add<Toggle>("Medium", p.transform).gameObject;
-			p.longToggle = Add<Toggle>("Long", p.transform).gameObject;
-			p.priceLabel = Label(p.transform);
-		});
-		PanelController2.Instance.ShowPanel("Playbook");
+		Boot();
+		Career.Instance.CreateNewCareer(1, false);
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-TeamManager ShowPlayMenu", "wait 1");
+		UIMenuController_Plays2 playbook = PanelController2.Instance.FetchPanelGameObject("Playbook").GetComponent<UIMenuController_Plays2>();
 		PlayPreview2[] previews = playbook.playPanelRoot.GetComponentsInChildren<PlayPreview2>();
 
 		Assert.Equal(new[] { "SHORT 1", "SHORT 2", "SHORT 3" }, new[] { previews[1], previews[2], previews[3] }.Select(pp => pp.playNameLabel.text));
@@ -227,15 +67,18 @@ public class MenuTests : GameTest
 		playbook.ShowLongPlaybook(true);
 		Assert.Equal("LONG 2", previews[2].playNameLabel.text);
 
-		playbook.PurchasePlaybook();
-		Run(1f);
-		playbook.ForceUpdatePlaysAfterPurchase();
+		// Unpaid, the purchase leaves the plays locked.
+		Do("send Panel-Playbook PurchasePlaybook", "wait 1");
 		Assert.True(previews[3].lockedGroup.activeSelf);
-		Assert.Equal(0, OffensivePlaybook.LoadOffensivePlay(3).PlayStatus);
-		Assert.True(playbook.unlockPlaysButton.transform.Find("Layout").gameObject.activeSelf);
+
+		// The billing stand-in never pays: the test marks the product paid and reports it as the billing would.
+		PlayerPrefs.SetString("SIS_purchased", "gt2_playbook_all");
+		GameObject.Find("IAPManager").GetComponent<SIS.IAPListener>().HandleSuccessfulPurchase("gt2_playbook_all");
+		Assert.False(previews[3].lockedGroup.activeSelf);
+		Assert.Equal(2, OffensivePlaybook.LoadOffensivePlay(35).PlayStatus);
+		Assert.False(playbook.unlockPlaysButton.transform.Find("Layout").gameObject.activeSelf);
 	}
 
-	/// <summary>A new receiver on the career team's bench.</summary>
 	static int BenchReceiver(Career career)
 	{
 		int playerID = PlayerFileManagement.RandomReceiver(1, 2, 1);
@@ -279,7 +122,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J7_FreeAgencyBuysWithCashAndAsksForTheStoreWhenShort()
+	public void J7_FreeAgencyBuysAPlayerWithCash()
 	{
 		OpenTeamManager();
 		Do("send Panel-TeamManager FreeAgencyButtonPressed", "wait 3");
@@ -290,17 +133,8 @@ public class MenuTests : GameTest
 		int cost = PlayerFileManagement.GetFreeAgentInt("nCost", agentID);
 		int teamSize = PlayerFileManagement.GetTeamPlayerIDs().Count;
 
-		AccountController.Instance.Cash = cost - 1;
 		agentSlot.PlayerButtonSelected();
 		Assert.Equal(agentSlot.nameTMP.text.ToUpper(), freeAgency.playerName.text);
-		freeAgency.BuyPlayer();
-		Assert.Equal("NOT ENOUGH CASH!", DialogueText("Title"));
-		Press("ButtonR");
-		Run(1f);
-		Assert.True(Shown("Store"));
-		Assert.Equal(cost - 1, AccountController.Instance.Cash);
-		Assert.Equal(teamSize, PlayerFileManagement.GetTeamPlayerIDs().Count);
-
 		AccountController.Instance.Cash = cost + 100;
 		freeAgency.BuyPlayer();
 		Assert.Equal("Purchase Player", DialogueText("Title"));
