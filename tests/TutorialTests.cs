@@ -32,11 +32,16 @@ public class TutorialTests : GameTest
 		Do("send Panel-TutorialInstructions Advance", "wait 1");
 		Assert.False(Panel("TutorialInstructions").activeSelf);
 
-		Do("send __MenuControllers NextSceneState", "wait 1", "tap 960 54", "wait 1", "swipe 960 54 1728 11", "wait 5");
+		Do("wait 1", "send Play1 PlayPressed", "wait 1", "tap 960 54", "wait 1", "swipe 960 54 1728 11", "wait 5");
 		UIMenuController_GameSummary2 summary = Panel("GameSummary").GetComponent<UIMenuController_GameSummary2>();
 		Assert.True(summary.gameObject.activeSelf);
 		Assert.Equal("TUTORIAL GAME", summary.levelRoundLabel.text);
 		Assert.Equal("0/1", summary.QBPassRow.column1.text);
+
+		Do("send Panel-GameSummary Done", "wait 2");
+		Assert.Equal(1, RCPrefs.GetEncryptedInt("TutorialGamePlayed"));
+		Assert.True(Panel("Characters").activeSelf);
+		Assert.Null(Object.FindObjectOfType<SceneScript_Base>());
 	}
 
 	[Fact]
