@@ -39,13 +39,13 @@ public static class Program
 		Application.LoadLevel(firstScene);
 	}
 
-	/// <summary>Carries out one command line: wait, frame, key, tap, swipe, send, list.</summary>
+	/// <summary>Carries out one command line: wait, frame, key, tap, swipe, send, click, list.</summary>
 	public static void Execute(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
 		try { Command(w); }
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException) { Console.WriteLine("? " + line); }
 	}
 
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -70,6 +70,7 @@ public static class Program
 				else target.SendMessage(w[2]);
 				Simulation.Frame();
 				break;
+			case "click": GameObject.Find(w[1]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); Simulation.Frame(); break;
 			case "list": List(); break;
 			default: Console.WriteLine("? " + string.Join(" ", w)); break;
 		}
