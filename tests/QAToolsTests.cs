@@ -1,0 +1,20 @@
+using UnityEngine;
+using Xunit;
+
+public class QAToolsTests : GameTest
+{
+	[Fact]
+	public void DebugButtonsChangeLevelsCatchHeightAndAttributes()
+	{
+		StartStandardGame();
+		Do("send QA ShowPanel Balance", "wait 0.5", "send Panel-Balance OverallChange");
+		Assert.Equal(100f, Team_Offense.Instance.QB.Attributes.Speed);
+		Do("send __MenuControllers IncreaseOffense", "send __MenuControllers DecreaseDefense", "send __MenuControllers IncreaseHeight", "send QA LoadInitialPlayer");
+		Assert.Equal("6", GameObject.Find("OffenseLevel").GetComponent<UILabel>().text);
+		Assert.Equal(60f, Team_Offense.Instance.QB.Attributes.Speed);
+		Assert.Equal("4", GameObject.Find("DefenseLevel").GetComponent<UILabel>().text);
+		Assert.Equal(1.5f, InputController.Instance.CatchHeight, 3);
+		Assert.StartsWith("1.5", GameObject.Find("HeightLabel").GetComponent<UILabel>().text);
+		Assert.Contains("OVR", GameObject.Find("PlayerName").GetComponent<UILabel>().text);
+	}
+}
