@@ -45,7 +45,7 @@ public static class Program
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
 		try { Command(w); }
-		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException) { Console.WriteLine("? " + line); }
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + line); }
 	}
 
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -64,13 +64,14 @@ public static class Program
 				Simulation.Run(secs + 0.1f);
 				break;
 			case "send":
+			case "click":
 				GameObject target = GameObject.Find(w[1]);
 				if (target == null) Console.WriteLine("no object " + w[1]);
+				else if (w[0] == "click") target.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 				else if (w.Length > 3) target.SendMessage(w[2], int.TryParse(w[3], out int number) ? number : w[3]);
 				else target.SendMessage(w[2]);
 				Simulation.Frame();
 				break;
-			case "click": GameObject.Find(w[1]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); Simulation.Frame(); break;
 			case "list": List(); break;
 			default: Console.WriteLine("? " + string.Join(" ", w)); break;
 		}

@@ -14,7 +14,7 @@ public class CareerTests : GameTest
 	public void MessengerEventsReachTheHooksOfEnabledComponentsOnly()
 	{
 		Boot();
-		UIMenuController_TopMenuBar2 menuBar = PanelController2.Instance.FetchPanelGameObject("TopMenuBar").GetComponent<UIMenuController_TopMenuBar2>();
+		UIMenuController_TopMenuBar2 menuBar = Controller<UIMenuController_TopMenuBar2>("TopMenuBar");
 		Messenger.ReportGenericEvent(Messenger.GenericEvents.CashPanelOpen);
 		Messenger.ReportGenericEvent(Messenger.GenericEvents.UISelectPlayer, new ArrayList { 12, 3 });
 		Run(0.1f);
@@ -100,7 +100,7 @@ public class CareerTests : GameTest
 		int careerID = Career.Instance.CareerID;
 		int teamID = Career.Instance.CareerTeamID;
 		Do("send Panel-MainMenu HideAndShowRight GameModes", "wait 1");
-		UIMenuController_GameModes2 gameModes = PanelController2.Instance.FetchPanelGameObject("GameModes").GetComponent<UIMenuController_GameModes2>();
+		UIMenuController_GameModes2 gameModes = Controller<UIMenuController_GameModes2>("GameModes");
 		UIMenuController_Tourney2 bracket = gameModes.tourneyController;
 		UI_TourneySlot2[] slots = bracket.GetComponentsInChildren<UI_TourneySlot2>();
 		gameModes.ChangeBracket(1);

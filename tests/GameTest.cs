@@ -33,6 +33,12 @@ public abstract class GameTest : IDisposable
 			Program.Execute(line);
 	}
 
+	/// <summary>The component of the scene's panel of that name ("Panel-&lt;name&gt;"), shown or not.</summary>
+	protected static T Controller<T>(string panelName) where T : Component
+	{
+		return PanelController2.Instance.FetchPanelGameObject(panelName).GetComponent<T>();
+	}
+
 	/// <summary>Runs frames of simulated time.</summary>
 	protected static void Run(float seconds)
 	{

@@ -35,7 +35,7 @@ public class MenuTests : GameTest
 		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1");
 		Assert.True(Shown("Settings") && Shown("TopMenuBar"));
 		Assert.False(Shown("MainMenu"));
-		Assert.Equal(Vector2.zero, PanelController2.Instance.FetchPanelGameObject("Settings").GetComponent<RectTransform>().anchoredPosition);
+		Assert.Equal(Vector2.zero, Controller<RectTransform>("Settings").anchoredPosition);
 		Do("send Panel-Settings HideAndShowLeft MainMenu", "wait 1");
 		Assert.True(Shown("MainMenu") && Shown("TopMenuBar"));
 		Assert.False(Shown("Settings"));
@@ -56,7 +56,7 @@ public class MenuTests : GameTest
 		Boot();
 		Career.Instance.CreateNewCareer(1, false);
 		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-TeamManager ShowPlayMenu", "wait 1");
-		UIMenuController_Plays2 playbook = PanelController2.Instance.FetchPanelGameObject("Playbook").GetComponent<UIMenuController_Plays2>();
+		UIMenuController_Plays2 playbook = Controller<UIMenuController_Plays2>("Playbook");
 		PlayPreview2[] previews = playbook.playPanelRoot.GetComponentsInChildren<PlayPreview2>();
 
 		Assert.Equal(new[] { "SHORT 1", "SHORT 2", "SHORT 3" }, new[] { previews[1], previews[2], previews[3] }.Select(pp => pp.playNameLabel.text));
@@ -104,7 +104,7 @@ public class MenuTests : GameTest
 		UIMenuController_TeamManager2.AutoMoveFromBenchToActive(PlayerFileManagement.GetTeamActivePlayerIDs(), PlayerFileManagement.GetTeamBenchPlayerIDs());
 		int benchID = BenchReceiver(Career.Instance);
 		Do("send Panel-TeamManager HideAndShowRight MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight TeamManager", "wait 2");
-		UIMenuController_TeamManager2 teamManager = PanelController2.Instance.FetchPanelGameObject("TeamManager").GetComponent<UIMenuController_TeamManager2>();
+		UIMenuController_TeamManager2 teamManager = Controller<UIMenuController_TeamManager2>("TeamManager");
 		UITeamPlayerSlot2 receiverSlot = teamManager.playerSlotsRoot.GetChild(1).GetComponent<UITeamPlayerSlot2>();
 		int receiverID = receiverSlot.slotPlayerID;
 		Assert.Equal(PlayerFileManagement.GetTeamActivePlayerIDs(), teamManager.playerSlotsRoot.GetComponentsInChildren<UITeamPlayerSlot2>().Select(slot => slot.slotPlayerID));
@@ -126,7 +126,7 @@ public class MenuTests : GameTest
 	{
 		OpenTeamManager();
 		Do("send Panel-TeamManager FreeAgencyButtonPressed", "wait 3");
-		UIMenuController_FreeAgency2 freeAgency = PanelController2.Instance.FetchPanelGameObject("FreeAgency").GetComponent<UIMenuController_FreeAgency2>();
+		UIMenuController_FreeAgency2 freeAgency = Controller<UIMenuController_FreeAgency2>("FreeAgency");
 		UI_ScrollPlayerSlot agentSlot = freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>()
 			.First(slot => slot.playerPosition != FP_PlayerAttributes.Positions.QB && PlayerFileManagement.GetFreeAgentInt("nStatus", slot.playerID) != 3);
 		int agentID = agentSlot.playerID;
@@ -144,12 +144,6 @@ public class MenuTests : GameTest
 		Assert.Equal(teamSize + 1, PlayerFileManagement.GetTeamPlayerIDs().Count);
 		Assert.Equal(4, PlayerFileManagement.GetTeamActivePlayerIDs().Count);
 		Assert.DoesNotContain(agentID, freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Select(slot => slot.playerID));
-	}
-
-	/// <summary>The scene's panel controller of the named screen.</summary>
-	static T Controller<T>(string panelName) where T : Component
-	{
-		return PanelController2.Instance.FetchPanelGameObject(panelName).GetComponent<T>();
 	}
 
 	[Fact]
@@ -221,7 +215,7 @@ public class MenuTests : GameTest
 	public void J15_CoachDialogueShowsACareerEventOnceAndClosesOnOK()
 	{
 		OpenTeamManager();
-		UIMenuController_Characters2 characters = PanelController2.Instance.FetchPanelGameObject("Characters").GetComponent<UIMenuController_Characters2>();
+		UIMenuController_Characters2 characters = Controller<UIMenuController_Characters2>("Characters");
 		Assert.True(Shown("Characters"));
 		Assert.Equal("Welcome, rookie", characters.headerLabel.text);
 		Assert.False(characters.buttonL.gameObject.activeSelf);

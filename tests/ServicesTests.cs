@@ -167,7 +167,7 @@ public class ServicesTests : GameTest, System.IDisposable
 		Input.Swipe(new Vector2(1800f, 100f), new Vector2(600f, 140f), 0.45f);
 		RunUntil(() => SceneScript_Base.Instance.CurrentState == SceneScript_Base.SceneStates.GameSummary, 15f);
 		Run(0.5f);
-		return PanelController2.Instance.FetchPanelGameObject("GameSummary").GetComponent<UIMenuController_GameSummary2>();
+		return Controller<UIMenuController_GameSummary2>("GameSummary");
 	}
 
 	[Fact]
