@@ -403,7 +403,7 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
 
   public void FreeAgencyButtonPressed ()
   {
-    PanelController.Instance.ShowPanel ("Panel-FreeAgency");
+    PanelController2.Instance.ShowPanel ("FreeAgency");
     AudioController.Play ("UIScreenTransition");
   }
 
