@@ -429,8 +429,7 @@ public class UIMenuController_Plays2 : UIMenuController_Base
 
     public void BackToTeamManager()
     {
-        PanelController.Instance.DismissPanel("Panel-Playbook");
-        PanelController.Instance.ShowPanelBackwards("Panel-TeamManager");
+        GetComponent<Panel_Base>().HideAndShowTop("TeamManager");
     }
 
 	// ==================================================== //
