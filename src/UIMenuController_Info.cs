@@ -21,7 +21,7 @@ public class UIMenuController_Info : UIMenuController_Base
 
 	public void CloseInfoPanel()
     {
-        PanelController.Instance.DismissPanelNoAnimation("Panel-Info");
+        GetComponent<Panel_Base>().HideAndShowLeft("MainMenu");
     }
 
     public void ManualScrollingStarted()
