@@ -96,9 +96,9 @@ public class PanelController2 : MonoBehaviour
 	/// <summary>
 	/// Fills the "Confirm" panel (children Title, Message, ButtonL, ButtonR). The left button sends
 	/// Cancel, the right one functionName (default Confirm) to the target; both close the dialogue.
-	/// Button texts left null keep the panel's own.
+	/// Button texts not given are the dialogue's own, CANCEL and OK.
 	/// </summary>
-	public void ShowConfirmDialogue(GameObject target, string title, string message, string buttonTextL = null, string buttonTextR = null, string functionName = null)
+	public void ShowConfirmDialogue(GameObject target, string title, string message, string buttonTextL = "CANCEL", string buttonTextR = "OK", string functionName = null)
 	{
 		Panel_Base dialogue = FetchPanelByName("Confirm");
 		if (dialogue == null)
@@ -115,10 +115,7 @@ public class PanelController2 : MonoBehaviour
 
 	void SetDialogueButton(Panel_Base dialogue, Transform buttonRoot, string text, GameObject target, string functionName)
 	{
-		if (text != null)
-		{
-			buttonRoot.GetComponentInChildren<TextMeshProUGUI>().text = text;
-		}
+		buttonRoot.GetComponentInChildren<TextMeshProUGUI>().text = text;
 		Button button = buttonRoot.GetComponent<Button>();
 		button.onClick.RemoveAllListeners();
 		button.onClick.AddListener(() =>
