@@ -257,4 +257,47 @@ public class MenuTests : GameTest
 		settings.EmergencyBracketReset();
 		Assert.Equal("BRACKETS ALREADY RESET!", DialogueText("Title"));
 	}
+
+	[Fact]
+	public void FreeAgencyHidesTheTeamManagerAndItsBackShowsTheRosterReadAnew()
+	{
+		OpenTeamManager();
+		Do("send Panel-Characters ButtonRPressed", "send Panel-TeamManager FreeAgencyButtonPressed", "wait 3");
+		Assert.False(Shown("TeamManager"));
+		Do("send Slot(Clone)-4 PlayerButtonSelected", "send Panel-FreeAgency BuyPlayer", "click Panel-Confirm/ButtonR", "wait 2", "send Panel-FreeAgency BackButtonPushed", "wait 2");
+		UIMenuController_TeamManager2 teamManager = Controller<UIMenuController_TeamManager2>("TeamManager");
+		Assert.Equal(4, teamManager.playerSlotsRoot.GetComponentsInChildren<UITeamPlayerSlot2>().Length);
+		Assert.False(teamManager.addPlayerSlot.activeSelf || Shown("FreeAgency"));
+		Do("send Panel-TeamManager FreeAgencyButtonPressed", "wait 1");
+		Assert.Equal(Vector2.zero, Controller<RectTransform>("FreeAgency").anchoredPosition);
+	}
+
+	[Fact]
+	public void PlaybookBackShowsTheTeamManager()
+	{
+		Boot();
+		Career.Instance.CreateNewCareer(1, false);
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-TeamManager ShowPlayMenu", "wait 1", "send Panel-Playbook BackToTeamManager", "wait 1");
+		Assert.False(Shown("Playbook"));
+		Assert.True(Shown("TeamManager"));
+		Assert.Equal(Vector2.zero, Controller<RectTransform>("TeamManager").anchoredPosition);
+	}
+
+	[Fact]
+	public void InfoClosesToTheMainMenu()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight Info", "wait 1", "send Panel-Info CloseInfoPanel", "wait 1");
+		Assert.False(Shown("Info"));
+		Assert.True(Shown("MainMenu"));
+	}
+
+	[Fact]
+	public void ADialogueWithoutButtonTextsShowsItsOwnLabels()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1", "send Panel-Settings EmergencyBracketReset");
+		Assert.Equal("CANCEL", DialogueText("ButtonL"));
+		Assert.Equal("OK", DialogueText("ButtonR"));
+	}
 }
