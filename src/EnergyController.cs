@@ -49,6 +49,15 @@ public class EnergyController : MonoBehaviour
 
 	#region Energy
 
+	/// <summary>
+	/// The menu's energy display starts from the energy refilled for the time passed.
+	/// </summary>
+	void Start()
+	{
+		CheckAndRefill();
+		ShowEnergy();
+	}
+
 	public bool CanPlay()
 	{
 		CheckAndRefill();
@@ -70,6 +79,7 @@ public class EnergyController : MonoBehaviour
 			SetEnergyInt("nLastRefill", Now());
 		}
 		SetEnergyInt("nCharges", Mathf.Max(0, charges - 1));
+		ShowEnergy();
 	}
 
 	/// <summary>
@@ -90,12 +100,29 @@ public class EnergyController : MonoBehaviour
 
 		SetEnergyInt("nCharges", Mathf.Min(maxCharges, charges + periods));
 		SetEnergyInt("nLastRefill", lastRefill + periods * period);
+		ShowEnergy();
 	}
 
 	public void FillEnergyMax()
 	{
 		SetEnergyInt("nCharges", GetEnergyInt("nMaxCharges"));
 		SetEnergyInt("nLastRefill", Now());
+		ShowEnergy();
+	}
+
+	/// <summary>
+	/// Hands the charges and the fill of the charge in progress (full when the bar is full or
+	/// unlimited) to the menu's energy display.
+	/// </summary>
+	private void ShowEnergy()
+	{
+		int charges = GetEnergyInt("nCharges");
+		float fill = 1f;
+		if (GetEnergyInt("nUnlimited") == 0 && charges < GetEnergyInt("nMaxCharges"))
+		{
+			fill = Mathf.Clamp01((Now() - GetEnergyInt("nLastRefill")) / (float)Mathf.Max(1, GetEnergyInt("nRefillSeconds")));
+		}
+		MenuScriptsController.Instance.SetEnergy(fill, charges);
 	}
 
 	#endregion
@@ -116,6 +143,7 @@ public class EnergyController : MonoBehaviour
 	public void SetUnlimitedPurchase(bool purchased)
 	{
 		SetEnergyInt("nUnlimited", purchased ? 1 : 0);
+		ShowEnergy();
 	}
 
 	#endregion

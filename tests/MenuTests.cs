@@ -212,6 +212,19 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void J12_TheTopMenuBarShowsTheEnergySpentAndFilled()
+	{
+		Boot();
+		UI_Energy2 display = GameObject.Find("Panel-TopMenuBar/Energy").GetComponent<UI_Energy2>();
+		Do("send QA DrainEnergy", "wait 0.1");
+		Assert.Equal("4", display.chargesLabel.text);
+		Assert.Equal(0f, display.energyFill.fillAmount, 2);
+		Do("send QA RefillEnergy", "wait 0.1");
+		Assert.Equal("5", display.chargesLabel.text);
+		Assert.Equal(1f, display.energyFill.fillAmount);
+	}
+
+	[Fact]
 	public void J15_CoachDialogueShowsACareerEventOnceAndClosesOnOK()
 	{
 		OpenTeamManager();
