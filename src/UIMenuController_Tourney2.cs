@@ -267,8 +267,10 @@ public class UIMenuController_Tourney2 : MonoBehaviour {
 		// name and uniform come from.
 		GT_Team teamObj = new GT_Team();
 		// Seven slots: four round-1 games, two round-2 games and the final. _tourneySlots needs at
-		// least seven entries, and slots past the loaded games are hidden.
+		// least seven entries, and slots past the loaded games are hidden. Every slot's highlight is
+		// cleared first, so only the active game ends up highlighted.
 		for(int i = 0; i < 7; i++){
+			_tourneySlots[i].SetNormalMode();
 			if(i < tourneyGameList.Count){
 				_tourneySlots[i].DisplaySlotContent(true);
 				
@@ -294,7 +296,6 @@ public class UIMenuController_Tourney2 : MonoBehaviour {
 					if(tourneyGameList[i].GameID == initializedGameID){
 						_tourneySlots[i].SetActiveGameMode();
 					}else{
-						_tourneySlots[i].SetNormalMode();
 						_tourneySlots[i].SetWinner(UI_TourneySlot2.SlotTypes.None);
 						_tourneySlots[i].SetScore(UI_TourneySlot2.SlotTypes.None, 0);
 					}

@@ -115,7 +115,7 @@ public class CareerTests : GameTest
 		{
 			bracket.AdvanceRound();
 			Assert.True(slots[activeSlots[round]].activeGameHighlight.activeSelf);
-			Assert.False(slots[activeSlots[round] - 1].activeGameHighlight.activeSelf);
+			Assert.Single(slots, slot => slot.activeGameHighlight.activeSelf);
 			Assert.Equal("Level 1/Round " + (round + 2), bracket.tourneyLevelAndRound.text);
 		}
 		Assert.Equal(0, Count("Games WHERE nTourneyID = ? AND nGameWinner = 0 AND nTourneyBracketSlot < 6", TourneyFileManager.TourneyID(1)));
@@ -141,6 +141,7 @@ public class CareerTests : GameTest
 		Assert.Equal(4, Count("Games WHERE nTourneyID = ?", level2ID));
 		Assert.Equal("PLAY NOW!", bracket.startButton.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
 		Assert.Equal(level2Game, TourneyFileManager.DetermineActiveGame(2));
+		Assert.Single(slots, slot => slot.activeGameHighlight.activeSelf);
 	}
 
 	[Fact]
