@@ -121,6 +121,8 @@ public class BalanceOverrides : MonoBehaviour {
             flex.sliderValue = player.Attributes.ThrowPower * 0.01f;
         }
 
+        _namePlateController.player = player.Attributes;
+        _namePlateController.RefreshMeters();
         playerValuesLoaded = true;
     }
 

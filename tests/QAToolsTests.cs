@@ -9,6 +9,10 @@ public class QAToolsTests : GameTest
 		StartStandardGame();
 		Do("send QA ShowPanel Balance", "wait 0.5", "send Panel-Balance OverallChange");
 		Assert.Equal(100f, Team_Offense.Instance.QB.Attributes.Speed);
+		UI_NamePlateController plate = GameObject.Find("NamePlate").GetComponent<UI_NamePlateController>();
+		Assert.Equal(Team_Offense.Instance.QB.Attributes.LastName.ToUpper(), plate.nameLabel.text);
+		Assert.Equal(1f, plate.speedMeter.valueFill.fillAmount);
+		Assert.Equal(Team_Offense.Instance.QB.Attributes.Strength / 100f, plate.strengthMeter.valueFill.fillAmount, 3);
 		Do("send __MenuControllers IncreaseOffense", "send __MenuControllers DecreaseDefense", "send __MenuControllers IncreaseHeight", "send QA LoadInitialPlayer");
 		Assert.Equal("6", GameObject.Find("OffenseLevel").GetComponent<UILabel>().text);
 		Assert.Equal(60f, Team_Offense.Instance.QB.Attributes.Speed);
