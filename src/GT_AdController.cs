@@ -16,6 +16,13 @@ public class GT_AdController : MonoBehaviour
 	public static string bonusCash = "bonusCash";
 	#endregion
 
+	void Start()
+	{
+		HZIncentivizedAd.SetDisplayListener(IncentivisedAdListener);
+		PreloadGameSummaryAd();
+		PreloadIncentivizedBonusCashAd();
+	}
+
 	#region Interstitials
 	public static void RequestInterstitial(string placement)
 	{
@@ -84,6 +91,17 @@ public class GT_AdController : MonoBehaviour
 	public void PreloadIncentivizedBonusCashAd()
 	{
 		RequestIncentivizedAd(bonusCash);
+	}
+
+	/// <summary>
+	/// A rewarded video watched to the end offers its bonus.
+	/// </summary>
+	void IncentivisedAdListener(string state, string tag)
+	{
+		if (state == "incentivized_result_complete")
+		{
+			PanelController2.Instance.ShowCollectBonusPanel(UIMenuController_CollectBonus.BonusTypes.Video);
+		}
 	}
 	#endregion
 
