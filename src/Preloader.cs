@@ -11,6 +11,7 @@ public class Preloader : MonoBehaviour {
 
 
 		PlayerPrefs.SetInt("DBMaintenanceWhenLaunched",0);
+		PlayerPrefs.SetInt("EmergencyBracketReset",0);
 	}
 	
 	IEnumerator Start()
