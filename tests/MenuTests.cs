@@ -229,7 +229,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOnce()
+	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOncePerLaunch()
 	{
 		Boot();
 		Career career = Career.Instance;
@@ -256,5 +256,11 @@ public class MenuTests : GameTest
 		Assert.Equal(0, DB.QueryInt("SELECT COUNT(*) AS n FROM Games WHERE nTourneyID = ? AND nGameWinner > 0", "n", TourneyFileManager.TourneyID(1)));
 		settings.EmergencyBracketReset();
 		Assert.Equal("BRACKETS ALREADY RESET!", DialogueText("Title"));
+
+		Simulation.Reset(); // the next launch
+		Program.Boot("Preloader");
+		Run(3f);
+		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1", "send Panel-Settings EmergencyBracketReset");
+		Assert.Equal("RESET ALL ACTIVE BRACKETS", DialogueText("Title"));
 	}
 }

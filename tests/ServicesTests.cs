@@ -192,7 +192,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J22_AGamesPlaysAreRecordedAndTheSummaryOffersTheReplay()
+	public void J22_AGamesPlaysAreRecordedAndTheSummaryOffersTheReplayAndAShareThatCloses()
 	{
 		StartStandardGame();
 		PickPlayAndSnap();
@@ -204,5 +204,20 @@ public class ServicesTests : GameTest, System.IDisposable
 		UIMenuController_GameSummary2 summary = PlayToSummary();
 
 		Assert.True(summary.EveryplayButton.activeSelf);
+		Do("send Panel-GameSummary SharePressed", "wait 1", "send Panel-GameSummary SharePressed", "wait 1");
+		Assert.False(summary.sharePanel.activeSelf);
+	}
+
+	[Fact]
+	public void J20_TheSummaryOffersTheRewardedVideoFetchedAtStartAndItsBonusWhenWatched()
+	{
+		StartStandardGame();
+		UIMenuController_GameSummary2 summary = PlayToSummary();
+		Assert.True(summary.earnCashButton.activeSelf);
+
+		Do("send Panel-GameSummary EarnCashButtonPressed");
+		UIMenuController_CollectBonus bonus = Controller<UIMenuController_CollectBonus>("CollectBonus");
+		Assert.True(bonus.gameObject.activeSelf);
+		Assert.Equal(UIMenuController_CollectBonus.BonusTypes.Video, bonus.bonusType);
 	}
 }
