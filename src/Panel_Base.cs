@@ -48,9 +48,14 @@ public class Panel_Base : MonoBehaviour
 		HideAndShow(panelName, Vector2.up);
 	}
 
+	/// <summary>An overlay shows over this panel, which then stays.</summary>
 	void HideAndShow(string panelName, Vector2 from)
 	{
-		SlideOut(-from);
+		Panel_Base panel = PanelController2.Instance.FetchPanelByName(panelName);
+		if (panel == null || !panel.overlay)
+		{
+			SlideOut(-from);
+		}
 		PanelController2.Instance.ShowPanel(panelName, from);
 	}
 	#endregion
