@@ -171,6 +171,18 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
+	public void J19_SignInOpensOverTheMainMenuWhichStaysWhenItCloses()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight AndroidSignIn", "wait 1");
+		Assert.True(GameObject.Find("Panel-MainMenu").activeInHierarchy);
+		Do("send Panel-AndroidSignIn AndroidSignIn", "wait 1");
+		Assert.True(GT_Achievements.IsInitialized());
+		Assert.True(GameObject.Find("Panel-MainMenu").activeInHierarchy);
+		Assert.Null(GameObject.Find("Panel-AndroidSignIn"));
+	}
+
+	[Fact]
 	public void J19_EndOfGameStatsReportAchievementsAndRoundThreeOnScoresTheLeaderboard()
 	{
 		GT_Achievements.SignIn();
