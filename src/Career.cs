@@ -47,6 +47,10 @@ public class Career : MessengerEnabledBehavior
 	private void InitVars()
 	{
 		_careerID = DB.GetGlobalSettingInt("nActiveCareer");
+		if(_careerID > 0)
+		{
+			ValidateAndRepairCareer();
+		}
 	}
 	
 	private void Awake()
@@ -103,7 +107,7 @@ public class Career : MessengerEnabledBehavior
 		get
 		{
 			// Zero means the id is not cached yet, so it is reloaded from the "nActiveCareer"
-			// global setting.
+			// global setting and the career checked and repaired (InitVars).
 			if(_careerID == 0)
 			{
 				InitVars();
@@ -297,7 +301,7 @@ public class Career : MessengerEnabledBehavior
 		qry.Release();
 	}
 	
-	// Call this when you load an existing career!!!
+	// Runs when an existing career is loaded (InitVars)
 	public static void ValidateAndRepairCareer()
 	{
 		// Do a career health check

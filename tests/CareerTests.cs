@@ -50,18 +50,16 @@ public class CareerTests : GameTest
 		Assert.Equal(16, Count("Tourneys WHERE nCareerID = ?", careerID));
 		Assert.Equal(16, Count("CareerEvents WHERE nCareerID = ?", careerID));
 
-		// A restart finds the same career and makes no second one.
+		// A restart finds the same career, makes no second one and repairs what it misses.
+		foreach (string table in new[] { "Tourneys", "FreeAgents", "Milestones", "CareerEvents" })
+		{
+			DB.Execute("DELETE FROM " + table + " WHERE nCareerID = ?", careerID);
+		}
 		Simulation.Reset();
 		Boot();
 		Assert.Equal(careerID, Career.Instance.CareerID);
 		Career.Instance.CheckForAndCreateCareer();
 		Assert.Equal(1, Count("Careers"));
-
-		foreach (string table in new[] { "Tourneys", "FreeAgents", "Milestones", "CareerEvents" })
-		{
-			DB.Execute("DELETE FROM " + table + " WHERE nCareerID = ?", careerID);
-		}
-		Career.ValidateAndRepairCareer();
 		Assert.Equal(16, Count("Tourneys WHERE nCareerID = ?", careerID));
 		Assert.Equal(4, PlayerFileManagement.GetFreeAgentPlayerIDs().Count);
 		Assert.Equal(4, Count("Milestones WHERE nCareerID = ?", careerID));
