@@ -64,6 +64,15 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
+	public void J14_CareerStatsBeforeAnyCareerShowAnEmptyTeamRecord()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight CareerStats", "wait 1");
+		UI_StatsRow2[] rows = PanelController2.Instance.FetchPanelGameObject("CareerStats").GetComponentsInChildren<UI_StatsRow2>();
+		Assert.Contains(rows, r => r.column1.text == "0" && r.column3.text == "0.00");
+	}
+
+	[Fact]
 	public void J13_CompletedUpgradeRaisesRatingsUpToPotential()
 	{
 		BootWithCareer();

@@ -37,7 +37,8 @@ public class SQLiteDB
 
 /// <summary>
 /// One statement. Bind fills the `?` placeholders in order; the first Step runs it and moves to the first
-/// row; Step is true while a row is current. Getters take a column name (any case).
+/// row; Step is true while a row is current. Getters take a column name (any case); with no current row they read
+/// NULL, as SQLite's column reads do.
 /// </summary>
 public class SQLiteQuery
 {
@@ -45,6 +46,7 @@ public class SQLiteQuery
 	SqliteDataReader _reader;
 	Dictionary<string, int> _columns;
 	int _bound;
+	bool _row;
 
 	public SQLiteQuery(SQLiteDB db, string query)
 	{
@@ -101,7 +103,7 @@ public class SQLiteQuery
 	{
 		if (_reader == null)
 			_reader = _command.ExecuteReader();
-		return _reader.Read();
+		return _row = _reader.Read();
 	}
 
 	object Value(string field)
@@ -115,7 +117,7 @@ public class SQLiteQuery
 		int index;
 		if (!_columns.TryGetValue(field, out index))
 			throw new ArgumentException("No column '" + field + "' in: " + _command.CommandText);
-		return _reader.GetValue(index);
+		return _row ? _reader.GetValue(index) : DBNull.Value;
 	}
 
 	public bool IsNULL(string field) { return Value(field) is DBNull; }
