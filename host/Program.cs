@@ -39,7 +39,7 @@ public static class Program
 		Application.LoadLevel(firstScene);
 	}
 
-	/// <summary>Carries out one command line: wait, frame, key, tap, swipe, send, click, list.</summary>
+	/// <summary>Carries out one command line: wait, frame, key, tap, swipe, send, click, type, list.</summary>
 	public static void Execute(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -49,6 +49,16 @@ public static class Program
 	}
 
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	/// <summary>A send argument as a control passes it: a whole number as int, one with a decimal point as float, true/false as bool, else text.</summary>
+	static object Argument(string s) => int.TryParse(s, out int i) ? i : s.Contains('.') && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : bool.TryParse(s, out bool b) ? b : (object)s;
+
+	/// <summary>Types text into an input field as a player's keyboard does: its text becomes the text, then the edit ends.</summary>
+	static void Type(UnityEngine.UI.InputField field, string text)
+	{
+		field.text = text;
+		field.onEndEdit.Invoke(field.text);
+	}
 
 	static void Command(string[] w)
 	{
@@ -65,10 +75,12 @@ public static class Program
 				break;
 			case "send":
 			case "click":
+			case "type":
 				GameObject target = GameObject.Find(w[1]);
 				if (target == null) Console.WriteLine("no object " + w[1]);
 				else if (w[0] == "click") target.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-				else if (w.Length > 3) target.SendMessage(w[2], int.TryParse(w[3], out int number) ? number : w[3]);
+				else if (w[0] == "type") Type(target.GetComponent<UnityEngine.UI.InputField>(), string.Join(" ", w.Skip(2)));
+				else if (w.Length > 3) target.SendMessage(w[2], Argument(w[3]));
 				else target.SendMessage(w[2]);
 				Simulation.Frame();
 				break;

@@ -17,4 +17,14 @@ public class QAToolsTests : GameTest
 		Assert.StartsWith("1.5", GameObject.Find("HeightLabel").GetComponent<UILabel>().text);
 		Assert.Contains("OVR", GameObject.Find("PlayerName").GetComponent<UILabel>().text);
 	}
+
+	[Fact]
+	public void TestAchievementAndLeaderboardReportTheTypedNumber()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight AndroidSignIn", "wait 1", "send Panel-AndroidSignIn AndroidSignIn",
+			"type QA/DirectoryName 250", "send QA TestAchievement", "send QA TestLeaderboard");
+		Assert.Equal(250, GooglePlayGames.PlayGamesPlatform.Instance.GetSteps("gt2_ac_qb_rookie"));
+		Assert.Equal(new long[] { 250 }, GooglePlayGames.PlayGamesPlatform.Instance.GetScores("gt2_lb_01"));
+	}
 }
