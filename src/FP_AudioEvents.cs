@@ -19,7 +19,7 @@ public class FP_AudioEvents : MessengerEnabledBehavior {
         AudioController.Play("CrowdLowLoop");
     }
 
-    void SetVolumeFromPrefs()
+    public static void SetVolumeFromPrefs()
     {
         if (RCPrefs.GetEncryptedInt("UsingCusomMusicVolume") == 1)
         {

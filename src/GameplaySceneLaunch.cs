@@ -39,6 +39,7 @@ public class GameplaySceneLaunch : MonoBehaviour {
 	
 	void UpdatePersistentSettings() {
         UpdateQualitySettings();
+        FP_AudioEvents.SetVolumeFromPrefs();
     }
 	
 	void SubscribeToPushNotifications () {

@@ -232,15 +232,19 @@ public class MenuTests : GameTest
 	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOnce()
 	{
 		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
+		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1", "send Panel-Settings VibrateToggle false",
+			"send Panel-Settings QualitySettingsChanged 2", "send Panel-Settings MusicVolumeChange 0.5");
+
+		// A restart keeps them.
+		Simulation.Reset();
+		Boot();
 		Career career = Career.Instance;
-		career.CheckForAndCreateCareer(); // as opening the team manager first does
 		Do("send Panel-MainMenu HideAndShowRight Settings", "wait 1");
 		UIMenuController_Settings2 settings = Controller<UIMenuController_Settings2>("Settings");
-		settings.VibrateToggle(false);
-		settings.QualitySettingsChanged(2f);
-		Do("send Panel-Settings HideAndShowLeft MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight Settings", "wait 1");
 		Assert.False(settings.vibrateSlot.GetComponentInChildren<Toggle>().isOn);
 		Assert.Equal(2f, settings.qualitySlot.GetComponentInChildren<Slider>().value);
+		Assert.Equal(0.5f, settings.musicSlot.GetComponentInChildren<Slider>().value);
 		Assert.Equal("(Simple)", settings.qualityLevelTMP.text);
 		Assert.Equal(1, RCPrefs.GetEncryptedInt("DisableVibrate"));
 
