@@ -171,6 +171,7 @@ public class PanelController2 : MonoBehaviour
 	public void SetHUDVisible(bool visible, bool animate)
 	{
 		SetOverlayVisible("HUD", visible, animate);
+		SetOverlayVisible("TurboMeter", visible, animate);
 	}
 
 	public void SetHUDInteractable(bool interactable)

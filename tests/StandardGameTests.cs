@@ -208,4 +208,13 @@ public class StandardGameTests : GameTest
 		Assert.Empty(All<SceneScript_Base>());
 		Assert.True(GameObject.Find("Panel-GameModes").activeSelf);
 	}
+
+	[Fact]
+	public void TheTurboMeterShowsWithTheHUD()
+	{
+		StartStandardGame();
+		Assert.True(PanelController2.Instance.FetchPanelGameObject("HUD").activeSelf);
+		Assert.True(PanelController2.Instance.FetchPanelGameObject("TurboMeter").activeSelf);
+	}
+
 }
