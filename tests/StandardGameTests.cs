@@ -217,4 +217,14 @@ public class StandardGameTests : GameTest
 		Assert.True(PanelController2.Instance.FetchPanelGameObject("TurboMeter").activeSelf);
 	}
 
+	/// <summary>The in-game stats (the playbook's stats button) show the stat rows without the summary's results.</summary>
+	[Fact]
+	public void InGameStatsShowTheStatRows()
+	{
+		StartStandardGame();
+		Do("send QA ShowGameSummaryStats", "wait 1");
+		UIMenuController_GameSummary2 summary = Controller<UIMenuController_GameSummary2>("GameSummary");
+		Assert.False(summary.gameSummaryGroup.activeSelf);
+		Assert.True(summary.QBPassRow.gameObject.activeInHierarchy);
+	}
 }
