@@ -40,6 +40,14 @@ public class FP_AvatarController : MonoBehaviour
 		SetInteger("Reaction", 0);
 	}
 
+	/// <summary>
+	/// Plays the reaction to the play's result until ResetReactions.
+	/// </summary>
+	public void React(ReactionController.ReactionTypes reaction)
+	{
+		SetInteger("Reaction", (int)reaction);
+	}
+
 	public void StopWave()
 	{
 		Trigger("StopWave");

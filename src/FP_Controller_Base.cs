@@ -371,6 +371,21 @@ public class FP_Controller_Base : MessengerEnabledBehavior
 	}
 
 	/// <summary>
+	/// At the end of the play: takes the reaction to its result and runs to the destination, where he stops and
+	/// stays until the next pre-snap.
+	/// </summary>
+	public IEnumerator React(ReactionController.ReactionTypes reaction, Vector3 destination)
+	{
+		_avatar.React(reaction);
+		_target.SetTarget(new WayPoint(WayPoint.WayPointTypes.End, destination, 1f));
+		_motor.MyArrivalType = FP_Motor.ArrivalType.None;
+		while (_currentState == PlayerStates.FieldIdle && FlatDistance(destination) > 1f)
+			yield return null;
+		if (_currentState == PlayerStates.FieldIdle)
+			_motor.MyArrivalType = FP_Motor.ArrivalType.Idle;
+	}
+
+	/// <summary>
 	/// Hot routes: only receivers change their route.
 	/// </summary>
 	public virtual void RedirectRoute(InputController.ControllerInputs inputType)

@@ -246,6 +246,13 @@ public class ReactionController : MessengerEnabledBehavior
 				
 			}
 		}
+		
+		// Once the result is known (on a first down or a turnover, after the reaction camera's delay), every player
+		// on the field takes his reaction and goes to his reaction destination.
+		var players = Team_Offense.Instance.AvailablePlayers();
+		players.AddRange(Team_Defense.Instance.AvailablePlayers());
+		foreach (FP_Controller_Base player in players)
+			player.StartCoroutine(player.React(GetReaction(player), GetReactionDestination(player)));
 	}
 	
 	/// <summary>

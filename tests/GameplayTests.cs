@@ -118,7 +118,10 @@ public class GameplayTests : GameTest
 		Assert.Equal(gained, ReceiverStats(catcher).receivingYards, 2);
 	}
 
-	/// <summary>The receiver outruns the defense into the end zone: a touchdown, then the conversion try.</summary>
+	/// <summary>
+	/// The receiver outruns the defense into the end zone: a touchdown, then the conversion try. The reaction camera
+	/// films the scorer, and the beaten defenders react and gather in front of their end zone.
+	/// </summary>
 	[Fact]
 	public void SwipePassIsCaughtAndRunInForATouchdown()
 	{
@@ -129,6 +132,13 @@ public class GameplayTests : GameTest
 		Assert.Equal(Field.goalLine - 3f, Field.LineOfScrimmage);
 		Assert.Equal(1, ReceiverStats(catcher).receptions);
 		Assert.Equal(Field.goalLine - lineOfScrimmage, ReceiverStats(catcher).receivingYards, 2);
+		Run(6f);
+		Assert.NotNull(GameObject.Find("Cameras/ReactionCameraRig/Pivot/CamMovement/ReactionCamera"));
+		foreach (FP_Controller_Base defender in Team_Defense.Instance.AvailablePlayers())
+		{
+			Assert.Equal((int)ReactionController.ReactionTypes.BadGeneric, defender.GetComponentInChildren<Animator>().GetInteger("Reaction"));
+			Assert.InRange(defender.transform.position.z, 40f, 42f);
+		}
 	}
 
 	[Fact]
