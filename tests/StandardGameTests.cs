@@ -208,4 +208,23 @@ public class StandardGameTests : GameTest
 		Assert.Empty(All<SceneScript_Base>());
 		Assert.True(GameObject.Find("Panel-GameModes").activeSelf);
 	}
+
+	[Fact]
+	public void TheTurboMeterShowsWithTheHUD()
+	{
+		StartStandardGame();
+		Assert.True(PanelController2.Instance.FetchPanelGameObject("HUD").activeSelf);
+		Assert.True(PanelController2.Instance.FetchPanelGameObject("TurboMeter").activeSelf);
+	}
+
+	/// <summary>The in-game stats (the playbook's stats button) show the stat rows without the summary's results.</summary>
+	[Fact]
+	public void InGameStatsShowTheStatRows()
+	{
+		StartStandardGame();
+		Do("send QA ShowGameSummaryStats", "wait 1");
+		UIMenuController_GameSummary2 summary = Controller<UIMenuController_GameSummary2>("GameSummary");
+		Assert.False(summary.gameSummaryGroup.activeSelf);
+		Assert.True(summary.QBPassRow.gameObject.activeInHierarchy);
+	}
 }
