@@ -63,6 +63,31 @@ public class ServicesTests : GameTest, System.IDisposable
 		Assert.True(InAppPurchaseController.HasBeenPurchased("gt2_unlimited_energy"));
 	}
 
+	/// <summary>The scene's notice label.</summary>
+	static string Notice()
+	{
+		return GameObject.Find("Notifications/Notice").GetComponent<TMPro.TextMeshProUGUI>().text;
+	}
+
+	[Fact]
+	public void J17_TheStoreShowsEachProductWithItsPriceAndABuyAnsweredUnpaid()
+	{
+		Boot();
+		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
+		int cash = AccountController.Instance.Cash;
+		Do("send Panel-TopMenuBar OpenStore", "wait 1");
+		IAPItem[] items = GameObject.Find("Panel-Store").GetComponentsInChildren<IAPItem>();
+		Assert.Equal(20, items.Length);
+		Assert.All(items, item => Assert.StartsWith("$", item.price[0].text));
+
+		Do("send Panel-Store/gt2_pro_cash Purchase");
+		Assert.Equal("Purchase of 'gt2_pro_cash' failed: billing is not available.", Notice());
+		Assert.Equal(cash, AccountController.Instance.Cash);
+
+		Do("send Panel-MainMenu HideAndShowRight Uniforms", "wait 1");
+		Assert.Equal("$4.99", Controller<UIMenuController_Uniforms>("Uniforms").unlockAllPrice.text);
+	}
+
 	[Fact]
 	public void J18_SmsInviteRewardIsPaidOncePerNumber()
 	{
@@ -105,6 +130,16 @@ public class ServicesTests : GameTest, System.IDisposable
 		GT_NotificationsWrapper.CancelAllLocalNotifications();
 
 		Assert.Equal("", PlayerPrefs.GetString("PendingNotificationIDs"));
+	}
+
+	[Fact]
+	public void J21_ANoticeIsShownOnScreen()
+	{
+		UnityEngine.Random.InitState(5);
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-TeamManager FreeAgencyButtonPressed", "wait 3",
+			"send Slot(Clone)-4 PlayerButtonSelected", "send Panel-FreeAgency BuyPlayer", "click Panel-Confirm/ButtonR");
+		Assert.EndsWith(" ADDED TO YOUR ACTIVE ROSTER", Notice());
 	}
 
 	/// <summary>Serves "png &lt;path&gt;" for any GET under http://127.0.0.1:&lt;port&gt;/ads/ until disposed.</summary>

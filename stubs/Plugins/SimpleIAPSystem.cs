@@ -13,10 +13,11 @@ namespace SIS
 	{
 		public string id;
 		public ProductType type;
+		public string price;
 	}
 
 	/// <summary>
-	/// Products are read from StreamingAssets/IAP/Products.json ([{"id": "...", "type": "Consumable"}, ...]);
+	/// Products are read from StreamingAssets/IAP/Products.json ([{"id": "...", "type": "Consumable", "price": "$0.99"}, ...]);
 	/// without that file there are none. Every purchase fails and a restore finds nothing.
 	/// </summary>
 	public class IAPManager : MonoBehaviour
@@ -47,7 +48,8 @@ namespace SIS
 					list.Add(new IAPObject
 					{
 						id = e.GetProperty("id").GetString(),
-						type = (ProductType)Enum.Parse(typeof(ProductType), e.GetProperty("type").GetString())
+						type = (ProductType)Enum.Parse(typeof(ProductType), e.GetProperty("type").GetString()),
+						price = e.GetProperty("price").GetString()
 					});
 				}
 			}
@@ -77,6 +79,14 @@ namespace SIS
 		public static event Action<string> itemSelectedEvent;
 		public static event Action<string> itemDeselectedEvent;
 
+		/// <summary>Fills each item's price texts from the catalogue, as the billing's product fetch does.</summary>
+		void Awake()
+		{
+			foreach (IAPItem item in GetComponentsInChildren<IAPItem>(true))
+				foreach (Text text in item.price)
+					text.text = IAPManager.GetIAPObject(item.productId).price;
+		}
+
 		public static ShopManager GetInstance()
 		{
 			return FindObjectOfType(typeof(ShopManager)) as ShopManager;
@@ -105,6 +115,12 @@ namespace SIS
 		public void Purchased(bool state)
 		{
 			isPurchased = state;
+		}
+
+		/// <summary>The item's buy button.</summary>
+		public void Purchase()
+		{
+			IAPManager.PurchaseProduct(productId);
 		}
 	}
 
