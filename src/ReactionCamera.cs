@@ -220,6 +220,8 @@ public class ReactionCamera : MessengerEnabledBehavior
 
     void DisableCam()
     {
+        if (reactionCamEnabled)
+            SceneScript_Base.Instance.GameplayCamera.enabled = true;
         reactionCamera.gameObject.SetActive(false);
 
         AudioController.Stop("Fireworks", 1f);

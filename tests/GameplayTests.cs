@@ -139,6 +139,8 @@ public class GameplayTests : GameTest
 			Assert.Equal((int)ReactionController.ReactionTypes.BadGeneric, defender.GetComponentInChildren<Animator>().GetInteger("Reaction"));
 			Assert.InRange(defender.transform.position.z, 40f, 42f);
 		}
+		Do("send Play1 PlayPressed", "wait 1");
+		Assert.NotNull(Camera.main); // the game's camera is back after the reaction shot
 	}
 
 	[Fact]
