@@ -6,22 +6,12 @@ using TMPro;
 /// Notifications of the game: each notice reported through Messenger is logged and shown on the notice label for
 /// showTime seconds (a newer one replaces it); local notifications are scheduled through GT_NotificationsWrapper.
 /// </summary>
-public class NotificationsController : MonoBehaviour
+public class NotificationsController : MessengerEnabledBehavior
 {
 	public TextMeshProUGUI noticeLabel;
 	public float showTime = 3f;
 
-	void OnEnable()
-	{
-		Messenger.GenericEventOccurred += HandleGenericEventOccurred;
-	}
-
-	void OnDisable()
-	{
-		Messenger.GenericEventOccurred -= HandleGenericEventOccurred;
-	}
-
-	void HandleGenericEventOccurred(Messenger.GenericEvents genericEvent, ArrayList objs)
+	protected override void HandleGenericEventOccurred(Messenger.GenericEvents genericEvent, ArrayList objs)
 	{
 		if (genericEvent != Messenger.GenericEvents.Notification)
 			return;
