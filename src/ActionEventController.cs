@@ -123,6 +123,11 @@ public class ActionEventController : MessengerEnabledBehavior {
 		yield return base.SuddenDeathStarted();
 	}
 	
+	protected override IEnumerator TimeOut() {
+		PanelController2.Instance.ShowTimeOutText();
+		yield return null;
+	}
+	
 	public void ShowFinishGameText () {
 		StartCoroutine(ShowOnScreenText("TouchdownText", "WELSARIX HALL OF FAME CHAMPION!!!"));
 		

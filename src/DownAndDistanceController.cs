@@ -98,7 +98,7 @@ public class DownAndDistanceController : MessengerEnabledBehavior
 
 	void NewDrive()
 	{
-		FirstDown(DifficultyController.Instance.startFieldPos);
+		SetDownAndDistance(DifficultyController.Instance.startFieldPos);
 	}
 
 	void SpotBall(float spot)
@@ -164,7 +164,6 @@ public class DownAndDistanceController : MessengerEnabledBehavior
 	{
 		yield return null;
 		NewDrive();
-		_ballFieldPosition = _lineOfScrimmage;
 	}
 
 	protected override IEnumerator PreSnapStart()

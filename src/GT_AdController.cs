@@ -35,7 +35,7 @@ public class GT_AdController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the placement's ad if one is fetched, otherwise asks for one for next time.
+	/// Shows the placement's ad if one is fetched; either way asks for the next one.
 	/// </summary>
 	public static void ShowInterstitial(string placement)
 	{
@@ -46,8 +46,8 @@ public class GT_AdController : MonoBehaviour
 		else
 		{
 			Debug.Log("No interstitial to show: " + placement);
-			RequestInterstitial(placement);
 		}
+		RequestInterstitial(placement);
 	}
 
 	public void PreloadGameSummaryAd()
@@ -84,8 +84,8 @@ public class GT_AdController : MonoBehaviour
 		else
 		{
 			Debug.Log("No incentivised ad to show: " + placement);
-			RequestIncentivizedAd(placement);
 		}
+		RequestIncentivizedAd(placement);
 	}
 
 	public void PreloadIncentivizedBonusCashAd()

@@ -181,6 +181,7 @@ public class GameplayController_Base : MessengerEnabledBehavior
 
 	IEnumerator RunGameEnded()
 	{
+		PanelController2.Instance.HidePanel("Playbook", false);
 		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.GameOver);
 		yield return StartCoroutine(WaitWhile(GameplayStates.GameEnded));
 	}

@@ -223,6 +223,11 @@ public class PanelController2 : MonoBehaviour
 		ShowOnScreenText(onScreen => onScreen.ShowSuddenDeath());
 	}
 
+	public void ShowTimeOutText()
+	{
+		ShowOnScreenText(onScreen => onScreen.ShowTimeOut());
+	}
+
 	public void ShowFirstDownText()
 	{
 		ShowOnScreenText(onScreen => onScreen.ShowFirstDown());

@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -13,4 +14,23 @@ public class UIMenuController_CollectBonus : MonoBehaviour
 
 	/// <summary>The bonus on offer; set by PanelController2.ShowCollectBonusPanel.</summary>
 	public BonusTypes bonusType;
+
+	public TextMeshProUGUI bonusLabel;
+
+	/// <summary>The cash of each bonus type is tunable ("VideoBonus", "DailyBonus").</summary>
+	int BonusCash()
+	{
+		return RCPrefs.GetEncryptedInt(bonusType + "Bonus", 250);
+	}
+
+	void OnEnable()
+	{
+		bonusLabel.text = BonusCash().ToString();
+	}
+
+	public void Collect()
+	{
+		AccountController.Instance.AddCash(BonusCash());
+		GetComponent<Panel_Base>().HidePanel();
+	}
 }

@@ -253,6 +253,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(toBeat + 3, score.ScoreToBeat);
 		Assert.Equal(1, Field.Down);
 		Assert.Equal(-40f, Field.LineOfScrimmage);
+		Assert.Equal(-40f, Field.BallFieldPosition);
 
 		// Touchdown, then the conversion try from 3 yards out; a good try scores 2 and a new drive starts.
 		DownedAt(51f);

@@ -266,5 +266,10 @@ public class ServicesTests : GameTest, System.IDisposable
 		UIMenuController_CollectBonus bonus = Controller<UIMenuController_CollectBonus>("CollectBonus");
 		Assert.True(bonus.gameObject.activeSelf);
 		Assert.Equal(UIMenuController_CollectBonus.BonusTypes.Video, bonus.bonusType);
+		int cash = AccountController.Instance.Cash;
+		Do("send Panel-CollectBonus Collect", "wait 1");
+		Assert.Equal(cash + 250, AccountController.Instance.Cash);
+		Assert.False(bonus.gameObject.activeSelf);
+		Assert.True(GT_AdController.IsIncentivisedAdAvailable(GT_AdController.bonusCash));
 	}
 }

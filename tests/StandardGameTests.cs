@@ -135,6 +135,7 @@ public class StandardGameTests : GameTest
 		Run(0.2f);
 		Assert.Equal(1, clock.TimeOuts);
 		Assert.False(clock.ClockRunning);
+		Assert.Equal("( 1 Remaining )", GameObject.Find("Panel-OnScreenText/TimeOut/Remaining").GetComponent<TextMeshProUGUI>().text);
 		ThrowAway();
 
 		// An interception adds 3 to the score to beat.
@@ -215,6 +216,23 @@ public class StandardGameTests : GameTest
 		StartStandardGame();
 		Assert.True(PanelController2.Instance.FetchPanelGameObject("HUD").activeSelf);
 		Assert.True(PanelController2.Instance.FetchPanelGameObject("TurboMeter").activeSelf);
+
+		// Half the turbo fills half the meter.
+		Snap();
+		Object.FindObjectOfType<BoostController>().TurboPower = 50f;
+		Run(0.1f);
+		Assert.InRange(GameObject.Find("Panel-TurboMeter/Layout/TurboSlider").GetComponent<Slider>().normalizedValue, 0.45f, 0.55f);
+	}
+
+	[Fact]
+	public void TheClockRunningOutInPlaySelectionTakesThePlaybookAway()
+	{
+		StartStandardGame();
+		Clocks.Instance.WelsaRix = 0.3f;
+		Clocks.Instance.RunTheClock();
+		Run(1f);
+		Assert.Equal(SceneScript_Base.SceneStates.GameEnd, SceneScript_Base.Instance.CurrentState);
+		Assert.Null(GameObject.Find("Panel-Playbook"));
 	}
 
 	/// <summary>The in-game stats (the playbook's stats button) show the stat rows without the summary's results.</summary>
