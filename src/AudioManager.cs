@@ -234,7 +234,7 @@ public class AudioManager : MonoBehaviour
         {
             return null;
         }
-        if (thisDistance >= 30f && thisDistance < 40f)
+        if (thisDistance >= 20f && thisDistance < 40f)
         {
             return audioLibrary.getSoundFX(AudioLibrary.SoundEffects.CrowdCheer1, -1);
         }

@@ -166,6 +166,8 @@ public class GT_GameModeController : MessengerEnabledBehavior
 		
         yield return new WaitForSeconds(.5f);
         
+		if (CurrentGameMode == mode)
+			yield break;
 		CurrentGameMode = mode;
 		
 		Instantiate( gameplayControllersPrefab );  

@@ -16,6 +16,11 @@ public class GoTweenController_Base : MonoBehaviour
 		set{ _animatorList = value;}
 	}
 
+	/// <summary>The animators this controller runs: a subclass's own typed list where it keeps one.</summary>
+	protected virtual IEnumerable<GoTween_AnimatorBase> AnimatorList{
+		get{ return Animators;}
+	}
+
 
 	public bool shouldAnimate = true;
 	public bool animateOnStart = true;
@@ -61,7 +66,7 @@ public class GoTweenController_Base : MonoBehaviour
 
 		shouldAnimate = false;
 
-		foreach(GoTween_AnimatorBase tween in Animators){
+		foreach(GoTween_AnimatorBase tween in AnimatorList){
 			tween.StopAnimation();
 		}
 
@@ -72,7 +77,7 @@ public class GoTweenController_Base : MonoBehaviour
 
 		Debug.Log ("In the wrong PLACCCCCEEE!");
 
-		foreach(GoTween_Rotator tween in Animators){
+		foreach(GoTween_AnimatorBase tween in AnimatorList){
 			tween.StopAnimation();
 		}
 

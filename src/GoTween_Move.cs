@@ -10,6 +10,10 @@ public class GoTween_Move : GoTweenController_Base
 		set{ _moverList = value;}
 	}
 
+	protected override IEnumerable<GoTween_AnimatorBase> AnimatorList{
+		get{ return Animators;}
+	}
+
 
 	public override void StartAnimationSequence()
 	{

@@ -11,6 +11,10 @@ public class GoTween_Rotate : GoTweenController_Base
 		set{ _rotatorList = value;}
 	}
 
+	protected override IEnumerable<GoTween_AnimatorBase> AnimatorList{
+		get{ return Animators;}
+	}
+
 	public bool useFacingDir;
 	public Vector3 facingDir;
 

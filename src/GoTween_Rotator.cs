@@ -19,7 +19,7 @@ public class GoTween_Rotator : GoTween_AnimatorBase
 				_ltDescr = LeanTween.rotateAroundLocal(_go, Vector3.up, To(_go.transform.rotation.eulerAngles), duration);
 			}
 			if(axis == Axis.Z){
-				_ltDescr = LeanTween.rotateAroundLocal(_go, _go.transform.forward, To(_go.transform.rotation.eulerAngles), duration);
+				_ltDescr = LeanTween.rotateAroundLocal(_go, Vector3.forward, To(_go.transform.rotation.eulerAngles), duration);
 			}
 		}
 	}

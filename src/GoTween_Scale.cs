@@ -10,6 +10,10 @@ public class GoTween_Scale : GoTweenController_Base
 		set{ _scalerList = value;}
 	}
 
+	protected override IEnumerable<GoTween_AnimatorBase> AnimatorList{
+		get{ return Animators;}
+	}
+
 
 	public override void StartAnimationSequence()
 	{

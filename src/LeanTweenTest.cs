@@ -14,6 +14,8 @@ public class LeanTweenTest : MonoBehaviour {
 
         _lt = LeanTween.move(gameObject, new Vector3(xVal, yVal, zVal), 2f).setLoopCount(-1).setLoopClamp().setLoopPingPong();
         yield return new WaitForSeconds(2f);
+        Debug.Log ("Pausing");
+        _lt.pause();
 
         yield return new WaitForSeconds(2f);
         Debug.Log ("Resuming");

@@ -43,8 +43,8 @@ public class ValueRecorder
     }
 
     /// <summary>
-    /// Precision 2 turns 3.14159 into "3.14". Formatting uses the current culture, so the decimal
-    /// separator may be a comma, the same as the join delimiter.
+    /// Precision 2 turns 3.14159 into "3.14". Formatting uses the invariant culture, so the decimal
+    /// separator is a point whatever the device's culture, never the join delimiter.
     /// </summary>
     public void AddValue(float value, int precision)
     {
@@ -54,7 +54,7 @@ public class ValueRecorder
             format += "0";
         }
 
-        valueList.Add(value.ToString(format));
+        valueList.Add(value.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public void AddValue(bool value)
