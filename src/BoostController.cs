@@ -265,6 +265,7 @@ public class BoostController : MessengerEnabledBehavior {
 
     private IEnumerator TurboBoost (FP_Controller_Base player) {
         if (TurboPower < 0.1f) {
+            _turboInUse = false;
             yield break;
         }
 

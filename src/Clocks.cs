@@ -205,7 +205,7 @@ public class Clocks : MessengerEnabledBehavior
     protected virtual void CheckAnimateTimeout()
     {
         // The timeout display animates only in the last 10 s, with timeouts left, while the clock
-        // runs between plays.
+        // runs between plays; otherwise it is told to stop.
         if (_welsaRix <= 10 && _timeOuts > 0)
         {
             if (ClockRunning && GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlayRunning)
@@ -222,6 +222,10 @@ public class Clocks : MessengerEnabledBehavior
                     AnimateTimeOutDisplay(false);
                 }
             }
+        }
+        else if (AnimateTimeOutDisplay != null)
+        {
+            AnimateTimeOutDisplay(false);
         }
     }
 

@@ -9,6 +9,6 @@ public class ControlBall : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		ball.transform.position = ball.transform.position + (ball.transform.forward * 0.005f);
+		ball.transform.position = ball.transform.position + (ball.transform.forward * 0.3f * Time.deltaTime);
 	}
 }

@@ -149,6 +149,7 @@ public class DefensivePlay :ICopyPaste {
         target.playName = source.playName;
         target.CoverType = source.CoverType;
         target.DistType = source.DistType;
+        target.BitMask = source.BitMask;
         target.ZoneCount = source.ZoneCount;
         target.TestPlay = source.TestPlay;
         

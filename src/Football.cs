@@ -339,7 +339,7 @@ public class Football : MessengerEnabledBehavior {
 		float xDistanceToTravel = Mathf.Sin(launchRotation.y * Mathf.Deg2Rad) * distanceToTravel;
 		float zDistanceToTravel = Mathf.Abs(Mathf.Cos(launchRotation.y * Mathf.Deg2Rad) * distanceToTravel);
 		
-		float y = c;
+		float y = finalHeight;
 
 		Vector3 start = new Vector3(launchOrigin.x, y, launchOrigin.z);
 		Vector3 mid = new Vector3(start.x, start.y, start.z + zDistanceToTravel);

@@ -102,7 +102,7 @@ public class GT_JoystickController : MessengerEnabledBehavior {
 		Vector2 startingBasePos							= _thumbBaseUnitPos;
 		while(timer > 0)
 		{
-			UpdateThumbstickPosition(Vector2.Lerp(startingBasePos, startingThumbPos, timer));
+			UpdateThumbstickPosition(Vector2.Lerp(startingBasePos, startingThumbPos, timer / 0.25f));
 			timer												-= Time.deltaTime;
 			yield return null;
 		}

@@ -25,7 +25,9 @@ public abstract class PlayerLoader_Base : MessengerEnabledBehavior {
 
     public virtual GameObject SpawnPlayer(FP_Controller_Base playerPrefabController)
     {
-        // A null controller throws when .gameObject is read.
+        // A null controller spawns nothing and gives null.
+        if (playerPrefabController == null)
+            return null;
         GameObject player = SpawnPlayer(playerPrefabController.gameObject);
         return player;
     }

@@ -138,9 +138,9 @@ public class StatsTracker : MessengerEnabledBehavior
     float cPart = Mathf.Clamp((touchdowns / attempts) * 20f, 0f, 2.375f);
     float dPart = 2.375f - (interceptions / attempts) * 25f;
 
-    // this will kick in if a quarterback has thrown more interceptions
-    // than passes in a game.  (3 attempts, 4 interceptions is what leds us here)
-    if (dPart > (2.375f * 4.0f)) dPart = 0f;
+    // this will kick in if more than 9.5% of a quarterback's passes are
+    // intercepted; like the other parts, this one stops at 0
+    if (dPart < 0f) dPart = 0f;
 
     float qbRating = ((aPart + bPart + cPart + dPart) / 6f) * 100f;
 

@@ -54,12 +54,12 @@ public class CoreDataTests : GameTest
 		BootWithCareer();
 		int qb = PlayerFileManagement.GetTeamActivePlayerIDs()[0];
 		new PlayerCareerStats(qb, new PlayerGameStats { completions = 12, attempts = 20, passingYards = 180.5f, passingTDs = 2, longestRush = 9f });
-		new PlayerCareerStats(qb, new PlayerGameStats { completions = 3, attempts = 5, passingYards = 40f, interceptions = 1, longestRush = 4f });
+		new PlayerCareerStats(qb, new PlayerGameStats { completions = 3, attempts = 5, passingYards = 40f, interceptions = 4, longestRush = 4f });
 		Assert.Equal(2, new PlayerCareerStats(qb).gamesPlayed);
 
 		Do("send Panel-MainMenu HideAndShowRight CareerStats", "wait 1");
 		UI_StatsRow2[] rows = PanelController2.Instance.FetchPanelGameObject("CareerStats").GetComponentsInChildren<UI_StatsRow2>();
-		Assert.Contains(rows, r => r.column1.text == "15/25" && r.column2.text == "60.0" && r.column3.text == "220.5" && r.column5.text == "2" && r.column6.text == "1");
+		Assert.Contains(rows, r => r.column1.text == "15/25" && r.column2.text == "60.0" && r.column3.text == "220.5" && r.column5.text == "2" && r.column6.text == "4" && r.column7.text == "75.9");
 		Assert.Contains(rows, r => r.column6.text == "9.0" && r.column7.text == string.Empty);
 	}
 
