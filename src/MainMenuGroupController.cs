@@ -38,9 +38,9 @@ public class MainMenuGroupController : MonoBehaviour
 	private void StartMainMenuSequence()
 	{
 		SetElementsActive(true);
-		LoadMenuPlayer(kaepernickPlacement, 1, 4, _menuPlayerKapernick != null);
+		LoadMenuPlayer(kaepernickPlacement, 1, 4, true);
 		
-		LoadMenuPlayer(bryantPlacement, 2, 5, _menuPlayerBryant != null);
+		LoadMenuPlayer(bryantPlacement, 2, 5, false);
 
 		StartMainMenuCamera ();
 		StartAnimations ();
@@ -83,7 +83,7 @@ public class MainMenuGroupController : MonoBehaviour
 	#region Player Loader ---------------------------------------------------------
 	/// <summary>
 	/// Fills a slot at most once. It returns early if the slot is already filled or if loading
-	/// returns null, which leaves the slot empty so a later call can retry.
+	/// returns null or a player without attributes, which leaves the slot empty so a later call can retry.
 	/// </summary>
 	private void LoadMenuPlayer(Transform placementTransform, int freeAgentNum, int uniformID, bool isKaepernick)
 	{
@@ -99,7 +99,10 @@ public class MainMenuGroupController : MonoBehaviour
 		menuPlayer = playerObj.GetComponent<FP_Controller_Base>();
 
         if(menuPlayer.Attributes == null)
+        {
             Debug.LogError("Hey, This is Null!!!");
+            return;
+        }
 		menuPlayer.Attributes.UniformID = uniformID;
 		menuPlayer.Attributes.Appearance.UpdateAppearance();
 		// Setting transform.parent keeps the world position. Resetting localScale afterwards makes

@@ -73,7 +73,11 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 
 	private void HandleAndroidNavigation(){
 		if (GT_Helpers.CheckForAndroidBackKey()) {
-            Done();
+			if (currentControllerMode == ControllerModes.InGameStats) {
+				StatsDone();
+			} else {
+				Done();
+			}
         }
 	}
 
@@ -151,6 +155,11 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 			StartCoroutine(AnimateBonuses_CR());
 			StartCoroutine (AnimateTotalBonus_CR (GamePrizes.Instance.TotalBonus()));
 
+			QBRatingBonusLabel.text= GamePrizes.Instance.QBRatingBonus().ToString();
+			PassingYardsBonusLabel.text=GamePrizes.Instance.YardBonus().ToString();
+			TouchDownsBonusLabel.text=GamePrizes.Instance.TouchdownBonus().ToString();
+			BalancedAttactBonusLabel.text=GamePrizes.Instance.BalancedAttackBonus().ToString();
+
 			ReportLeaderboardScore ();
 		}else{
 			// Blank out in these cases
@@ -163,13 +172,6 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 			TouchDownsBonusLabel.text=fakeString;
 			BalancedAttactBonusLabel.text=fakeString;
 		}
-
-
-
-		QBRatingBonusLabel.text= GamePrizes.Instance.QBRatingBonus().ToString();
-		PassingYardsBonusLabel.text=GamePrizes.Instance.YardBonus().ToString();
-		TouchDownsBonusLabel.text=GamePrizes.Instance.TouchdownBonus().ToString();
-		BalancedAttactBonusLabel.text=GamePrizes.Instance.BalancedAttackBonus().ToString();
 
 
 		

@@ -73,7 +73,7 @@ public class UIMenuController_Plays2 : UIMenuController_Base
     {
         base.OnEnable();
 
-        if (!playbookNeedsToBeReset)
+        if (playbookNeedsToBeReset)
         {
             Debug.Log("Starting with the Short Plays!!!!");
             InitializePlaybookToggles();
@@ -468,8 +468,8 @@ public class UIMenuController_Plays2 : UIMenuController_Base
 
     public void EveryplayButtonPressed()
     {
-        GT_EveryplayController.ShowLastRecording();
         if (GT_EveryplayController.Instance.IsReplayAvailable == false) return;
+        GT_EveryplayController.ShowLastRecording();
     }
 
     public bool IsPlayModeLive()

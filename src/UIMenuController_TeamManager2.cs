@@ -548,7 +548,7 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
     List<int> indexes = new List<int> () { 1, 2, 3 };
     indexes.Remove (_activeSwapSlot);
     foreach (int i in indexes) {
-      if (PlayerSlotFromIndex (i).slotPlayerID == playerID) {
+      if (i < _activePlayerSlotsList.Count && PlayerSlotFromIndex (i).slotPlayerID == playerID) {
         slotIndex = i;
         break;
       }

@@ -32,6 +32,6 @@ public class UI_RectCopier : MonoBehaviour {
 
         if (!sourceRect) return;
         
-            _rect.sizeDelta = new Vector2(sourceRect.rect.width, sourceRect.rect.height);
+            _rect.sizeDelta = new Vector2(sourceRect.rect.width, copyHeight ? sourceRect.rect.height : _rect.sizeDelta.y);
     }
 }

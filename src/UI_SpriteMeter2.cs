@@ -28,6 +28,8 @@ public class UI_SpriteMeter2 : MonoBehaviour {
 
     public void SetSpriteMeterValue(int val, bool animate) {
 
+        // Stops an earlier fill so that it lights no chits past this value.
+        StopAllCoroutines();
         StartCoroutine(UpdateOverallMeter_CR(val, animate));
     }
 

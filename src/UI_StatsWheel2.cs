@@ -35,8 +35,9 @@ public class UI_StatsWheel2 : MonoBehaviour {
     /// </summary>
     public void SetStatsWheelValue(int statsValue, bool animate = true) {
 
-        // When the meter already shows this value, the label is not updated either.
-        if (!HasChangedValue(statsValue)) {
+        // When the meter already shows this value and no count-up is running, the label is not
+        // updated either.
+        if (_animateRoutine == null && !HasChangedValue(statsValue)) {
             return;
         }
         
@@ -44,11 +45,12 @@ public class UI_StatsWheel2 : MonoBehaviour {
 
         UpdateLabelDisplay();
 
+        // Stops the previous count-up so that it never writes the meters over this value.
+        if (_animateRoutine != null) {
+            StopCoroutine(_animateRoutine);
+            _animateRoutine = null;
+        }
         if (animate) {
-            // Stops the previous count-up so that two routines never write the same meters.
-            if (_animateRoutine != null) {
-                StopCoroutine(_animateRoutine);
-            }
             _animateRoutine = StartCoroutine(AnimateToValue(statsValue));
         }
         else {
@@ -84,6 +86,7 @@ public class UI_StatsWheel2 : MonoBehaviour {
            
             yield return new WaitForSeconds(animationStepTime);
         }
+        _animateRoutine = null;
     }
 
     private void SetValueAndHighlight(int value) {

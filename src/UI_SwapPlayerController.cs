@@ -28,6 +28,11 @@ public class UI_SwapPlayerController : MonoBehaviour {
 
     private List<UI_ScrollPlayerSlot> _swapPlayerSlotList;
 
+    /// <summary>
+    /// Player models loaded for the thumbnails and not yet unloaded.
+    /// </summary>
+    private List<GameObject> _loadedPlayers = new List<GameObject>();
+
     public int activePlayerID;
     public int activePanelIndex;
     public int activePlayerPositionID;
@@ -68,10 +73,11 @@ public class UI_SwapPlayerController : MonoBehaviour {
 
     void OnDisable() {
 
-        // Every disable releases the renderer and destroys the slots, so each enable rebuilds the
-        // list from scratch.
+        // Every disable releases the renderer, destroys the slots and unloads any models a stopped
+        // load left loaded, so each enable rebuilds the list from scratch.
         DisableObjectRenderer();
         DestroyAllSlots();
+        UnloadLoadedPlayers();
     }
 
     void DisableObjectRenderer() {
@@ -90,6 +96,15 @@ public class UI_SwapPlayerController : MonoBehaviour {
         }
 
         _swapPlayerSlotList.Clear();
+    }
+
+    void UnloadLoadedPlayers() {
+        foreach (GameObject rGo in _loadedPlayers) {
+            if (rGo != null) {
+                PlayerFileManagement.UnloadPlayer(rGo.transform);
+            }
+        }
+        _loadedPlayers.Clear();
     }
 
     /// <summary>
@@ -139,6 +154,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
         if (activePlayerID == -1 || activePanelIndex == -1 || playerPosition == FP_PlayerAttributes.Positions.None) {
             // -1 is the unset value written by Cancel.
             Debug.Log("Player Info Has Not been set");
+            loadingIndicator.gameObject.SetActive(false);
 
             yield break;
         }
@@ -161,7 +177,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
         _swapPlayerSlotList.Clear();
 
         //Load the applicable player game objects, active and bench
-        List<GameObject> availblePlayers = new List<GameObject>();
+        List<GameObject> availblePlayers = _loadedPlayers;
         List<int> availableCombinedPlayerIDs = new List<int>();
 
         List<int> availableActivePlayerIDs = null;
@@ -202,6 +218,8 @@ public class UI_SwapPlayerController : MonoBehaviour {
             // No slot is made for a missing player, which keeps the slot count equal to the number
             // of loaded models.
             if (playerGO == null) continue;
+            // Listed at once, so that a disable during the yield below unloads it too.
+            availblePlayers.Add(playerGO);
 
             attr = playerGO.GetComponent<FP_PlayerAttributes>();
             // Thumbnails show the career team's uniform.
@@ -226,7 +244,6 @@ public class UI_SwapPlayerController : MonoBehaviour {
 
 
             GT_Helpers.ChangeRenderersLayer(playerGO, "UIObjectRender");
-            availblePlayers.Add(playerGO);
             _swapPlayerSlotList.Add(swapSlot);
         }
 
@@ -295,6 +312,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
                 PlayerFileManagement.UnloadPlayer(rGo.transform);
             }
         }
+        availblePlayers.Clear();
         loadingIndicator.gameObject.SetActive(false);
 
     }

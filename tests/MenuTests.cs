@@ -99,7 +99,7 @@ public class MenuTests : GameTest
 	public void J6_TeamManagerSwapMovesABenchPlayerToTheActiveRoster()
 	{
 		OpenTeamManager();
-		// A fourth receiver joins the active roster, as a purchase does (the swap reads four slots), and one waits on the bench.
+		// A fourth receiver joins the active roster, as a purchase does, and one waits on the bench.
 		BenchReceiver(Career.Instance);
 		UIMenuController_TeamManager2.AutoMoveFromBenchToActive(PlayerFileManagement.GetTeamActivePlayerIDs(), PlayerFileManagement.GetTeamBenchPlayerIDs());
 		int benchID = BenchReceiver(Career.Instance);
@@ -108,6 +108,14 @@ public class MenuTests : GameTest
 		UITeamPlayerSlot2 receiverSlot = teamManager.playerSlotsRoot.GetChild(1).GetComponent<UITeamPlayerSlot2>();
 		int receiverID = receiverSlot.slotPlayerID;
 		Assert.Equal(PlayerFileManagement.GetTeamActivePlayerIDs(), teamManager.playerSlotsRoot.GetComponentsInChildren<UITeamPlayerSlot2>().Select(slot => slot.slotPlayerID));
+
+		// Cancelled while its thumbnails load, the swap list unloads the models it loaded so far.
+		int models = Object.FindObjectsOfType<FP_PlayerAttributes>().Length;
+		receiverSlot.SlotPressed();
+		Do("frame");
+		teamManager.swapPlayerController.Cancel();
+		Run(0.5f);
+		Assert.Equal(models, Object.FindObjectsOfType<FP_PlayerAttributes>().Length);
 
 		receiverSlot.SlotPressed();
 		Run(2f);
@@ -119,6 +127,19 @@ public class MenuTests : GameTest
 		Assert.Equal(new List<int> { receiverID }, PlayerFileManagement.GetTeamBenchPlayerIDs());
 		Assert.Equal(benchName, receiverSlot.nameLabel.text);
 		Assert.False(teamManager.swapPlayerController.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheSwapWorksWithThreePlayersOnTheActiveRoster()
+	{
+		OpenTeamManager();
+		int benchID = BenchReceiver(Career.Instance);
+		UIMenuController_TeamManager2 teamManager = Controller<UIMenuController_TeamManager2>("TeamManager");
+		teamManager.playerSlotsRoot.GetChild(1).GetComponent<UITeamPlayerSlot2>().SlotPressed();
+		Run(2f);
+		teamManager.swapPlayerController.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>().Single(slot => slot.playerID == benchID).PlayerButtonSelected();
+		Assert.Equal(3, PlayerFileManagement.GetTeamActivePlayerIDs().Count);
+		Assert.Contains(benchID, PlayerFileManagement.GetTeamActivePlayerIDs());
 	}
 
 	[Fact]

@@ -235,14 +235,20 @@ public class StandardGameTests : GameTest
 		Assert.Null(GameObject.Find("Panel-Playbook"));
 	}
 
-	/// <summary>The in-game stats (the playbook's stats button) show the stat rows without the summary's results.</summary>
+	/// <summary>The in-game stats (the playbook's stats button) show the stat rows without the summary's results; the back key closes them.</summary>
 	[Fact]
-	public void InGameStatsShowTheStatRows()
+	public void InGameStatsShowTheStatRowsAndTheBackKeyClosesThem()
 	{
 		StartStandardGame();
 		Do("send QA ShowGameSummaryStats", "wait 1");
 		UIMenuController_GameSummary2 summary = Controller<UIMenuController_GameSummary2>("GameSummary");
 		Assert.False(summary.gameSummaryGroup.activeSelf);
 		Assert.True(summary.QBPassRow.gameObject.activeInHierarchy);
+
+		// The back key closes them; the game goes on.
+		SceneScript_Base scene = SceneScript_Base.Instance;
+		Do("key escape", "wait 1");
+		Assert.False(summary.gameObject.activeSelf);
+		Assert.Equal(SceneScript_Base.SceneStates.GameRunning, scene.CurrentState);
 	}
 }
