@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Runs in edit mode too, so this rect follows sourceRect while layouts are edited. It copies the
-/// rect's actual size, not sourceRect.sizeDelta.
+/// rect's actual width, and its height when copyHeight is set, not sourceRect.sizeDelta.
 /// </summary>
 [ExecuteInEditMode]
 public class UI_RectCopier : MonoBehaviour {
