@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Runs in edit mode too, so this rect follows sourceRect while layouts are edited. It copies the
-/// rect's actual size, not sourceRect.sizeDelta.
+/// rect's actual width, and its height when copyHeight is set, not sourceRect.sizeDelta.
 /// </summary>
 [ExecuteInEditMode]
 public class UI_RectCopier : MonoBehaviour {
@@ -32,6 +32,6 @@ public class UI_RectCopier : MonoBehaviour {
 
         if (!sourceRect) return;
         
-            _rect.sizeDelta = new Vector2(sourceRect.rect.width, sourceRect.rect.height);
+            _rect.sizeDelta = new Vector2(sourceRect.rect.width, copyHeight ? sourceRect.rect.height : _rect.sizeDelta.y);
     }
 }
