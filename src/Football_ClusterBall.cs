@@ -53,9 +53,10 @@ public class Football_ClusterBall : Football {
 	}
 	
 	public override void OnTriggerEnter(Collider other) {
-		if (other.tag == "Target") {
-			Messenger.ReportBallEvent(Messenger.BallEvents.TargetHit, this);
+		if (other.tag == "Target" && !_hitSomething) {
 			BallIsLive = false;
+			_hitSomething = true;
+			_clusterRoot.CBReportHitTarget(this);
 		}
 		
 	}
@@ -73,7 +74,6 @@ public class Football_ClusterBall : Football {
 			playSound = true;
 
 			_clusterRoot.CBReportIncomplete(this);
-			yield break;
 		}
 		
 		if (collision.collider.tag == "Target" && !_hitSomething){
@@ -83,14 +83,12 @@ public class Football_ClusterBall : Football {
 			playSound = true;
 
 			_clusterRoot.CBReportHitTarget(this);
-			yield break;
 		}
 		
 		if (collision.collider.tag == "FracturedObject") {
 			_rigidBody.AddForce(_lastVelocity * .2f, ForceMode.VelocityChange);
 			turnOffTrails = true;
 			playSound = true;
-			yield break;
 		}
 
 		if (collision.collider.tag == "FieldGoal" && !_hitSomething) {
@@ -98,7 +96,6 @@ public class Football_ClusterBall : Football {
 			_hitSomething = true;
 			turnOffTrails = true;
 			playSound = true;
-			yield break;
 		}
 
 		if (turnOffTrails) {

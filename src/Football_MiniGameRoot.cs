@@ -30,6 +30,7 @@ public class Football_MiniGameRoot : Football {
 	public override void Revert () {
 		base.Revert();
 		_currentFootballState = FootballStates.None;
+		footballType = FootballType.Standard;
 		clusterBallElements.SetActive(false);
 		footballMesh.SetActive(true);
 		_hitTarget = false;

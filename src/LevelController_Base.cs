@@ -121,6 +121,11 @@ public class LevelController_Base : MessengerEnabledBehavior
             newRules = gameObject.AddComponent<GameRules_TheDrive>();
         }
 
+        if (newRules == null)
+        {
+            newRules = gameObject.AddComponent<GameRules_Base>();
+        }
+
         newRules.Limiter = CurrentLevel.gameLimiter;
 
     }

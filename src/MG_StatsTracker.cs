@@ -43,6 +43,7 @@ public class MG_StatsTracker : MessengerEnabledBehavior
         _deflectorsHit = 0;
         _currentStreak = 0;
         _longestStreak = 0;
+        _passDistanceList = new List<float>();
     }
 
     public float LongestCompletion()
@@ -69,12 +70,12 @@ public class MG_StatsTracker : MessengerEnabledBehavior
             distanceResult += f;
         }
         
-        return distanceResult/_passDistanceList.Count;
+        return _passDistanceList.Count > 0 ? distanceResult/_passDistanceList.Count : 0f;
     }
     
     public float AccuracyPercentage()
     {
-        return (float)_targetsHit / (float)_passesThrown;
+        return _passesThrown > 0 ? (float)_targetsHit / (float)_passesThrown : 0f;
     }
 
     private void RecordTargetHitDistance(Football football)

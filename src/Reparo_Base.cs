@@ -76,6 +76,7 @@ public class Reparo_Base : MonoBehaviour
     protected virtual void ReparoAnimate()
     {
         if (animateReparo == false) {
+            InstantReparo();
             return;
         }
 

@@ -307,7 +307,7 @@ public class TargetController_Base : MessengerEnabledBehavior
         spawnPoint += randomSpawn;
 
         spawnPoint.z = Mathf.Min(spawnPoint.z, UnityEngine.Random.Range(56.0f, 59.0f));
-        return spawnPoint + randomSpawn;
+        return spawnPoint;
     }
 
     private void LoadSpawnTargets()

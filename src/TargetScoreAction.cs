@@ -62,7 +62,7 @@ public class TargetScoreAction : MonoBehaviour {
 		if (!_initialized)
 		{
 			_initialized = true;
-			_intialTextColor    = textMeshObj.faceColor;
+			_intialTextColor    = textMeshObj.color;
 			_initialOutlineColor = textMeshObj.outlineColor;
 		}
 	}
@@ -135,8 +135,11 @@ public class TargetScoreAction : MonoBehaviour {
 		var toColor = GT_Helpers.Color32toColor(textMeshObj.color);
 		toColor.a   = 0.0f;
 
-		// Hidden before the delay so the text is never seen early.
-		textMeshObj.color =  toColor ;
+		// With fade-on, hidden before the delay so the text is never seen early.
+		if (fadeTextOn)
+		{
+			textMeshObj.color =  toColor ;
+		}
 
 		// Zero or negative leaves the z position alone.
 		if(zDistFromCam>0)

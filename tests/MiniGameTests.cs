@@ -49,6 +49,7 @@ public class MiniGameTests : GameTest
 	{
 		SceneScript_MiniGame1 scene = Launch(1);
 		Assert.Equal(LevelSettings_Base.GameTypes.Waves, LevelController_Base.Instance.CurrentLevel.gameType);
+		Assert.Equal(0f, MG_StatsTracker.Instance.AverageCompletion());
 
 		Pass(0f, 15f);
 		RunUntil(() => LiveTargets() == 2, 5f);
@@ -61,6 +62,31 @@ public class MiniGameTests : GameTest
 		Assert.Equal(0, GameBallController_Base.Instance.BallsRemaining);
 		Assert.Equal(4, MG_StatsTracker.Instance.PassesThrown);
 		Assert.Equal(1, ScoreKeeper_Base.Instance.FinalScoreTierLevel());
+
+		// A new game on the same controllers starts its stats afresh.
+		scene.CurrentState = SceneScript_Base.SceneStates.LevelSelect;
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameRunning && LiveTargets() > 0, 5f);
+		Assert.Equal(0f, MG_StatsTracker.Instance.LongestCompletion());
+	}
+
+	[Fact]
+	public void ALevelOfAnotherGameTypeRunsUnderTheBaseRulesAndARandomSpawnStaysInItsRange()
+	{
+		UnityEngine.Random.InitState(3);
+		LevelSettings_Base level = Resources.Load<GameSettings_Base>(GameSettings_Base.subFolderName + "GameSettings_MiniGame1").levels[0];
+		level.gameType = LevelSettings_Base.GameTypes.SeekAndDestroy;
+		TargetSpawnItem item = level.sequenceSpawnGroups[0].spawnList[0];
+		item.spawnPoint = new Vector3(0f, 1.4f, 60f);
+		item.spawnRandom = true;
+		item.spawnRandomRange = new Vector3(2f, 0f, 2f);
+		SceneScript_MiniGame1 scene = Launch(1);
+
+		Vector3 target = UnityEngine.Object.FindObjectOfType<TargetGroupManager_Base>().transform.position;
+		Assert.InRange(target.x, -2f, 2f);
+		Assert.InRange(target.z, 56f, 59f);
+		for (int i = 0; i < 4; i++)
+			Pass(-15f, 10f);
+		RunUntil(() => scene.CurrentState == SceneScript_Base.SceneStates.GameSummary, 6f);
 	}
 
 	[Fact]
@@ -101,15 +127,21 @@ public class MiniGameTests : GameTest
 	{
 		Launch(1);
 		Pass(0f, 12f);
+		Football ball = GameBallController_Base.Instance.ActiveBall;
 		Do("send BoostButtons EngageBlastBall");
 		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 1, 4f);
 		Assert.Equal(150, ScoreKeeper_Base.Instance.CurrentScore);
 
 		RunUntil(() => LiveTargets() == 2, 5f);
 		Pass(4f, 23f);
+		Assert.Same(ball, GameBallController_Base.Instance.ActiveBall);
+		Assert.Equal(Football.FootballType.Standard, ball.footballType);
 		Do("send BoostButtons EngageClusterBall");
 		RunUntil(() => MG_StatsTracker.Instance.TargetsHit == 2, 4f);
 		Assert.Equal(350, ScoreKeeper_Base.Instance.CurrentScore);
 		Assert.Equal(1, LiveTargets());
+		Football_ClusterBall[] clusterBalls = UnityEngine.Object.FindObjectsOfType<Football_ClusterBall>();
+		RunUntil(() => InputController.Instance.CurrentState == InputController.ControlStates.PreSnap, 5f);
+		Assert.All(clusterBalls, b => Assert.False(b.normalTrail.activeSelf));
 	}
 }
