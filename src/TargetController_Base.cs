@@ -376,7 +376,7 @@ public class TargetController_Base : MessengerEnabledBehavior
     }
 
     /// <summary>
-    /// Matching is a substring test on the object name.
+    /// Matching is on the ID at the end of the object name.
     /// </summary>
     private List<GameObject> GetTargetsBySpawnGroupID(string spawnGroupID, List<GameObject> targetList)
     {
@@ -386,7 +386,7 @@ public class TargetController_Base : MessengerEnabledBehavior
             if(target == null)
                 continue;
 
-            if(target.name.Contains(spawnGroupID))
+            if(target.name.EndsWith("-ID" + spawnGroupID))
             {
                 matchingGroup.Add(target);
             }
@@ -403,10 +403,10 @@ public class TargetController_Base : MessengerEnabledBehavior
             if(randomSpawn.linkedStart == _sequenceSpawnGroupIndex)
             {
                 // A new spawner's timer starts at 0, so it may spawn on the next 0.2-second tick.
-                // The ID is "RSG" plus the wave index plus the group's position in the list.
+                // The ID is "RSG" plus the wave index, "-" and the group's position in the list.
                 RandomSpawner rs = new RandomSpawner();
                 rs.spawnGroup = randomSpawn;
-                rs.spawnGroupID = "RSG" + _sequenceSpawnGroupIndex.ToString() + i.ToString();
+                rs.spawnGroupID = "RSG" + _sequenceSpawnGroupIndex.ToString() + "-" + i.ToString();
                 _randomSpawners.Add (rs);
             }
             i++;
