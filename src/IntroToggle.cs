@@ -10,6 +10,7 @@ public class IntroToggle : MonoBehaviour {
     public void Introduction()
     {
         ToggleGroupVis(true);
+        StartCoroutine(AutoShutOff());
     }
 
     IEnumerator AutoShutOff()

@@ -165,9 +165,14 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 	}	
 	
 	
+    /// <summary>
+    /// A reload that has not yet begun building is replaced, so a purchase whose cull already
+    /// started one builds the list once.
+    /// </summary>
     public void UpdateFreeAgents()
     {
-        StartCoroutine(delayLoad());
+        StopCoroutine("delayLoad");
+        StartCoroutine("delayLoad");
     }
     
     private void RetrieveAvailblePlayers()
@@ -354,33 +359,34 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 		yield return StartCoroutine (objectRenderer.BatchRenderThumbs (availblePlayers, thumbWidth, thumbHeight));
 		
 		var renderedThumbs =objectRenderer.GetRenderedThumbnails();
-		// Thumbnails are matched to slots by index, so the counts must agree. On a mismatch the
-		// method stops before any thumbnail is assigned or any temporary player is unloaded.
+		// Thumbnails are matched to slots by index, so the counts must agree. On a mismatch no
+		// thumbnail is assigned, but the temporary players are still unloaded and the load ends.
 		if (renderedThumbs.Count != _scrollPlayerSlotList.Count)
 		{
 		    Debug.LogError("Rendered Thumbs: " + renderedThumbs.Count + " swapPlayerList Count: " + _scrollPlayerSlotList.Count);
-            yield break;
+		}
+		else
+		{
+			for (int i = 0; i < _scrollPlayerSlotList.Count; i++) {		    
+			    _scrollPlayerSlotList[i].SetSlotThumbnail(renderedThumbs[i]);
+			    var isVisible = true;
+			    // With 3 or fewer active players, quarterback slots are hidden except the one whose
+			    // playerID is 1.
+			    if (only3PlayersOnActiveTeam)
+			    {
+			        if (_scrollPlayerSlotList[i].playerPosition == FP_PlayerAttributes.Positions.QB)
+			        {
+			            if (_scrollPlayerSlotList[i].playerID != 1)
+			            {
+			                isVisible = false;
+			            }
+			        }
+			    }			
+
+	            _scrollPlayerSlotList[i].gameObject.SetActive(isVisible);
+			}
 		}
 
-		for (int i = 0; i < _scrollPlayerSlotList.Count; i++) {		    
-		    _scrollPlayerSlotList[i].SetSlotThumbnail(renderedThumbs[i]);
-		    var isVisible = true;
-		    // With 3 or fewer active players, quarterback slots are hidden except the one whose
-		    // playerID is 1.
-		    if (only3PlayersOnActiveTeam)
-		    {
-		        if (_scrollPlayerSlotList[i].playerPosition == FP_PlayerAttributes.Positions.QB)
-		        {
-		            if (_scrollPlayerSlotList[i].playerID != 1)
-		            {
-		                isVisible = false;
-		            }
-		        }
-		    }			
-
-            _scrollPlayerSlotList[i].gameObject.SetActive(isVisible);
-		}
-		
 		objectRenderer.ClearRenderedThumbnails();
 		foreach (GameObject itemToUnload in availblePlayers)
 		{
@@ -574,9 +580,10 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
         var bodyType = _activeFreeAgent.Attributes.BodyType.ToString();
 		var playerDescriptor = "FA - " + bodyType;
           		
-		// Must run before UnloadActivePlayer, which nulls _activeFreeAgent and its PlayerID.
-		CullPurchasedPlayerFromAvailableList(_activeFreeAgent.Attributes.PlayerID);
+		// The bought player is unloaded before the cull previews the next one.
+		var purchasedPlayerID = _activeFreeAgent.Attributes.PlayerID;
 		UnloadActivePlayer();  
+		CullPurchasedPlayerFromAvailableList(purchasedPlayerID);
         UpdateFreeAgents();
     }
 

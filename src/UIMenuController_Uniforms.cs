@@ -95,7 +95,8 @@ public class UIMenuController_Uniforms : MonoBehaviour {
 	}
 		
 	private void ShowPanel(){
-		LoadPack(0);
+		_currentPackID = 0;
+		LoadPack(_currentPackID);
 	}
 	
 	public void SetPreviewPlayer(){
@@ -105,7 +106,7 @@ public class UIMenuController_Uniforms : MonoBehaviour {
 	
 	public void SetPreviewPlayer(int playerID){
 		UI_PlayerRenderer uiPlayerObj = GetComponent<UI_PlayerRenderer>();
-		uiPlayerObj.SetPlayer(QBID(), true);
+		uiPlayerObj.SetPlayer(playerID, true);
 		UpdateUniformPreview(GetTeamUniID());
 	}
 	

@@ -173,6 +173,10 @@ public class UI_PlayerRenderer : MonoBehaviour {
     }
 
     private void LoadPlayer(int playerID) {
+        // A player loaded here earlier is unloaded first, so only the one shown stays loaded.
+        if (_activePlayer != null) {
+            PlayerFileManagement.UnloadPlayer(_activePlayer.transform);
+        }
         GameObject playerGO = PlayerFileManagement.LoadPlayer(playerID);
         _activePlayer = playerGO.GetComponent<FP_Controller_Base>();
     }

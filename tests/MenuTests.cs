@@ -147,6 +147,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void FreeAgencyBuyingTheLastAgentListsTheNewAgentsOnce()
+	{
+		OpenTeamManager();
+		DB.Execute("DELETE FROM FreeAgents WHERE nFreeAgentID <> 4");
+		AccountController.Instance.Cash = 100000;
+		Do("send Panel-Characters ButtonRPressed", "send Panel-TeamManager FreeAgencyButtonPressed", "wait 3",
+			"send Slot(Clone)-4 PlayerButtonSelected", "send Panel-FreeAgency BuyPlayer", "click Panel-Confirm/ButtonR", "wait 3");
+		UIMenuController_FreeAgency2 freeAgency = Controller<UIMenuController_FreeAgency2>("FreeAgency");
+		List<int> listed = freeAgency.scrollSlotRoot.GetComponentsInChildren<UI_ScrollPlayerSlot>(true).Select(slot => slot.playerID).ToList();
+		Assert.Equal(FreeAgency.RetrieveCombinedFreeAgents(), listed);
+		Assert.Single(Object.FindObjectsOfType<FP_Controller_Base>());
+	}
+
+	[Fact]
 	public void J10_EquipSavesTheTeamUniformAndABoughtPackUnlocksItsUniforms()
 	{
 		Boot();
@@ -170,6 +184,14 @@ public class MenuTests : GameTest
 		GameObject.Find("IAPManager").GetComponent<SIS.IAPListener>().HandleSuccessfulPurchase("gt2_uniform_pack_1");
 		Assert.True(uniforms.equipButton.activeSelf);
 		Assert.True(uniforms.packUnlockedMessage.gameObject.activeSelf);
+
+		// Reopened, it shows the starter pack again; previewing another player releases the one shown.
+		Do("send Panel-Uniforms HideAndShowLeft MainMenu", "wait 1", "send Panel-MainMenu HideAndShowRight Uniforms", "wait 1");
+		Assert.Equal("STARTER PACK", uniforms.packName.text);
+		int loaded = Object.FindObjectsOfType<FP_Controller_Base>().Length;
+		uniforms.SetPreviewPlayer(PlayerFileManagement.GetTeamActivePlayerIDs()[1]);
+		Run(0.1f);
+		Assert.Equal(loaded, Object.FindObjectsOfType<FP_Controller_Base>().Length);
 	}
 
 	[Fact]
