@@ -179,7 +179,7 @@ public class Career : MessengerEnabledBehavior
 		}
 			
 		// Init Career Level...this is critical as the team level is keyed off of this
-		CareerLevel = 1;
+		CareerLevel = level;
 		
 		CreateInitialCareerFreeAgents();
 

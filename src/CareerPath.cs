@@ -18,8 +18,8 @@ public class CareerPath : MonoBehaviour
 	
 	public void ProcessMilestones(CareerPath.MilestoneTypes milestoneType)
 	{
-		// Send Message --> Process<type>
-		SendMessage("Process" + milestoneType.ToString());	
+		// Send Message --> Process<type>Event
+		SendMessage("Process" + milestoneType.ToString() + "Event");	
 	}
 	
 	private void ProcessCoachEvent()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Row of the Uniforms table. Every colour is stored as "r,g,b,a" text and turned back into a Color
@@ -77,10 +78,10 @@ public class GT_Uniform
 	/// </summary>
 	public static string ColorToString(Color inputColor)
 	{
-		string colorString = inputColor.r.ToString() + ",";
-		colorString += inputColor.g.ToString() + ",";
-		colorString += inputColor.b.ToString() + ",";
-		colorString += inputColor.a.ToString();
+		string colorString = inputColor.r.ToString(CultureInfo.InvariantCulture) + ",";
+		colorString += inputColor.g.ToString(CultureInfo.InvariantCulture) + ",";
+		colorString += inputColor.b.ToString(CultureInfo.InvariantCulture) + ",";
+		colorString += inputColor.a.ToString(CultureInfo.InvariantCulture);
 
 		return colorString;
 	}
@@ -96,10 +97,10 @@ public class GT_Uniform
 
 		Color tmpColor = new Color();
 
-		tmpColor.r = float.Parse(colorCode[0]);
-		tmpColor.g = float.Parse(colorCode[1]);
-		tmpColor.b = float.Parse(colorCode[2]);
-		tmpColor.a = float.Parse(colorCode[3]);
+		tmpColor.r = float.Parse(colorCode[0], CultureInfo.InvariantCulture);
+		tmpColor.g = float.Parse(colorCode[1], CultureInfo.InvariantCulture);
+		tmpColor.b = float.Parse(colorCode[2], CultureInfo.InvariantCulture);
+		tmpColor.a = float.Parse(colorCode[3], CultureInfo.InvariantCulture);
 
 		return tmpColor;
 	}
@@ -126,6 +127,9 @@ public class GT_Uniform
         {
 			tempList.Add(UniformFromQueryResult(query));	
 		}
+		query.Release();
+		if (Application.isEditor && !Application.isPlaying)
+			db.Close();
 		
 		return tempList;
 	}

@@ -63,6 +63,7 @@ public class GamePrizes : MessengerEnabledBehavior
 			print ("This would be another type of game");
 			lossBonusValue = 100;
 			winBonusValue = 150;
+			QBRatingBonusValue = 100;
 			_passingYardBonusMultiplier = 1;
 			_touchDownBonusMultiplier = 1;
 			
@@ -98,7 +99,7 @@ public class GamePrizes : MessengerEnabledBehavior
 	{
 		if (qbRating >= 100)
 		{
-			return 100;
+			return QBRatingBonusValue;
 		}
 		return 0;
 		

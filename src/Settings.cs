@@ -174,6 +174,7 @@ public class Settings : MessengerEnabledBehavior
 					OLDgameController= new GameObject();
 					OLDgameController.name= "__GameData";
 				}
+				_instance = OLDgameController.AddComponent<Settings>();
 			}
 			
 			return _instance;

@@ -43,21 +43,25 @@ public class UpgradesController : MessengerEnabledBehavior
 		SQLiteQuery qr = new SQLiteQuery(DB.Instance.db, query);
 		
 		List<int> upgradeListNTypes = new List<int>();
+		List<int> upgradeListPlayers = new List<int>();
 		
 		while(qr.Step())
 		{
 			
 			upgradeListNTypes.Add(qr.GetInteger("nTypeID"));
+			upgradeListPlayers.Add(qr.GetInteger("nPlayer"));
 			
 		}
 		
 		qr.Release();
 		
-		foreach(int i in upgradeListNTypes)
+		for(int n=0; n<upgradeListNTypes.Count; ++n)
 		{
-		
-			query = "SELECT * FROM UpgradeTypes JOIN Upgrades ON (UpgradeTypes.nID = Upgrades.nTypeID) WHERE UpgradeTypes.nID = " + i.ToString();
+			int i = upgradeListNTypes[n];
+			query = "SELECT * FROM UpgradeTypes JOIN Upgrades ON (UpgradeTypes.nID = Upgrades.nTypeID) WHERE UpgradeTypes.nID = " + i.ToString() + " AND Upgrades.nCareerID = ? AND Upgrades.nPlayer = ?";
 	        qr = new SQLiteQuery(DB.Instance.db, query);
+			qr.Bind(Career.Instance.CareerID);
+			qr.Bind(upgradeListPlayers[n]);
 			print ("DEBUG: " + query.ToString());
 			if(qr.Step())
 			{
@@ -65,7 +69,7 @@ public class UpgradesController : MessengerEnabledBehavior
 				
 				if(qr.GetInteger("nActive") == 1)
 				{
-					elapsedTime += TimeDiff(i);
+					elapsedTime += TimeDiff(i, upgradeListPlayers[n]);
 				}
 				Upgrade upgrade = Upgrade.Setup(elapsedTime, qr.GetInteger("nPlayer"), qr);
 				upgrades.Add(upgrade);
@@ -243,6 +247,8 @@ public class UpgradesController : MessengerEnabledBehavior
 				eventparms = new ArrayList();
 				eventparms.Add(upgrade.nPlayerID); eventparms.Add(qrR.GetString("sType")); eventparms.Add(qrR.GetInteger("nRewardRef"));
 				Messenger.ReportGenericEvent (Messenger.GenericEvents.PlayerReward, eventparms);
+				qrR.Release();
+				AddAccountReward(upgrade.nID);
 			}
 		}
 
@@ -378,7 +384,7 @@ public class UpgradesController : MessengerEnabledBehavior
             {
             	UpgradeCompleted(upgrade);
 				Destroy(upgrade);
-				upgrades.RemoveAt(i);
+				upgrades.RemoveAt(i--);
             }
 		}
     }
@@ -398,9 +404,10 @@ public class UpgradesController : MessengerEnabledBehavior
 		{	
 			Upgrade upgrade = upgrades[i] as Upgrade;
 			
-			string query = "UPDATE Upgrades SET fElapsedTime=" + upgrade.fElapsedTime.ToString() + ", nActive=" + IsUpgrading + ", sTimestamp=datetime('now') WHERE nCareerID=" + Career.Instance.CareerID.ToString() + " AND nPlayer=" + upgrade.nPlayerID.ToString();
+			string query = "UPDATE Upgrades SET fElapsedTime=" + upgrade.fElapsedTime.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", nActive=" + IsUpgrading + ", sTimestamp=datetime('now') WHERE nCareerID=" + Career.Instance.CareerID.ToString() + " AND nPlayer=" + upgrade.nPlayerID.ToString() + " AND nTypeID=?";
 
 			SQLiteQuery qr = new SQLiteQuery(DB.Instance.db, query);
+			qr.Bind(upgrade.nID);
 		
 			qr.Step();
 			qr.Release();
@@ -477,11 +484,13 @@ public class UpgradesController : MessengerEnabledBehavior
 		qr.Release();
 	}
 
-	private float TimeDiff(int id)
+	private float TimeDiff(int id, int player)
 	{
-		string query = "SELECT strftime('%s','now') - strftime('%s',(SELECT sTimestamp FROM Upgrades WHERE nTypeID=" + id.ToString() + ")) AS timeDiff";
+		string query = "SELECT strftime('%s','now') - strftime('%s',(SELECT sTimestamp FROM Upgrades WHERE nTypeID=" + id.ToString() + " AND nCareerID=? AND nPlayer=?)) AS timeDiff";
 		
 		SQLiteQuery qr = new SQLiteQuery(DB.Instance.db, query);
+		qr.Bind(Career.Instance.CareerID);
+		qr.Bind(player);
 		qr.Step();
 		float dTime = qr.GetInteger("timeDiff");
 		qr.Release();

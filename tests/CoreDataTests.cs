@@ -93,4 +93,68 @@ public class CoreDataTests : GameTest
 		Assert.Equal(53f, after._catch);
 		Assert.Contains(gameChanger, UpgradesController.GetCompletedUpgradeIDs(receiver).ToArray());
 	}
+
+	static float StoredElapsedTime(int typeID, int playerID)
+	{
+		SQLiteQuery q = DB.Query("SELECT fElapsedTime FROM Upgrades WHERE nTypeID = ? AND nPlayer = ?", typeID, playerID);
+		Assert.True(q.Step());
+		float elapsed = (float)q.GetDouble("fElapsedTime");
+		q.Release();
+		return elapsed;
+	}
+
+	[Fact]
+	public void J13_RunningUpgradesAreSavedAndResumedEachForItsOwnCareerPlayerAndType()
+	{
+		BootWithCareer();
+		WithCommaDecimals(() =>
+		{
+			// Seed Speed (1) and Strength (2): +5 at most, up to potential; 60 s x 1.3 = 78 s.
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, new ArrayList { 1, PlayerFileManagement.GetTeamActivePlayerIDs()[1] });
+			Run(3f);
+			int firstCareer = Career.Instance.CareerID;
+			Career.Instance.CreateNewCareer(1, false);
+			int receiver = PlayerFileManagement.GetTeamActivePlayerIDs()[1], other = PlayerFileManagement.GetTeamActivePlayerIDs()[2];
+			DB.Execute("UPDATE Players SET nSpeed = 60, nSpeedP = 70, nStrength = 60, nStrengthP = 70 WHERE nPlayerID IN (?, ?)", receiver, other);
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, new ArrayList { 1, receiver });
+			Run(20f);
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, new ArrayList { 1, other });
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, new ArrayList { 2, receiver });
+			Run(3f);
+			// Each upgrade's time is saved in its own row, on a device with comma decimals too.
+			Assert.InRange(StoredElapsedTime(1, receiver), 20f, 24f);
+			Assert.InRange(StoredElapsedTime(2, receiver), 0.1f, 4f);
+
+			// The first career was left ten minutes ago; a restart resumes this one's upgrades with their own rows.
+			DB.Execute("UPDATE Upgrades SET sTimestamp = datetime('now', '-600 seconds') WHERE nCareerID = ?", firstCareer);
+			Simulation.Reset();
+			Boot();
+			Run(56f);
+			Assert.Equal(65f, StoredAttributes(receiver)._speed);
+			Assert.Equal(60f, StoredAttributes(receiver)._strength);
+			Assert.Equal(60f, StoredAttributes(other)._speed);
+			Run(20f);
+			Assert.Equal(65f, StoredAttributes(other)._speed);
+			Assert.Equal(65f, StoredAttributes(receiver)._strength);
+		});
+	}
+
+	[Fact]
+	public void J13_AnUpgradesRewardIsGivenTheFirstTimeItIsCompletedOnly()
+	{
+		BootWithCareer();
+		int rewards = 0;
+		Messenger.GenericEvent countRewards = (genericEvent, objs) => rewards += genericEvent == Messenger.GenericEvents.PlayerReward ? 1 : 0;
+		Messenger.GenericEventOccurred += countRewards;
+		for (int i = 0; i < 2; i++)
+		{
+			// Seed New Play (12), rewarded with play 3, sped up to its end.
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.StartPlayUpgrade, new ArrayList { 3 });
+			Run(0.5f);
+			Messenger.ReportGenericEvent(Messenger.GenericEvents.ForceCompleteUpgrade, new ArrayList { 12, 0 });
+			Run(0.5f);
+		}
+		Messenger.GenericEventOccurred -= countRewards;
+		Assert.Equal(1, rewards);
+	}
 }

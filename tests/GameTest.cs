@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -71,6 +72,18 @@ public abstract class GameTest : IDisposable
 		RunUntil(() => GameplayController_Base.Instance != null && GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 15f);
 		Run(0.5f);
 		return SceneScript_Base.Instance.ActiveGame;
+	}
+
+	/// <summary>Runs <paramref name="run"/> as on a device whose decimal separator is a comma (and group separator a point).</summary>
+	protected static void WithCommaDecimals(Action run)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { run(); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	/// <summary>

@@ -159,6 +159,7 @@ public class MenuTests : GameTest
 		Assert.True(uniforms.equipButton.activeSelf);
 		uniforms.EquipUniform();
 		Assert.Equal(3, new GT_Team(Career.Instance.CareerTeamID).Uniform);
+		WithCommaDecimals(() => Assert.Equal(0.8f, GT_Uniform.LoadUniform(3).BaseUpperC.r)); // its colours read alike on any device
 
 		uniforms.NextPack();
 		Assert.Equal("UNIFORM PACK #1", uniforms.packName.text);
