@@ -39,10 +39,10 @@ public class CatchDecider : MessengerEnabledBehavior
         }
     }
 
-    void Start()
+    void Awake()
     {
         // Every catch path reads or clears this list, so it must exist before the first catch
-        // call.
+        // call, even one in the frame the component is added.
         _competingPlayersList = new List<FP_Controller_Base>();
     }
 
@@ -56,8 +56,8 @@ public class CatchDecider : MessengerEnabledBehavior
 		//Is this the first player to attempt a catch?
 		if (_competingPlayersList.Count < 1)
 		{
-			// Clears any leftover tip count and competitors before this player becomes entry 0,
-			// which CatchBattle treats as player A.
+			// Clears any leftover competitors before this player becomes entry 0, which
+			// CatchBattle treats as player A. The tip count runs on until the next snap.
 			ResetCatch();
 			_competingPlayersList.Add(player);
 			_catchStartTime = Time.time;
@@ -410,17 +410,17 @@ public class CatchDecider : MessengerEnabledBehavior
 
     void ResetCatch()
     {
-        _tipCount = 0;
         _competingPlayersList.Clear();
         _usePlayersHandPosForFootball = false;
     }
 
     /// <summary>
-    /// Waits one frame, then clears any catch left over from the last play.
+    /// Waits one frame, then clears any catch and tip count left over from the last play.
     /// </summary>
     protected override IEnumerator PreSnapStart()
     {
         yield return null;
+        _tipCount = 0;
         ResetCatch();
     }
 

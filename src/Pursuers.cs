@@ -92,7 +92,7 @@ public class Pursuers : MessengerEnabledBehavior
 	
 	public Transform ClosestPursuer (Vector3 ThisLocation)
     {
-		SortByDistance();
+		SortByDistanceToPoint(ThisLocation);
 		if (_pursuerList.Count > 0)
 			return _pursuerList[0];
 		return null;

@@ -36,7 +36,7 @@ public class ReactionController : MessengerEnabledBehavior
 		base.OnEnable();
 
 		ReactionController[] objectArray = FindObjectsOfType(typeof(ReactionController)) as ReactionController[];
-		if (objectArray.Length>1)
+		if (objectArray.Length>1 && Instance != this)
 			Destroy(gameObject);
 	}
 	
@@ -152,7 +152,7 @@ public class ReactionController : MessengerEnabledBehavior
 	
 	ReactionTypes GetDefenseReaction(FP_Controller_Base player)
     {
-		if(_playResult == PlayResults.FirstDown || _playResult == PlayResults.Touchdown || _playResult == PlayResults.Completion)
+		if(_playResult == PlayResults.FirstDown || _playResult == PlayResults.Touchdown)
         {
 			return ReactionTypes.BadGeneric;
 		}
@@ -216,9 +216,9 @@ public class ReactionController : MessengerEnabledBehavior
             && _playResult != PlayResults.Safety
             && ScoreKeeper_Base.Instance.ConvertMode == ScoreKeeper_Base.ConvertModes.None)
         {
-			// The ball ended past where the play started, so this is a first down, not a change of
-			// possession.
-			if (DownAndDistanceController.Instance.BallFieldPosition > _playStartPosition)
+			// The ball ended past where the play started and did not turn over on downs, so this
+			// is a first down, not a change of possession.
+			if (DownAndDistanceController.Instance.BallFieldPosition > _playStartPosition && !DownAndDistanceController.Instance.TurnOverOnDowns)
             {
 				_playResult = PlayResults.FirstDown;
 				

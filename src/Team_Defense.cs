@@ -80,7 +80,8 @@ public class Team_Defense : Team_Base {
 	
 	/// <summary>
 	/// A shiftDelay of zero or less means the play has no shift. Example: shiftDelay 2 waits 1.5 to
-	/// 2 s, and shiftDelay 0.4 is raised to the 0.45 s floor. All four defenders must exist.
+	/// 2 s, and shiftDelay 0.4 is raised to the 0.45 s floor. X, Y and LB must exist; Z_DB is
+	/// missing when the offense has no third receiver.
 	/// </summary>
 	private IEnumerator ProcessPlayShift() {
         if (CurrentPlay.shiftDelay <= 0.0F) {
@@ -96,7 +97,7 @@ public class Team_Defense : Team_Base {
 		
 		X_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB1Assignments.Shift, CurrentPlay.DB1Assignments.Zones);
 		Y_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB2Assignments.Shift, CurrentPlay.DB2Assignments.Zones);
-		Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.Shift, CurrentPlay.DB3Assignments.Zones);
+		if (Z_DB != null) Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.Shift, CurrentPlay.DB3Assignments.Zones);
         LB.SetDefenderAndZoneAssignments(  CurrentPlay.LBAssignments.Shift, CurrentPlay.LBAssignments.Zones);
 	}
 	
@@ -118,7 +119,7 @@ public class Team_Defense : Team_Base {
 		bool lineBackerInCoverage = false;  
 		X_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB1Assignments.PassRush, CurrentPlay.DB1Assignments.PassRushZones);
 		Y_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB2Assignments.PassRush, CurrentPlay.DB2Assignments.PassRushZones);
-		Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.PassRush, CurrentPlay.DB3Assignments.PassRushZones);
+		if (Z_DB != null) Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.PassRush, CurrentPlay.DB3Assignments.PassRushZones);
 		LB.SetDefenderAndZoneAssignments(CurrentPlay.LBAssignments.PassRush, CurrentPlay.LBAssignments.PassRushZones);
         // Summarize defenders who should be blitzing
 		DefensivePlay cp = CurrentPlay;
@@ -156,11 +157,11 @@ public class Team_Defense : Team_Base {
 	}
 	
 	/// <summary>
-	/// Only candidates within a squared distance of 1000 (about 31.6 units) qualify. When none do,
-	/// the result is null. Ties keep the earlier entry.
+	/// Every candidate qualifies, however far; the result is null only for an empty list. Ties keep
+	/// the earlier entry.
 	/// </summary>
 	private FP_Controller_Base ClosestAvailableBlitzer(List<FP_Controller_Base> blitzers, Vector3 origin) {
-		float minDist = 1000.0f;
+		float minDist = Mathf.Infinity;
 		FP_Controller_Base closestBlitzer = null; 
 		foreach (FP_Controller_Base d in blitzers) {
 			float sqrDist = (origin - d.transform.position).sqrMagnitude;
@@ -361,10 +362,11 @@ public class Team_Defense : Team_Base {
 	}
 	
 	/// <summary>
-	/// Checks the offense prefabs rather than spawned receivers. It does not clear the current team
-	/// first. The "TutorialPlayerSpawnPool" pool must be registered with PoolManager.
+	/// Checks the offense prefabs rather than spawned receivers. Clears first, as the database load
+	/// does. The "TutorialPlayerSpawnPool" pool must be registered with PoolManager.
 	/// </summary>
 	protected override void LoadTeamFromInspector () {
+		ClearTeam();
 		GameObject playerGO = null;
 
 		if ((Team_Offense.Instance.X_Receiver_Prefab != null) && (Team_Offense.Instance.NumReceivers > 0)) {

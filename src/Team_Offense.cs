@@ -103,9 +103,10 @@ public class Team_Offense : Team_Base {
 
     protected override void LoadTeamFromDB()
     {
-        // The previous players are returned first, so lists and objects don't pile up across
-        // loads.
+        // The previous players are returned and the roles emptied first, so lists and objects
+        // don't pile up across loads and a role that is not loaded again stays empty.
         ClearTeam();
+        QB = X_Receiver = Y_Receiver = Z_Receiver = null;
 
         GameObject playerObject;
         GT_Game activeGame = SceneScript_Base.Instance.ActiveGame;
@@ -145,9 +146,12 @@ public class Team_Offense : Team_Base {
             {
                 Debug.Log("Team Id : " + team.TeamID.ToString());
             }
-            Z_Receiver = playerObject.GetComponent<FP_Controller_Base>();
-            playerObject.name = "Z_Receiver";
-            playerList.Add(Z_Receiver.gameObject);
+            else
+            {
+                Z_Receiver = playerObject.GetComponent<FP_Controller_Base>();
+                playerObject.name = "Z_Receiver";
+                playerList.Add(Z_Receiver.gameObject);
+            }
         }
 
         // Uniforms are applied after all players load, because ChangeUniforms skips null roles.
@@ -163,6 +167,8 @@ public class Team_Offense : Team_Base {
 
     protected override void LoadTeamFromInspector()
     {
+        // As from the database, the previous players are returned first.
+        ClearTeam();
         GameObject playerObject;
         string poolName = "PlayerSpawnPool";
 

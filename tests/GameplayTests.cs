@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -191,8 +193,13 @@ public class GameplayTests : GameTest
 		foreach (FP_Controller_Base player in Object.FindObjectsOfType<FP_Controller_Base>())
 			player.Attributes.Catch = player.Attributes.Strength = player == receiver ? 100f : 0f;
 
-		// Drop mode: the first player to reach the ball drops it once; it is tipped back into play.
+		// The players chasing the ball rank by distance to the point asked about.
 		Football ball = ThrowToX();
+		List<Transform> pursuers = ball.PursuersInstance.SortedPursuerList();
+		Transform farthest = pursuers[pursuers.Count - 1];
+		Assert.Same(farthest, ball.PursuersInstance.ClosestPursuer(farthest.position));
+
+		// Drop mode: the first player to reach the ball drops it once; it is tipped back into play.
 		Settings.Instance.CatchMode = Settings.CatchingModes.Drop;
 		decider.AddPlayerToCompetingPlayers(receiver, ball);
 		Assert.Same(receiver, dropper);
@@ -274,5 +281,19 @@ public class GameplayTests : GameTest
 		Assert.Equal(toBeat + 2, score.ScoreToBeat);
 		Assert.Equal(1, Field.Down);
 		Assert.Equal(-40f, Field.LineOfScrimmage);
+
+		// A fourth down that gains but falls short is a turnover, though the new drive starts ahead of that snap:
+		// the failed conversion shows, no first down.
+		for (int i = 0; i < 4; i++)
+		{
+			RunUntil(() => GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 10f);
+			LineUp();
+			DownedAt(i < 3 ? -45f : -43f);
+		}
+		Assert.True(Field.TurnOverOnDowns);
+		TextMeshProUGUI upper = PanelController2.Instance.FetchPanelGameObject("OnScreenText").transform.Find("UpperText").GetComponent<TextMeshProUGUI>();
+		List<string> shown = new List<string>();
+		Assert.True(RunUntil(() => { shown.Add(upper.text); return upper.text == "FAILED CONVERSION"; }, 3f));
+		Assert.DoesNotContain("FIRST DOWN!", shown);
 	}
 }

@@ -106,6 +106,40 @@ public class StandardGameTests : GameTest
 		Assert.Equal(1, Team_Offense.Instance.CurrentPlay.PlayID);
 		Assert.True(Team_Offense.Instance.CurrentPlay.Flipped);
 		Assert.Null(GameObject.Find("Panel-Playbook"));
+
+		// Loaded again with two receivers (X and Z), the Y role is empty at once.
+		Team_Offense.Instance.NumReceivers = 2;
+		Team_Offense.Instance.LoadTeam();
+		Assert.Null(Team_Offense.Instance.Y_Receiver);
+		Assert.Equal(3, Team_Offense.Instance.AvailablePlayers().Count);
+	}
+
+	/// <summary>
+	/// A new career's roster (a QB and two receivers) plays against three defenders. A QB who holds the ball is
+	/// rushed by the blitzer, even one standing deep.
+	/// </summary>
+	[Fact]
+	public void J23_ANewCareersThreePlayersPlayAndThePassRushSendsTheBlitzer()
+	{
+		Boot();
+		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-Characters ButtonRPressed", "wait 1",
+			"send Panel-TeamManager HideAndShowRight GameModes", "wait 1", "send Panel-GameModes ChangeBracket 1", "send Panel-GameModes/Bracket LaunchTournament");
+		Assert.True(RunUntil(() => GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 15f));
+		Run(0.5f);
+		Assert.Null(Team_Offense.Instance.Z_Receiver);
+		Assert.Equal(3, Team_Offense.Instance.AvailablePlayers().Count);
+		Assert.Equal(3, Team_Defense.Instance.AvailablePlayers().Count);
+
+		Snap();
+		Assert.True(RunUntil(() => GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 20f));
+		Assert.Equal(2, DownAndDistanceController.Instance.Down);
+
+		Snap();
+		FP_Controller_Base lb = Team_Defense.Instance.LB;
+		lb.transform.position = new Vector3(0f, 0f, DownAndDistanceController.Instance.LineOfScrimmage + 40f);
+		Random.InitState(1);
+		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.PassRushStarted);
+		Assert.Equal(DefenderAssignments.Cover.PassRush, lb.DefensiveCover);
 	}
 
 	[Fact]

@@ -27,6 +27,12 @@ public class TutorialTests : GameTest
 		UILabel instructions = Panel("TutorialInstructions").GetComponent<UITutorialInstructions>().instructionsLabel;
 		Assert.False(Panel("TutorialMenu").activeSelf);
 		Assert.Equal("Don't like a route? Change it before the snap with a hot route.", instructions.text);
+		// Loaded again, the teams return their players first, so none pile up.
+		int players = Object.FindObjectsOfType<FP_Controller_Base>().Length;
+		Team_Offense.Instance.LoadTeam();
+		Team_Defense.Instance.LoadTeam();
+		Run(0.1f);
+		Assert.Equal(players, Object.FindObjectsOfType<FP_Controller_Base>().Length);
 		Do("send Panel-TutorialInstructions Advance");
 		Assert.Equal("The receiver runs his new route on that play.", instructions.text);
 		Do("send Panel-TutorialInstructions Advance", "wait 1");
