@@ -303,7 +303,7 @@ public class CatchDecider : MessengerEnabledBehavior
         _tipCount++;
         ReactivateFootball();
         // The ball is reactivated first because a kinematic rigidbody ignores AddRelativeForce.
-        Rigidbody ballRigidBody = _football.transform.root.GetComponent<Rigidbody>();
+        Rigidbody ballRigidBody = _football.GetComponent<Rigidbody>();
         if (ballRigidBody != null)
         {
             float forceX = 0.0f;

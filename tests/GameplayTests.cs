@@ -206,6 +206,17 @@ public class GameplayTests : GameTest
 		Assert.True(ball.IsTipped && ball.BallIsLive);
 		Assert.Equal(Settings.CatchingModes.Weighted, Settings.Instance.CatchMode);
 
+		// A second tip on the same play pushes the ball more gently: at most 4 across, 2 up and a fifth of its speed back.
+		Rigidbody body = ball.GetComponent<Rigidbody>();
+		Vector3 before = body.velocity;
+		Settings.Instance.CatchMode = Settings.CatchingModes.Drop;
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		Vector3 push = Quaternion.Inverse(ball.transform.rotation) * (body.velocity - before) * body.mass;
+		Assert.NotEqual(Vector3.zero, push);
+		Assert.InRange(push.x, -4.01f, 4.01f);
+		Assert.InRange(push.y, -1.01f, 2.01f);
+		Assert.InRange(Mathf.Abs(push.z), 0f, 0.2f * Mathf.Abs(before.z) + 0.01f);
+
 		// The first player to reach the ball holds it for the catch window (0.15 s), then has the catch and carries
 		// the ball; a player with Catch and Strength 100 cannot lose a battle to one with 0 in that window.
 		Settings.Instance.CatchMode = Settings.CatchingModes.Catch;

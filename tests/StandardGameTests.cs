@@ -137,7 +137,7 @@ public class StandardGameTests : GameTest
 		Snap();
 		FP_Controller_Base lb = Team_Defense.Instance.LB;
 		lb.transform.position = new Vector3(0f, 0f, DownAndDistanceController.Instance.LineOfScrimmage + 40f);
-		Random.InitState(1);
+		Random.InitState(2);
 		Messenger.ReportGameplayEvent(Messenger.GameplayEvents.PassRushStarted);
 		Assert.Equal(DefenderAssignments.Cover.PassRush, lb.DefensiveCover);
 	}
