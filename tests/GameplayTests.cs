@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -191,13 +193,29 @@ public class GameplayTests : GameTest
 		foreach (FP_Controller_Base player in Object.FindObjectsOfType<FP_Controller_Base>())
 			player.Attributes.Catch = player.Attributes.Strength = player == receiver ? 100f : 0f;
 
-		// Drop mode: the first player to reach the ball drops it once; it is tipped back into play.
+		// The players chasing the ball rank by distance to the point asked about.
 		Football ball = ThrowToX();
+		List<Transform> pursuers = ball.PursuersInstance.SortedPursuerList();
+		Transform farthest = pursuers[pursuers.Count - 1];
+		Assert.Same(farthest, ball.PursuersInstance.ClosestPursuer(farthest.position));
+
+		// Drop mode: the first player to reach the ball drops it once; it is tipped back into play.
 		Settings.Instance.CatchMode = Settings.CatchingModes.Drop;
 		decider.AddPlayerToCompetingPlayers(receiver, ball);
 		Assert.Same(receiver, dropper);
 		Assert.True(ball.IsTipped && ball.BallIsLive);
 		Assert.Equal(Settings.CatchingModes.Weighted, Settings.Instance.CatchMode);
+
+		// A second tip on the same play pushes the ball more gently: at most 4 across, 2 up and a fifth of its speed back.
+		Rigidbody body = ball.GetComponent<Rigidbody>();
+		Vector3 before = body.velocity;
+		Settings.Instance.CatchMode = Settings.CatchingModes.Drop;
+		decider.AddPlayerToCompetingPlayers(receiver, ball);
+		Vector3 push = Quaternion.Inverse(ball.transform.rotation) * (body.velocity - before) * body.mass;
+		Assert.NotEqual(Vector3.zero, push);
+		Assert.InRange(push.x, -4.01f, 4.01f);
+		Assert.InRange(push.y, -1.01f, 2.01f);
+		Assert.InRange(Mathf.Abs(push.z), 0f, 0.2f * Mathf.Abs(before.z) + 0.01f);
 
 		// The first player to reach the ball holds it for the catch window (0.15 s), then has the catch and carries
 		// the ball; a player with Catch and Strength 100 cannot lose a battle to one with 0 in that window.
@@ -274,5 +292,19 @@ public class GameplayTests : GameTest
 		Assert.Equal(toBeat + 2, score.ScoreToBeat);
 		Assert.Equal(1, Field.Down);
 		Assert.Equal(-40f, Field.LineOfScrimmage);
+
+		// A fourth down that gains but falls short is a turnover, though the new drive starts ahead of that snap:
+		// the failed conversion shows, no first down.
+		for (int i = 0; i < 4; i++)
+		{
+			RunUntil(() => GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection, 10f);
+			LineUp();
+			DownedAt(i < 3 ? -45f : -43f);
+		}
+		Assert.True(Field.TurnOverOnDowns);
+		TextMeshProUGUI upper = PanelController2.Instance.FetchPanelGameObject("OnScreenText").transform.Find("UpperText").GetComponent<TextMeshProUGUI>();
+		List<string> shown = new List<string>();
+		Assert.True(RunUntil(() => { shown.Add(upper.text); return upper.text == "FAILED CONVERSION"; }, 3f));
+		Assert.DoesNotContain("FIRST DOWN!", shown);
 	}
 }
