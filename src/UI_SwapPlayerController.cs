@@ -307,12 +307,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
         objectRenderer.ClearRenderedThumbnails();
 
         // The models are unloaded once rendered. The slots keep only the textures.
-        foreach (GameObject rGo in availblePlayers) {
-            if (rGo != null) {
-                PlayerFileManagement.UnloadPlayer(rGo.transform);
-            }
-        }
-        availblePlayers.Clear();
+        UnloadLoadedPlayers();
         loadingIndicator.gameObject.SetActive(false);
 
     }
