@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs resting on the database: cash (J5), career stats (J14) and player upgrades (J13), in the host's scene.
+/// What rests on the database: cash, career stats and player upgrades, in the host's scene.
 /// </summary>
 public class CoreDataTests : GameTest
 {
@@ -26,7 +26,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J5_CashIsAddedWithdrawnAndShortfallLeadsToTheStore()
+	public void CashIsAddedWithdrawnAndShortfallLeadsToTheStore()
 	{
 		Boot();
 		AccountController account = Object.FindObjectOfType<AccountController>();
@@ -49,7 +49,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J14_GameStatsAddUpToTheCareerStatsScreen()
+	public void GameStatsAddUpToTheCareerStatsScreen()
 	{
 		BootWithCareer();
 		int qb = PlayerFileManagement.GetTeamActivePlayerIDs()[0];
@@ -64,7 +64,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CareerStatsBeforeAnyCareerShowAnEmptyTeamRecord()
+	public void CareerStatsBeforeAnyCareerShowAnEmptyTeamRecord()
 	{
 		Boot();
 		Do("send Panel-MainMenu HideAndShowRight CareerStats", "wait 1");
@@ -73,7 +73,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J13_CompletedUpgradeRaisesRatingsUpToPotential()
+	public void CompletedUpgradeRaisesRatingsUpToPotential()
 	{
 		BootWithCareer();
 		Assert.NotNull(Object.FindObjectOfType<UpgradesController>());
@@ -104,7 +104,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J13_RunningUpgradesAreSavedAndResumedEachForItsOwnCareerPlayerAndType()
+	public void RunningUpgradesAreSavedAndResumedEachForItsOwnCareerPlayerAndType()
 	{
 		BootWithCareer();
 		WithCommaDecimals(() =>
@@ -140,7 +140,7 @@ public class CoreDataTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AnUpgradesRewardIsGivenTheFirstTimeItIsCompletedOnly()
+	public void AnUpgradesRewardIsGivenTheFirstTimeItIsCompletedOnly()
 	{
 		BootWithCareer();
 		int rewards = 0;

@@ -27,7 +27,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J3_ShowMakesCurrentAndDismissesThePreviousAndTheConfirmDialogueCancels()
+	public void ShowMakesCurrentAndDismissesThePreviousAndTheConfirmDialogueCancels()
 	{
 		Boot();
 		Assert.True(Shown("MainMenu") && Shown("TopMenuBar"));
@@ -51,7 +51,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J9_PlaybookListsPlaysByLengthAndTheUnlockAllPurchaseUnlocksThem()
+	public void PlaybookListsPlaysByLengthAndTheUnlockAllPurchaseUnlocksThem()
 	{
 		Boot();
 		Career.Instance.CreateNewCareer(1, false);
@@ -96,7 +96,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J6_TeamManagerSwapMovesABenchPlayerToTheActiveRoster()
+	public void TeamManagerSwapMovesABenchPlayerToTheActiveRoster()
 	{
 		OpenTeamManager();
 		// A fourth receiver joins the active roster, as a purchase does, and one waits on the bench.
@@ -143,7 +143,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J7_FreeAgencyBuysAPlayerWithCash()
+	public void FreeAgencyBuysAPlayerWithCash()
 	{
 		OpenTeamManager();
 		Do("send Panel-TeamManager FreeAgencyButtonPressed", "wait 3");
@@ -182,7 +182,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J10_EquipSavesTheTeamUniformAndABoughtPackUnlocksItsUniforms()
+	public void EquipSavesTheTeamUniformAndABoughtPackUnlocksItsUniforms()
 	{
 		Boot();
 		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
@@ -217,7 +217,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J11_BracketShowsTheLevelsGamesAndLaunchesTheNextOneBehindTheEnergyGate()
+	public void BracketShowsTheLevelsGamesAndLaunchesTheNextOneBehindTheEnergyGate()
 	{
 		Boot();
 		Career career = Career.Instance;
@@ -256,7 +256,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J12_TheTopMenuBarShowsTheEnergySpentAndFilled()
+	public void TheTopMenuBarShowsTheEnergySpentAndFilled()
 	{
 		Boot();
 		UI_Energy2 display = GameObject.Find("Panel-TopMenuBar/Energy").GetComponent<UI_Energy2>();
@@ -269,7 +269,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J15_CoachDialogueShowsACareerEventOnceAndClosesOnOK()
+	public void CoachDialogueShowsACareerEventOnceAndClosesOnOK()
 	{
 		OpenTeamManager();
 		UIMenuController_Characters2 characters = Controller<UIMenuController_Characters2>("Characters");
@@ -286,7 +286,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J16_SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOncePerLaunch()
+	public void SettingsKeepAToggleAndASliderAndTheEmergencyBracketResetWorksOncePerLaunch()
 	{
 		Boot();
 		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does

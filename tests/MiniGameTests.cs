@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The target mini-game (J27) through its scene script, controllers and data, played with taps and swipes.
+/// The target mini-game through its scene script, controllers and data, played with taps and swipes.
 /// </summary>
 public class MiniGameTests : GameTest
 {
@@ -45,7 +45,7 @@ public class MiniGameTests : GameTest
 	#endregion
 
 	[Fact]
-	public void J27_WavesLevelScoresSpawnsTheNextWaveAndEndsWhenTheBallsRunOut()
+	public void WavesLevelScoresSpawnsTheNextWaveAndEndsWhenTheBallsRunOut()
 	{
 		SceneScript_MiniGame1 scene = Launch(1);
 		Assert.Equal(LevelSettings_Base.GameTypes.Waves, LevelController_Base.Instance.CurrentLevel.gameType);

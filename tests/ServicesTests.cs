@@ -34,7 +34,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J17_StoreAnswersUnpaidAndFulfilsPurchasesMarkedPaid()
+	public void StoreAnswersUnpaidAndFulfilsPurchasesMarkedPaid()
 	{
 		Boot();
 		IAPListener listener = GameObject.Find("IAPManager").GetComponent<IAPListener>();
@@ -70,7 +70,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J17_TheStoreShowsEachProductWithItsPriceAndABuyAnsweredUnpaid()
+	public void TheStoreShowsEachProductWithItsPriceAndABuyAnsweredUnpaid()
 	{
 		Boot();
 		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager first does
@@ -89,7 +89,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J18_SmsInviteRewardIsPaidOncePerNumber()
+	public void SmsInviteRewardIsPaidOncePerNumber()
 	{
 		Boot();
 		Career.Instance.CheckForAndCreateCareer(); // as opening the team manager does
@@ -116,7 +116,7 @@ public class ServicesTests : GameTest, System.IDisposable
 		Assert.Equal(1, SMSController.GetSentSMSCount());
 	}
 	[Fact]
-	public void J21_ScheduledNotificationIdsAreKeptInPrefsAndCancelledAfterARestart()
+	public void ScheduledNotificationIdsAreKeptInPrefsAndCancelledAfterARestart()
 	{
 		Boot();
 		GT_NotificationsWrapper.ScheduleLocalNotification(3600, "Your energy is full", "Play");
@@ -133,7 +133,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J21_ANoticeIsShownOnScreen()
+	public void ANoticeIsShownOnScreen()
 	{
 		UnityEngine.Random.InitState(5);
 		Boot();
@@ -169,7 +169,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J20_HouseAdsAreDownloadedToTheDataFolderAndTheVersionRecorded()
+	public void HouseAdsAreDownloadedToTheDataFolderAndTheVersionRecorded()
 	{
 		using (HttpListener server = StartAdServer(out string directory))
 		{
@@ -206,7 +206,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J19_SignInOpensOverTheMainMenuWhichStaysWhenItCloses()
+	public void SignInOpensOverTheMainMenuWhichStaysWhenItCloses()
 	{
 		Boot();
 		Do("send Panel-MainMenu HideAndShowRight AndroidSignIn", "wait 1");
@@ -218,7 +218,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J19_EndOfGameStatsReportAchievementsAndRoundThreeOnScoresTheLeaderboard()
+	public void EndOfGameStatsReportAchievementsAndRoundThreeOnScoresTheLeaderboard()
 	{
 		GT_Achievements.SignIn();
 		StartStandardGame(5, 3);
@@ -239,7 +239,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J22_AGamesPlaysAreRecordedAndTheSummaryOffersTheReplayAndAShareThatCloses()
+	public void AGamesPlaysAreRecordedAndTheSummaryOffersTheReplayAndAShareThatCloses()
 	{
 		StartStandardGame();
 		PickPlayAndSnap();
@@ -256,7 +256,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	}
 
 	[Fact]
-	public void J20_TheSummaryOffersTheRewardedVideoFetchedAtStartAndItsBonusWhenWatched()
+	public void TheSummaryOffersTheRewardedVideoFetchedAtStartAndItsBonusWhenWatched()
 	{
 		StartStandardGame();
 		UIMenuController_GameSummary2 summary = PlayToSummary();

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The standard game from the loading screen to its result (J2, J23, J25, J26).
+/// The standard game from the loading screen to its result.
 /// </summary>
 public class StandardGameTests : GameTest
 {
@@ -57,7 +57,7 @@ public class StandardGameTests : GameTest
 	#endregion
 
 	[Fact]
-	public void J2_ChangeModeSwapsTheModeControllersAndGoesBackToMenu()
+	public void ChangeModeSwapsTheModeControllersAndGoesBackToMenu()
 	{
 		Boot();
 		GT_GameModeController modes = GT_GameModeController.Instance;
@@ -86,7 +86,7 @@ public class StandardGameTests : GameTest
 	}
 
 	[Fact]
-	public void J23_AGameLaunchedFromTheTournamentScreenRunsToPlaySelectionWithBothTeams()
+	public void AGameLaunchedFromTheTournamentScreenRunsToPlaySelectionWithBothTeams()
 	{
 		GT_Game game = StartStandardGame();
 
@@ -119,7 +119,7 @@ public class StandardGameTests : GameTest
 	/// rushed by the blitzer, even one standing deep.
 	/// </summary>
 	[Fact]
-	public void J23_ANewCareersThreePlayersPlayAndThePassRushSendsTheBlitzer()
+	public void ANewCareersThreePlayersPlayAndThePassRushSendsTheBlitzer()
 	{
 		Boot();
 		Do("send Panel-MainMenu HideAndShowRight TeamManager", "wait 2", "send Panel-Characters ButtonRPressed", "wait 1",
@@ -143,7 +143,7 @@ public class StandardGameTests : GameTest
 	}
 
 	[Fact]
-	public void J25_GameRules()
+	public void GameRules()
 	{
 		StartStandardGame();
 		Clocks clock = Clocks.Instance;
@@ -199,7 +199,7 @@ public class StandardGameTests : GameTest
 	}
 
 	[Fact]
-	public void J26_AGamePlayedToItsEndCreditsThePrizesAndRecordsTheResult()
+	public void AGamePlayedToItsEndCreditsThePrizesAndRecordsTheResult()
 	{
 		GT_Game game = StartStandardGame();
 		int cash = AccountController.Instance.Cash;

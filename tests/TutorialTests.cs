@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Tutorial mode from the start: lesson menu, lesson instructions, the lesson's play and summary, the way back (J28).
+/// The Tutorial mode from the start: lesson menu, lesson instructions, the lesson's play and summary, the way back.
 /// </summary>
 public class TutorialTests : GameTest
 {
@@ -18,7 +18,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void J28_ALessonChosenInTheMenuShowsItsInstructionsThenItsPlayAndSummary()
+	public void ALessonChosenInTheMenuShowsItsInstructionsThenItsPlayAndSummary()
 	{
 		BootTutorial();
 		Assert.True(Panel("TutorialMenu").activeSelf);
@@ -51,7 +51,7 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void J28_DoneInTheLessonMenuGoesBackToTheMainMenu()
+	public void DoneInTheLessonMenuGoesBackToTheMainMenu()
 	{
 		BootTutorial();
 		Do("send Panel-TutorialMenu DoneButtonPressed", "wait 1");
