@@ -13,10 +13,10 @@ public class AndroidScreenOrientation: MonoBehaviour
     {
         DontDestroyOnLoad(this.gameObject);
 
-        AndroidScreenOrientation[] ob = 
+        AndroidScreenOrientation[] instances = 
                     FindObjectsOfType(typeof(AndroidScreenOrientation)) 
                     as AndroidScreenOrientation[];
-        if (ob.Length > 1)
+        if (instances.Length > 1)
         {
             // A copy brought in by a scene load destroys itself, so only the first survives
             // DontDestroyOnLoad.

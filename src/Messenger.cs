@@ -284,7 +284,7 @@ public class Messenger : MonoBehaviour {
     void Awake()
     {   
         PlayerPrefs.SetInt("MyInt", 8);
-        int d = PlayerPrefs.GetInt("MyInt");
+        PlayerPrefs.GetInt("MyInt");
     }
 
     void OnDestroy()

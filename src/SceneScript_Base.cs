@@ -433,9 +433,9 @@ public abstract class SceneScript_Base : MessengerEnabledBehavior
 		{
 			if(!_instance)
 			{
-				// check if an RMSingleton is already available in the sceneScriptions (e.g. if you placed one in the editor)
-				SceneScript_Base[] sceneScriptions = FindObjectsOfType(typeof (SceneScript_Base)) as SceneScript_Base[];
-				if (sceneScriptions.Length > 0) _instance = sceneScriptions[0];
+				// check if a SceneScript_Base is already available in the scene (e.g. if you placed one in the editor)
+				SceneScript_Base[] sceneScripts = FindObjectsOfType(typeof (SceneScript_Base)) as SceneScript_Base[];
+				if (sceneScripts.Length > 0) _instance = sceneScripts[0];
 			}
 			
 			if(_instance == null)
@@ -451,9 +451,9 @@ public abstract class SceneScript_Base : MessengerEnabledBehavior
 	
 	public static bool DoesExist()
 	{
-		// check if an RMSingleton is already available in the sceneScriptions (e.g. if you placed one in the editor)
-		SceneScript_Base[] sceneScriptions = FindObjectsOfType(typeof (SceneScript_Base)) as SceneScript_Base[];
-		if (sceneScriptions.Length > 0)
+		// check if a SceneScript_Base is already available in the scene (e.g. if you placed one in the editor)
+		SceneScript_Base[] sceneScripts = FindObjectsOfType(typeof (SceneScript_Base)) as SceneScript_Base[];
+		if (sceneScripts.Length > 0)
 			return true;
 		else
 			return false;
@@ -470,8 +470,8 @@ public abstract class SceneScript_Base : MessengerEnabledBehavior
 	protected virtual void CleanSweepPlayersAndObjectRenderers()
 	{
 		FP_Controller_Base[] playersToDespawn = FindObjectsOfType( typeof( FP_Controller_Base ) ) as FP_Controller_Base[];
-		foreach ( FP_Controller_Base machine in playersToDespawn ) {
-						PlayerFileManagement.UnloadPlayer(machine.transform );			
+		foreach ( FP_Controller_Base player in playersToDespawn ) {
+						PlayerFileManagement.UnloadPlayer(player.transform );			
 		}
 
 
@@ -479,9 +479,9 @@ public abstract class SceneScript_Base : MessengerEnabledBehavior
 		UIObjectRenderer[] renderingObjectsToClean = FindObjectsOfType( typeof( UIObjectRenderer ) ) as UIObjectRenderer[];
 		Transform pool = PoolManager.Pools["ObjectRendererSpawnPool"].transform;
 
-		foreach ( UIObjectRenderer machine in renderingObjectsToClean ) {
-			if(machine != null && pool != null)				
-				PoolManager.Pools["ObjectRendererSpawnPool"].Despawn(machine.transform,pool );	
+		foreach ( UIObjectRenderer objectRenderer in renderingObjectsToClean ) {
+			if(objectRenderer != null && pool != null)				
+				PoolManager.Pools["ObjectRendererSpawnPool"].Despawn(objectRenderer.transform,pool );	
 		}
 		
 	}
