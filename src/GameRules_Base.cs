@@ -36,23 +36,21 @@ public class GameRules_Base : MessengerEnabledBehavior {
 		set { _limiter = value; }
 	}
 	
-	protected float bec;
-	
 	private bool _shouldCheckRules;
 	
 	protected virtual IEnumerator AutoCheckConditions()
 	{
 		
-		float _ruleCheckTimer = RuleCheckFrequency;
+		float ruleCheckTimer = RuleCheckFrequency;
 		
 		_shouldCheckRules = true;
 		while(_shouldCheckRules){
 			
-			_ruleCheckTimer -= Time.deltaTime;
+			ruleCheckTimer -= Time.deltaTime;
 
-			if(_ruleCheckTimer < 0){
+			if(ruleCheckTimer < 0){
 				CheckRuleConditions();
-				_ruleCheckTimer = RuleCheckFrequency;
+				ruleCheckTimer = RuleCheckFrequency;
 				
 			}else{
 				CheckTimeConditions();
