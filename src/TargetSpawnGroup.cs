@@ -56,7 +56,7 @@ public class TargetSpawnGroup : ICopyPaste
     /// </summary>
     public T Duplicate<T>() where T : new()
     {
-        return (T) this.Duplicate<T>(this);
+        return this.Duplicate<T>(this);
     }
 
     public T Duplicate<T>(object src) where T : new()
@@ -95,6 +95,6 @@ public class TargetSpawnGroup : ICopyPaste
             tTargetObj.spawnList.Add( ctp.Duplicate<TargetSpawnItem>() );
         }
 
-        return (object) tTargetObj;
+        return tTargetObj;
     }
 }

@@ -33,7 +33,7 @@ public class TargetSpawnItem : ICopyPaste
 
     public T Duplicate<T>() where T : new()
     {
-        return (T) this.Duplicate<T>(this);
+        return this.Duplicate<T>(this);
     }
 
     public T Duplicate<T>(object src) where T : new()
@@ -64,7 +64,7 @@ public class TargetSpawnItem : ICopyPaste
         tTargetObj.destroyEvent = tSrcObj.destroyEvent;
         tTargetObj.destroyDelay = tSrcObj.destroyDelay;
 
-        return (object)tTargetObj;
+        return tTargetObj;
     }
    
     public enum SpawnTypes
