@@ -44,9 +44,9 @@ public class AccountController : MessengerEnabledBehavior {
 		return Cash;
 	}
 	
-	public bool HasEnoughCash(int num) {
+	public bool HasEnoughCash(int amount) {
 
-		if (Cash >= num) {
+		if (Cash >= amount) {
 			return true;
 		} else {
 			PanelController2.Instance.ShowConfirmDialogue(this.gameObject, "NOT ENOUGH CASH!".ToUpper(), "Purchase More\n" + Settings.CurrencyName, "NO THANKS", "GET CASH", "Confirm");
@@ -134,9 +134,9 @@ public class AccountController : MessengerEnabledBehavior {
             // nope, create a new one
             if (_instance == null)
             {
-                var obj = new GameObject();
-                _instance = obj.AddComponent<AccountController>();
-                obj.name = "__GameData";
+                var container = new GameObject();
+                _instance = container.AddComponent<AccountController>();
+                container.name = "__GameData";
             }
             return _instance;
         }

@@ -113,13 +113,13 @@ public class EventController : MonoBehaviour
 	/// <summary>
 	/// A random coach line for a win (true) or a loss.
 	/// </summary>
-	public void RandomCoachPostGame(bool b)
+	public void RandomCoachPostGame(bool didWin)
 	{
-		int count = DB.QueryInt("SELECT COUNT(*) AS v FROM CoachLines WHERE nWin = ?", "v", b ? 1 : 0);
+		int count = DB.QueryInt("SELECT COUNT(*) AS v FROM CoachLines WHERE nWin = ?", "v", didWin ? 1 : 0);
 		if (count == 0)
 			return;
 
-		SQLiteQuery qry = DB.Query("SELECT * FROM CoachLines WHERE nWin = ? ORDER BY nCoachLineID LIMIT 1 OFFSET ?", b ? 1 : 0, Random.Range(0, count));
+		SQLiteQuery qry = DB.Query("SELECT * FROM CoachLines WHERE nWin = ? ORDER BY nCoachLineID LIMIT 1 OFFSET ?", didWin ? 1 : 0, Random.Range(0, count));
 		if (qry.Step())
 		{
 			string header = qry.GetString("sHeader");

@@ -23,7 +23,7 @@ public class GamePrizes : MessengerEnabledBehavior
 		
 		if (theGame.GameType == 1)
 		{
-			int tourneyIDFromGame = TourneyFileManager.GetTourneyLevelFromID(theGame.TourneyID);
+			int tourneyLevel = TourneyFileManager.GetTourneyLevelFromID(theGame.TourneyID);
 			int round;
 			if (theGame.TourneyBracketSlot < 4)
 			{
@@ -36,11 +36,11 @@ public class GamePrizes : MessengerEnabledBehavior
 			else
 				round = 3;
 			
-			int timesWon = TourneyFileManager.GetTourneyInt("nTimesWon", tourneyIDFromGame);
+			int timesWon = TourneyFileManager.GetTourneyInt("nTimesWon", tourneyLevel);
 			string sqlCommand = "SELECT * FROM Bonuses Where nLevel = ? AND nRound = ?";
 			
 			SQLiteQuery query = new SQLiteQuery(DB.Instance.db, sqlCommand);
-			query.Bind(tourneyIDFromGame);
+			query.Bind(tourneyLevel);
 			query.Bind(round);
 			
 			

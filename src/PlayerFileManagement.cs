@@ -62,7 +62,7 @@ public class PlayerFileManagement
 		}
 
 		int position = attributes._position;
-		string prefabName = (position == 1) ? "QB" : (position <= 4 ? "WR" : (position == 8 ? "LB" : "DB"));
+		string prefabName = (position == (int)FP_PlayerAttributes.Positions.QB) ? "QB" : (position <= (int)FP_PlayerAttributes.Positions.Receiver3 ? "WR" : (position == (int)FP_PlayerAttributes.Positions.LB ? "LB" : "DB"));
 		GameObject prefab = Resources.Load("Players/" + prefabName) as GameObject;
 		if (prefab == null)
 		{
@@ -215,8 +215,8 @@ public class PlayerFileManagement
 	/// </summary>
 	public static List<int> GetTeamPlayerIDs(bool active, bool quarterbacks, bool receivers, string orderBy, bool ascending)
 	{
-		int firstPosition = quarterbacks ? 1 : 2;
-		int lastPosition = receivers ? 4 : 1;
+		int firstPosition = quarterbacks ? (int)FP_PlayerAttributes.Positions.QB : (int)FP_PlayerAttributes.Positions.Receiver1;
+		int lastPosition = receivers ? (int)FP_PlayerAttributes.Positions.Receiver3 : (int)FP_PlayerAttributes.Positions.QB;
 		return DB.QueryInts("SELECT nPlayerID FROM Players WHERE nCareerID = ? AND nTeamID = ? AND nStatus = ? AND nPosition BETWEEN ? AND ?" +
 			" ORDER BY " + DB.Quote(orderBy) + (ascending ? " ASC" : " DESC") + ", nPlayerID", "nPlayerID",
 			ActiveCareerID(), DB.QueryInt("SELECT nTeamID FROM Careers WHERE nCareerID = ?", "nTeamID", ActiveCareerID()),

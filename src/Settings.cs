@@ -78,8 +78,8 @@ public class Settings : MessengerEnabledBehavior
 		
 		// PREVENTS THINGS FROM BEING TOTALLY FUCKED UP
 		// THIS COULD BE LOTS OF SETTINGS OBJECTS
-		Settings[] ugly = FindObjectsOfType(typeof (Settings)) as Settings[];
-		if (ugly.Length > 1 )
+		Settings[] allSettings = FindObjectsOfType(typeof (Settings)) as Settings[];
+		if (allSettings.Length > 1 )
 		{
 			// THERE ARE TOO MANY
 			Destroy(this.gameObject);
@@ -159,7 +159,7 @@ public class Settings : MessengerEnabledBehavior
 		{
 			if(!_instance)
 			{
-				// check if an SharedCallings is already available in the scene graph
+				// check if a Settings is already available in the scene graph
 				Settings[] dataControllerCopies = FindObjectsOfType(typeof (Settings)) as Settings[];
 				if (dataControllerCopies.Length > 0)
 					_instance = dataControllerCopies[0];
@@ -167,14 +167,14 @@ public class Settings : MessengerEnabledBehavior
 			
 			if(_instance == null)
 			{
-				GameObject OLDgameController= GameObject.Find("__GameData");
+				GameObject container= GameObject.Find("__GameData");
 
-				if (OLDgameController == null) 
+				if (container == null) 
 				{
-					OLDgameController= new GameObject();
-					OLDgameController.name= "__GameData";
+					container= new GameObject();
+					container.name= "__GameData";
 				}
-				_instance = OLDgameController.AddComponent<Settings>();
+				_instance = container.AddComponent<Settings>();
 			}
 			
 			return _instance;

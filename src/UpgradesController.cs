@@ -57,19 +57,19 @@ public class UpgradesController : MessengerEnabledBehavior
 		
 		for(int n=0; n<upgradeListNTypes.Count; ++n)
 		{
-			int i = upgradeListNTypes[n];
-			query = "SELECT * FROM UpgradeTypes JOIN Upgrades ON (UpgradeTypes.nID = Upgrades.nTypeID) WHERE UpgradeTypes.nID = " + i.ToString() + " AND Upgrades.nCareerID = ? AND Upgrades.nPlayer = ?";
+			int typeID = upgradeListNTypes[n];
+			query = "SELECT * FROM UpgradeTypes JOIN Upgrades ON (UpgradeTypes.nID = Upgrades.nTypeID) WHERE UpgradeTypes.nID = " + typeID.ToString() + " AND Upgrades.nCareerID = ? AND Upgrades.nPlayer = ?";
 	        qr = new SQLiteQuery(DB.Instance.db, query);
 			qr.Bind(Career.Instance.CareerID);
 			qr.Bind(upgradeListPlayers[n]);
-			print ("DEBUG: " + query.ToString());
+			print ("DEBUG: " + query);
 			if(qr.Step())
 			{
 				float elapsedTime = (float)qr.GetDouble("fElapsedTime");
 				
 				if(qr.GetInteger("nActive") == 1)
 				{
-					elapsedTime += TimeDiff(i, upgradeListPlayers[n]);
+					elapsedTime += TimeDiff(typeID, upgradeListPlayers[n]);
 				}
 				Upgrade upgrade = Upgrade.Setup(elapsedTime, qr.GetInteger("nPlayer"), qr);
 				upgrades.Add(upgrade);
@@ -94,13 +94,13 @@ public class UpgradesController : MessengerEnabledBehavior
 	
 	public void DemoUpgrades()
 	{
-		ArrayList obj = new ArrayList();
-		obj.Add(1); obj.Add(37);
-		Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, obj);
+		ArrayList firstUpgrade = new ArrayList();
+		firstUpgrade.Add(1); firstUpgrade.Add(37);
+		Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, firstUpgrade);
 		
-		ArrayList obj2 = new ArrayList();
-		obj2.Add(2); obj2.Add(36);
-		Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, obj2);
+		ArrayList secondUpgrade = new ArrayList();
+		secondUpgrade.Add(2); secondUpgrade.Add(36);
+		Messenger.ReportGenericEvent(Messenger.GenericEvents.StartUpgrade, secondUpgrade);
 	}
 
 	public IEnumerator SyncDBLoop()
@@ -159,7 +159,7 @@ public class UpgradesController : MessengerEnabledBehavior
 		string query = "SELECT * FROM UpgradeTypes WHERE nID=" + upgrade.nID.ToString();
 		SQLiteQuery qr = new SQLiteQuery(DB.Instance.db, query);
 		qr.Step();
-		GetCompletedUpgrades((int)upgrade.nPlayerID);
+		GetCompletedUpgrades(upgrade.nPlayerID);
 	}
 
 	private void UpgradeCompleted(Upgrade upgrade)
@@ -174,7 +174,7 @@ public class UpgradesController : MessengerEnabledBehavior
 		qr.Step();
 
 		// Update to include new upgrade
-		string upgrades = GetCompletedUpgrades((int)upgrade.nPlayerID);
+		string upgrades = GetCompletedUpgrades(upgrade.nPlayerID);
 		if(!upgrades.Equals(string.Empty))
 		{
 			upgrades += ":";
@@ -502,17 +502,17 @@ public class UpgradesController : MessengerEnabledBehavior
 	{
 		string listIDs = GetCompletedUpgrades(playerID);
 		
-		return BuildIDString(listIDs);
+		return ParseIDList(listIDs);
 	}
 	
 	public static ArrayList GetCompletedAccountUpgradeIDs()
 	{
 		string listIDs = GetCompletedAccountUpgrades();
 		
-		return BuildIDString(listIDs);
+		return ParseIDList(listIDs);
 	}
 	
-	private static ArrayList BuildIDString(string str)
+	private static ArrayList ParseIDList(string str)
 	{
 		ArrayList retVal = new ArrayList();
 		if(!str.Equals(string.Empty))
@@ -721,7 +721,7 @@ public class UpgradesController : MessengerEnabledBehavior
 
 		public static Upgrade Setup(float elapsedTime, int playerID, SQLiteQuery qr)
 		{
-			return Setup(qr.GetInteger("nID"), elapsedTime, playerID, qr.GetInteger("nClass"), (float)qr.GetInteger("nTime") * 1.3f, qr.GetInteger("nReward")	);
+			return Setup(qr.GetInteger("nID"), elapsedTime, playerID, qr.GetInteger("nClass"), qr.GetInteger("nTime") * 1.3f, qr.GetInteger("nReward")	);
 		}
 
 		public static Upgrade Setup(int id, float elapsedTime, int playerID, int typeClass, float maxTime, int reward)
