@@ -68,9 +68,7 @@ public class AccountController : MessengerEnabledBehavior {
 	
 	public int Cash {
 		get {
-			int nCash = GetAccountInt("nCash");
-			
-			return nCash;
+			return GetAccountInt("nCash");
 		}
 		
 		set {

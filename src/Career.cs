@@ -202,14 +202,11 @@ public class Career : MessengerEnabledBehavior
 		SQLiteQuery qry = new SQLiteQuery(DB.Instance.db, sql);
 		qry.Step();
 		qry.Release();
-		int pkey = (int)DB.Instance.db.LastInsertRowId();
-		return pkey;			
+		return (int)DB.Instance.db.LastInsertRowId();
 	}
 	
 	private void RemoveReceiver3(int teamID, int careerID)
 	{
-		GT_Team team = new GT_Team();
-		team.TeamID = teamID;
 		//Record should be available
 
 		string sql = "SELECT nPlayerID FROM Players WHERE nCareerID = " +
@@ -252,14 +249,12 @@ public class Career : MessengerEnabledBehavior
 	
 	private int GenerateBaseCareerTeam()
 	{		
-		int teamID = PlayerFileManagement.GenerateTeam(1, 2, 0);
-		return teamID;
+		return PlayerFileManagement.GenerateTeam(1, 2, 0);
 	}
 
 	private int GenerateBaseCareerTeam(int minLevel, int maxLevel, int teamType)
 	{		
-		int teamID = PlayerFileManagement.GenerateTeam(minLevel, maxLevel, teamType);
-		return teamID;
+		return PlayerFileManagement.GenerateTeam(minLevel, maxLevel, teamType);
 	}
 	
 	

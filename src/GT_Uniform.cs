@@ -46,9 +46,7 @@ public class GT_Uniform
 
 	public static GT_Uniform LoadUniform(int uniID)
 	{
-		GT_Uniform uniform = GT2_Uniforms.LoadUniform(uniID);
-
-		return uniform;
+		return GT2_Uniforms.LoadUniform(uniID);
 	}
 
 	/// <summary>
@@ -105,8 +103,8 @@ public class GT_Uniform
 		return tmpColor;
 	}
 	
-	public static string appendIntVal(string appendString, int fVal) {
-		appendString += ", " + fVal.ToString();
+	public static string appendIntVal(string appendString, int value) {
+		appendString += ", " + value.ToString();
 		return appendString;
 	}
 	

@@ -160,9 +160,9 @@ public class Settings : MessengerEnabledBehavior
 			if(!_instance)
 			{
 				// check if a Settings is already available in the scene graph
-				Settings[] dataControllerCopies = FindObjectsOfType(typeof (Settings)) as Settings[];
-				if (dataControllerCopies.Length > 0)
-					_instance = dataControllerCopies[0];
+				Settings[] settingsCopies = FindObjectsOfType(typeof (Settings)) as Settings[];
+				if (settingsCopies.Length > 0)
+					_instance = settingsCopies[0];
 			}
 			
 			if(_instance == null)
