@@ -51,7 +51,7 @@ public class GT_ActivityView : MonoBehaviour {
 			}
 		}
 	}
-	public static void ShowBezelActivityViewWithImage(string jdjd, string imagePath)
+	public static void ShowBezelActivityViewWithImage(string labelText, string imagePath)
 	{
 		Debug.LogError("Hey, this function hasn't really beend defined becasue I didn't think we would ever use it");
 	}

@@ -10,7 +10,7 @@ public class GT_NotificationsWrapper {
     public static void ScheduleLocalNotification(int secondsFromNow, string message, string action)
     {
         // The returned ID is stored so that it can be cancelled later, even after a restart.
-        int notificationID = Prime31.EtceteraAndroid.scheduleNotification(secondsFromNow * 1, "WelsaRix Football", message, message, null, -1);
+        int notificationID = Prime31.EtceteraAndroid.scheduleNotification(secondsFromNow, "WelsaRix Football", message, message, null, -1);
         AddNotificationID(notificationID);
     }
 
@@ -33,7 +33,7 @@ public class GT_NotificationsWrapper {
     public static void AddNotificationID(int notificationIDToAdd)
     {
         // IDs are stored as a comma-separated list. Adding 5 and then 7 gives "5,7".
-        string currentNotifications = (string)PlayerPrefs.GetString("PendingNotificationIDs");
+        string currentNotifications = PlayerPrefs.GetString("PendingNotificationIDs");
         
         if (currentNotifications == string.Empty)
             currentNotifications += notificationIDToAdd.ToString();

@@ -115,7 +115,7 @@ public class SMSController : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// The notification shows only after delayTime seconds of scaled welsarix.
+	/// The notification shows only after delayTime seconds of scaled time.
 	/// </summary>
 	IEnumerator DelayNotification( string message, float delayTime)
 	{
