@@ -46,9 +46,9 @@ public class InAppPurchaseController : MonoBehaviour
 		IAPManager.purchaseFailedEvent	-= IAPManager_purchaseFailedEvent;
 	}
 	
-	void IAPManager_purchaseFailedEvent (string obj)
+	void IAPManager_purchaseFailedEvent (string error)
 	{
-		Messenger.ReportNotification(obj);
+		Messenger.ReportNotification(error);
 	}
 
 	//PurchaseProduct
