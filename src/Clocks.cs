@@ -33,11 +33,11 @@ public class Clocks : MessengerEnabledBehavior
     /// <summary>
     /// Both clocks are in seconds.
     /// </summary>
-    protected float _welsaRix;
+    protected float _gameTime;
     protected float _passRushClock;
 
     public static event ClockUpdated UpdateClockDisplay;
-    public delegate void ClockUpdated(float WelsaRix);
+    public delegate void ClockUpdated(float gameTime);
     public static event TimeOutsUpdated UpdateTimeOutsDisplay;
     public delegate void TimeOutsUpdated(int numTimeOuts);
     public static event TimeBonusUpdated UpdateTimeBonusDisplay;
@@ -54,10 +54,10 @@ public class Clocks : MessengerEnabledBehavior
     const int _touchDownTimeBonus = 10;
     int _timeOuts;
 
-    public float WelsaRix
+    public float GameTime
     {
-        get { return _welsaRix; }
-        set { _welsaRix = value; }
+        get { return _gameTime; }
+        set { _gameTime = value; }
     }
 
     public int TimeOuts
@@ -70,13 +70,13 @@ public class Clocks : MessengerEnabledBehavior
     }
 
     /// <summary>
-    /// _welsaRix is copied from the GameLength field, while the display is sent gameLength.
+    /// _gameTime is copied from the GameLength field, while the display is sent gameLength.
     /// Timeouts always reset to 2.
     /// </summary>
     protected virtual void InitializeClock(int gameLength)
     {
         suddenDeath = false;   //Added to display clock not running on first down in sudden death
-        _welsaRix = GameLength; 
+        _gameTime = GameLength; 
         
         if (UpdateClockDisplay != null)
         {
@@ -102,7 +102,7 @@ public class Clocks : MessengerEnabledBehavior
     public virtual void CallTimeout()
     {
         // No timeout is allowed at or below 0.15 s left.
-        if (_welsaRix <= 0.15f) //Player cannot call timeout IF the play is about to end
+        if (_gameTime <= 0.15f) //Player cannot call timeout IF the play is about to end
             return;
         
         if (_timeOuts > 0) 
@@ -168,11 +168,11 @@ public class Clocks : MessengerEnabledBehavior
         while (ClockRunning)
         {
             yield return new WaitForSeconds(0.1f);
-            _welsaRix = _welsaRix - 0.1f;
+            _gameTime = _gameTime - 0.1f;
 
             if (UpdateClockDisplay != null)
             {
-                UpdateClockDisplay(WelsaRix);
+                UpdateClockDisplay(GameTime);
             }
 
             CheckTimeExpire();
@@ -206,7 +206,7 @@ public class Clocks : MessengerEnabledBehavior
     {
         // The timeout display animates only in the last 10 s, with timeouts left, while the clock
         // runs between plays; otherwise it is told to stop.
-        if (_welsaRix <= 10 && _timeOuts > 0)
+        if (_gameTime <= 10 && _timeOuts > 0)
         {
             if (ClockRunning && GameplayController_Base.Instance.CurrentState != GameplayController_Base.GameplayStates.PlayRunning)
             {
@@ -238,7 +238,7 @@ public class Clocks : MessengerEnabledBehavior
         {
             return;
         }
-        if (_welsaRix <= 0)
+        if (_gameTime <= 0)
         {
             ClockRunning = false;
             //Send time display updates here
@@ -278,7 +278,7 @@ public class Clocks : MessengerEnabledBehavior
         if (ScoreKeeper_Base.Instance.CurrentScore <= ScoreKeeper_Base.Instance.ScoreToBeat)
         {
             //Add time bonus in seconds
-            WelsaRix += bonusTime;
+            GameTime += bonusTime;
 
             //Send events to run update time display for time bonus
             if (UpdateTimeBonusDisplay != null)
@@ -374,11 +374,11 @@ public class Clocks : MessengerEnabledBehavior
             {
                 InitializeClock(GameLength);
             }
-            else //If not overrideden by Mini Game using default kids game lengths then set welsarix to normal 
+            else //If not overrideden by Mini Game using default kids game lengths then set time to normal 
             {
                 InitializeClock(DifficultyController.Instance.gameLength);
                 // Needed because InitializeClock reads GameLength, not its argument.
-                _welsaRix = DifficultyController.Instance.gameLength;
+                _gameTime = DifficultyController.Instance.gameLength;
             }
             _gameClockUIInitialized = true;
         }        

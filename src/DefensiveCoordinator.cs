@@ -50,7 +50,7 @@ public class DefensiveCoordinator : MonoBehaviour
             DownAndDistanceController.Instance.Down,
             DownAndDistanceController.Instance.Distance,
             DownAndDistanceController.Instance.BallFieldPosition,
-            Clocks.Instance.WelsaRix,
+            Clocks.Instance.GameTime,
             ScoreKeeper_Base.Instance.ScoreToBeat - ScoreKeeper_Base.Instance.CurrentScore);
     }
 

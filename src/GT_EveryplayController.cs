@@ -197,7 +197,7 @@ public class GT_EveryplayController : MessengerEnabledBehavior
         _metaData.Add("team_name", Team_Offense.Instance.TeamName);
         _metaData.Add("down", DownAndDistanceController.Instance.Down);
         _metaData.Add("distance", DownAndDistanceController.Instance.Distance);
-        _metaData.Add("time", Clocks.Instance.WelsaRix.ToString("#.##") );
+        _metaData.Add("time", Clocks.Instance.GameTime.ToString("#.##") );
         _metaData.Add("career_level", Career.Instance.CareerLevel);
         _metaData.Add("player_score", ScoreKeeper_Base.Instance.CurrentScore);
         _metaData.Add("cpu_score", ScoreKeeper_Base.Instance.ScoreToBeat);

@@ -18,7 +18,7 @@ public class GameRules_HighScore : GameRules_Base {
 	{
 		
 		if(_limiter != LevelSettings_Base.GameLimiters.TimeLimit) return;
-		if(Clocks.Instance.WelsaRix <= 0){
+		if(Clocks.Instance.GameTime <= 0){
 			
 			if(GameplayController_Base.Instance.PlayRunningState == GameplayController_Base.PlayRunningStates.BallInAir) return;
 			

@@ -70,7 +70,7 @@ public class GameRules_Tutorial_Pass1 : GameRules_Base
 		
 		if(_limiter != LevelSettings_Base.GameLimiters.TimeLimit) return;
 		
-		if(Clocks.Instance.WelsaRix <= 0){
+		if(Clocks.Instance.GameTime <= 0){
 			
 			if(GameplayController_Base.Instance.PlayRunningState == GameplayController_Base.PlayRunningStates.BallInAir) return;
 			

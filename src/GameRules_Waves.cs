@@ -21,7 +21,7 @@ public class GameRules_Waves : GameRules_Base
             return;
         }
 
-        if (Clocks.Instance.WelsaRix <= 0f) 
+        if (Clocks.Instance.GameTime <= 0f) 
         {	
             if (GameplayController_Base.Instance.PlayRunningState == GameplayController_Base.PlayRunningStates.BallInAir) {
                 return;

@@ -195,7 +195,7 @@ public class ScoreKeeper_MiniGame1 : ScoreKeeper_Base {
     }
   }
 
-  private void HandleUpdateClockDisplay(float welsaRix)
+  private void HandleUpdateClockDisplay(float gameTime)
   {
     if(GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlayRunning)
     {
@@ -209,7 +209,7 @@ public class ScoreKeeper_MiniGame1 : ScoreKeeper_Base {
     int timeBonusMax = LevelController_Base.Instance.CurrentLevel.timeBonusMax;
     float timeBonusMaxPercentage = LevelController_Base.Instance.CurrentLevel.timeBonusMaxPercentage;
     float timeBonusMinPercentage = LevelController_Base.Instance.CurrentLevel.timeBonusMinPercentage;
-    float currentTime = Clocks.Instance.WelsaRix;
+    float currentTime = Clocks.Instance.GameTime;
 
     float minBonusTimeThreshold = timeBonusMaxPercentage * totalTimeLimit;
     float maxBonusTimeThreshold = timeBonusMinPercentage * totalTimeLimit;

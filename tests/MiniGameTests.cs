@@ -96,7 +96,7 @@ public class MiniGameTests : GameTest
 		RunUntil(() => UnityEngine.Object.FindObjectsOfType<TargetGroupManager_Base>().Any(t => t.targetType == TargetRigNode.TargetTypes.BonusTime), 2f);
 		Pass(6f, 12f);
 		Simulation.Run(2f);
-		Assert.InRange(Clocks.Instance.WelsaRix, 33f, 40f);
+		Assert.InRange(Clocks.Instance.GameTime, 33f, 40f);
 		Assert.Equal(0, ScoreKeeper_Base.Instance.CurrentScore);
 
 		Simulation.Run(40f);

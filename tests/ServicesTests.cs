@@ -195,7 +195,7 @@ public class ServicesTests : GameTest, System.IDisposable
 	{
 		if (GameplayController_Base.Instance.CurrentState == GameplayController_Base.GameplayStates.PlaySelection)
 		{
-			Clocks.Instance.WelsaRix = 0.3f;
+			Clocks.Instance.GameTime = 0.3f;
 			PickPlayAndSnap();
 			Run(0.5f);
 		}

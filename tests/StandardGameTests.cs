@@ -148,19 +148,19 @@ public class StandardGameTests : GameTest
 		StartStandardGame();
 		Clocks clock = Clocks.Instance;
 		ScoreKeeper_Base score = ScoreKeeper_Base.Instance;
-		Assert.Equal(DifficultyController.Instance.gameLength, clock.WelsaRix);
+		Assert.Equal(DifficultyController.Instance.gameLength, clock.GameTime);
 		Assert.Equal(2, clock.TimeOuts);
 
 		// The clock runs after the snap and stops on an incomplete pass.
 		Snap();
 		Run(1f);
 		Assert.True(clock.ClockRunning);
-		Assert.InRange(clock.WelsaRix, 58f, 59.5f);
+		Assert.InRange(clock.GameTime, 58f, 59.5f);
 		ThrowAway();
-		float stopped = clock.WelsaRix;
+		float stopped = clock.GameTime;
 		Run(1f);
 		Assert.False(clock.ClockRunning);
-		Assert.Equal(stopped, clock.WelsaRix);
+		Assert.Equal(stopped, clock.GameTime);
 
 		// A timeout stops the running clock.
 		Snap();
@@ -181,7 +181,7 @@ public class StandardGameTests : GameTest
 
 		// Time runs out on a tie: sudden death, the clock stays stopped, and the next score ends the game.
 		score.CurrentScore = score.ScoreToBeat;
-		clock.WelsaRix = 0.3f;
+		clock.GameTime = 0.3f;
 		Snap();
 		Run(0.5f);
 		ThrowAway();
@@ -209,7 +209,7 @@ public class StandardGameTests : GameTest
 		ScrambleFrom(new Vector3(0f, 0f, 51f));
 		Snap();
 		ScrambleFrom(new Vector3(0f, 0f, 51f));
-		Clocks.Instance.WelsaRix = 0.3f;
+		Clocks.Instance.GameTime = 0.3f;
 		Snap();
 		Run(0.5f);
 		ThrowAway();
@@ -262,7 +262,7 @@ public class StandardGameTests : GameTest
 	public void TheClockRunningOutInPlaySelectionTakesThePlaybookAway()
 	{
 		StartStandardGame();
-		Clocks.Instance.WelsaRix = 0.3f;
+		Clocks.Instance.GameTime = 0.3f;
 		Clocks.Instance.RunTheClock();
 		Run(1f);
 		Assert.Equal(SceneScript_Base.SceneStates.GameEnd, SceneScript_Base.Instance.CurrentState);
