@@ -85,10 +85,10 @@ public class CatchDecider : MessengerEnabledBehavior
 			else//If the player catches it
 			{
 				//Put the football where the hands are
-				Transform levelTransform = player.HandTransform();
+				Transform handTransform = player.HandTransform();
 				// Started by name so the StopCoroutine call below can cancel it when a second
 				// player contests.
-				StartCoroutine("TrackFootballInHandPosition", levelTransform);
+				StartCoroutine("TrackFootballInHandPosition", handTransform);
 				//Time to run with it
 				if (player.tag == "OffensivePlayer" && player.CurrentState != FP_Controller_Base.PlayerStates.DiveCatch && player.CurrentState != FP_Controller_Base.PlayerStates.DiveReceptionEndPlay)
 				{

@@ -131,8 +131,8 @@ public class DefensivePlay :ICopyPaste {
 
     public T Duplicate<T>(object src) where T : new() {
         T dest = new T();
-        object object2 = Copy(src, dest);
-        return (T)object2;
+        object returnVal = Copy(src, dest);
+        return (T)returnVal;
     }
 
 

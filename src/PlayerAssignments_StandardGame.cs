@@ -49,19 +49,19 @@ public class PlayerAssignments_StandardGame : PlayerAssignments_Base {
 		Vector3 alignPos = Vector3.zero;
 
 		if (defTeam.X_DB != null && Team_Offense.Instance.X_Receiver != null) {
-			defTeam.X_DB.transform.position		= GetAlignmentPosition((int)alignOvr, cp.DB1Assignments);
+			defTeam.X_DB.transform.position		= GetAlignmentPosition(alignOvr, cp.DB1Assignments);
 		}
 		
 		if (defTeam.Y_DB != null && Team_Offense.Instance.Y_Receiver != null) {
-			defTeam.Y_DB.transform.position		= GetAlignmentPosition((int)alignOvr, cp.DB2Assignments);
+			defTeam.Y_DB.transform.position		= GetAlignmentPosition(alignOvr, cp.DB2Assignments);
 		}
 		
 		if (defTeam.Z_DB != null && Team_Offense.Instance.Z_Receiver != null) {
-			defTeam.Z_DB.transform.position 	= GetAlignmentPosition((int)alignOvr, cp.DB3Assignments);
+			defTeam.Z_DB.transform.position 	= GetAlignmentPosition(alignOvr, cp.DB3Assignments);
 		}
 		
 		if (defTeam.LB != null) {
-			defTeam.LB.transform.position 		= GetAlignmentPosition((int)alignOvr, cp.LBAssignments);
+			defTeam.LB.transform.position 		= GetAlignmentPosition(alignOvr, cp.LBAssignments);
 		}
 	}
 
@@ -214,8 +214,8 @@ public class PlayerAssignments_StandardGame : PlayerAssignments_Base {
 		float perc = Mathf.Abs(recPos.x)/7.0f;
 		float maxOffset = perc * 2.25f + 0.25f;
 		float offset = UnityEngine.Random.Range(-0.25f,maxOffset);
-		float bit = (recPos.x > 0) ? -1 : 1;
-		return offset * bit;
+		float sign = (recPos.x > 0) ? -1 : 1;
+		return offset * sign;
 	}
 	
 	public static float BumpDistance() {

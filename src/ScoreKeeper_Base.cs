@@ -85,17 +85,17 @@ public abstract class ScoreKeeper_Base : MessengerEnabledBehavior
 	//---------------------------------------------------------------
 	//---------------------------------------------------------------
 
-    protected virtual string FormatScoreForDisplay(int currentTime)
+    protected virtual string FormatScoreForDisplay(int score)
     {
 
         // Pad our display so it looks like 02 instead of 2
-        if (currentTime < 10)
+        if (score < 10)
         {
-            return "0" + currentTime.ToString();
+            return "0" + score.ToString();
         }
         else
         {
-            return currentTime.ToString();
+            return score.ToString();
         }
     }
 
@@ -249,16 +249,16 @@ public abstract class ScoreKeeper_Base : MessengerEnabledBehavior
             if (!_instance)
             {
                 // check if a ScoreKeeper_Base is already available in the scene graph
-                var pooList = FindObjectsOfType(typeof(ScoreKeeper_Base)) as ScoreKeeper_Base[];
-                if (pooList.Length>0) //only set it if there's actually one
-                    _instance = pooList[0];
+                var scoreKeepers = FindObjectsOfType(typeof(ScoreKeeper_Base)) as ScoreKeeper_Base[];
+                if (scoreKeepers.Length>0) //only set it if there's actually one
+                    _instance = scoreKeepers[0];
             }
             
             // nope, create a new one
             if (_instance == null)
             {
                 var go = new GameObject();
-                _instance = go.AddComponent<ScoreKeeper_Base>() as ScoreKeeper_Base;
+                _instance = go.AddComponent<ScoreKeeper_Base>();
                 go.name = "__GameplayControllers";
             }
 

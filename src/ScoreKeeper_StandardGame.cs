@@ -53,9 +53,9 @@ public class ScoreKeeper_StandardGame : ScoreKeeper_Base
     UpdateScoreDisplayEvent(true, CurrentScore, true);
   }
 
-  protected override string FormatScoreForDisplay(int currentTime)
+  protected override string FormatScoreForDisplay(int score)
   {
-    return (currentTime < 10) ? "0" + currentTime.ToString() : currentTime.ToString();
+    return (score < 10) ? "0" + score.ToString() : score.ToString();
   }
 
   protected override IEnumerator PlayEnd()

@@ -12,10 +12,10 @@ public class StatsTracker : MessengerEnabledBehavior
       if (!_instance)
       {
         // check if an StatsTracker is already available in the scene graph
-        StatsTracker[] gameplayControllers = FindObjectsOfType(typeof(StatsTracker)) as StatsTracker[];
-        if (gameplayControllers.Length > 0)
+        StatsTracker[] trackers = FindObjectsOfType(typeof(StatsTracker)) as StatsTracker[];
+        if (trackers.Length > 0)
         {
-          _instance = gameplayControllers[0];
+          _instance = trackers[0];
         }
       }
       // nope, create a new one

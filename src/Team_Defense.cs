@@ -456,8 +456,8 @@ public class Team_Defense : Team_Base {
 			// Unity's bool check also treats a destroyed instance as missing, so it is found
 			// again.
 			if(!_instance) {
-				Team_Defense[] GPCArray = FindObjectsOfType(typeof(Team_Defense)) as Team_Defense[];
-				if (GPCArray.Length > 0) {_instance = GPCArray[0];}
+				Team_Defense[] teams = FindObjectsOfType(typeof(Team_Defense)) as Team_Defense[];
+				if (teams.Length > 0) {_instance = teams[0];}
 			}
 			
 			// With no Team_Defense in the scene, one is added to "__GameplayControllers", and that
