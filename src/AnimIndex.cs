@@ -31,8 +31,6 @@ public class AnimIndex : MonoBehaviour {
 		{
 			_clipNames.Add(state.name);
 		}
-
-		Animation anim = GetComponent<Animation>();
 	}
 	
 	public string ClipByIndex(int index)

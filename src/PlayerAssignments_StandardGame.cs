@@ -46,7 +46,6 @@ public class PlayerAssignments_StandardGame : PlayerAssignments_Base {
 		// One override roll is shared by all four defenders, so the whole defense follows the same
 		// man/zone rule on a given snap. Range with ints excludes the top value, giving 0 to 3.
 		int alignOvr = UnityEngine.Random.Range(0,4);
-		Vector3 alignPos = Vector3.zero;
 
 		if (defTeam.X_DB != null && Team_Offense.Instance.X_Receiver != null) {
 			defTeam.X_DB.transform.position		= GetAlignmentPosition(alignOvr, cp.DB1Assignments);

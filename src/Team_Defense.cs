@@ -122,8 +122,6 @@ public class Team_Defense : Team_Base {
 		if (Z_DB != null) Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.PassRush, CurrentPlay.DB3Assignments.PassRushZones);
 		LB.SetDefenderAndZoneAssignments(CurrentPlay.LBAssignments.PassRush, CurrentPlay.LBAssignments.PassRushZones);
         // Summarize defenders who should be blitzing
-		DefensivePlay cp = CurrentPlay;
-		DefensivePlay.CoverTypes coverType = cp.CoverType;
 		List<FP_Controller_Base> availableBlitzers = AvailableBlitzers();
         FP_Controller_Base blitzer = null;
 		if ((LB.DefensiveCover == DefenderAssignments.Cover.XWR) ||
@@ -262,8 +260,6 @@ public class Team_Defense : Team_Base {
 	/// </summary>
 	public static void AdjustDefenderAlignmentsAndCoverages(List<int> prunedZones, DefensivePlay dp) {
 		
-		List<DefenderAssignments> das 	= new List<DefenderAssignments>();
-				
 		AdjustZonesAssignments(prunedZones,dp.DB1Assignments);
 		AdjustZonesAssignments(prunedZones,dp.DB2Assignments);
 		AdjustZonesAssignments(prunedZones,dp.DB3Assignments);
