@@ -57,12 +57,12 @@ public class FP_Controller_WR : FP_Controller_Base {
 			return;
 		}
 		
-		int whichCaughtIndex = _football.PursuersInstance.WhichPursuerAmI(transform, ballPosTimeDisLandingPoint);
+		int pursuerRank = _football.PursuersInstance.WhichPursuerAmI(transform, ballPosTimeDisLandingPoint);
 		bool withCatch = false;
 		
 		// When this player ranks first and the next pursuer is on the other team within 4 units,
 		// catch height rises by 0.3 per retarget, capped at 2.6.
-		if (whichCaughtIndex == 0) {
+		if (pursuerRank == 0) {
 			Transform trOpPlayer = null;
 			trOpPlayer = _football.PursuersInstance.PursuerAtIndex(1);
 			if (trOpPlayer != null) {
@@ -77,7 +77,7 @@ public class FP_Controller_WR : FP_Controller_Base {
 		
 		// Ranks 1 and 2 trailing an opponent raise catch height the same way and switch arrival to
 		// Impact.
-		if (whichCaughtIndex > 0 && whichCaughtIndex < 3) {
+		if (pursuerRank > 0 && pursuerRank < 3) {
 			Transform trPlayer = null;
 			trPlayer = _football.PursuersInstance.PursuerAtIndex(0);
 			if (trPlayer != null) {
@@ -89,7 +89,7 @@ public class FP_Controller_WR : FP_Controller_Base {
 		}
 		
 		// Ranks above 3 give up the chase. Rank 3 keeps chasing with no adjustment.
-		if (whichCaughtIndex > 3) {
+		if (pursuerRank > 3) {
 			_currentState = PlayerStates.FieldIdle;
 		}
 		

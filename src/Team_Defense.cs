@@ -173,11 +173,11 @@ public class Team_Defense : Team_Base {
 	/// <summary>
 	/// Returns null for an empty list. The int Range excludes Count, so every index is valid.
 	/// </summary>
-	private FP_Controller_Base RandomAvailableBlitzer(List<FP_Controller_Base> AvailableBlitzers) {
+	private FP_Controller_Base RandomAvailableBlitzer(List<FP_Controller_Base> blitzers) {
 		FP_Controller_Base blitzer = null;
-        int r = Random.Range(0, AvailableBlitzers.Count);
-        if (AvailableBlitzers.Count > 0) {
-            blitzer = AvailableBlitzers[r];;
+        int r = Random.Range(0, blitzers.Count);
+        if (blitzers.Count > 0) {
+            blitzer = blitzers[r];;
         }
 		return blitzer;
 	}
