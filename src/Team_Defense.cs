@@ -122,8 +122,6 @@ public class Team_Defense : Team_Base {
 		if (Z_DB != null) Z_DB.SetDefenderAndZoneAssignments(CurrentPlay.DB3Assignments.PassRush, CurrentPlay.DB3Assignments.PassRushZones);
 		LB.SetDefenderAndZoneAssignments(CurrentPlay.LBAssignments.PassRush, CurrentPlay.LBAssignments.PassRushZones);
         // Summarize defenders who should be blitzing
-		DefensivePlay cp = CurrentPlay;
-		DefensivePlay.CoverTypes coverType = cp.CoverType;
 		List<FP_Controller_Base> availableBlitzers = AvailableBlitzers();
         FP_Controller_Base blitzer = null;
 		if ((LB.DefensiveCover == DefenderAssignments.Cover.XWR) ||
@@ -175,11 +173,11 @@ public class Team_Defense : Team_Base {
 	/// <summary>
 	/// Returns null for an empty list. The int Range excludes Count, so every index is valid.
 	/// </summary>
-	private FP_Controller_Base RandomAvailableBlitzer(List<FP_Controller_Base> AvailableBlitzers) {
+	private FP_Controller_Base RandomAvailableBlitzer(List<FP_Controller_Base> blitzers) {
 		FP_Controller_Base blitzer = null;
-        int r = Random.Range(0, AvailableBlitzers.Count);
-        if (AvailableBlitzers.Count > 0) {
-            blitzer = AvailableBlitzers[r];;
+        int r = Random.Range(0, blitzers.Count);
+        if (blitzers.Count > 0) {
+            blitzer = blitzers[r];;
         }
 		return blitzer;
 	}
@@ -262,8 +260,6 @@ public class Team_Defense : Team_Base {
 	/// </summary>
 	public static void AdjustDefenderAlignmentsAndCoverages(List<int> prunedZones, DefensivePlay dp) {
 		
-		List<DefenderAssignments> das 	= new List<DefenderAssignments>();
-				
 		AdjustZonesAssignments(prunedZones,dp.DB1Assignments);
 		AdjustZonesAssignments(prunedZones,dp.DB2Assignments);
 		AdjustZonesAssignments(prunedZones,dp.DB3Assignments);
@@ -456,8 +452,8 @@ public class Team_Defense : Team_Base {
 			// Unity's bool check also treats a destroyed instance as missing, so it is found
 			// again.
 			if(!_instance) {
-				Team_Defense[] GPCArray = FindObjectsOfType(typeof(Team_Defense)) as Team_Defense[];
-				if (GPCArray.Length > 0) {_instance = GPCArray[0];}
+				Team_Defense[] teams = FindObjectsOfType(typeof(Team_Defense)) as Team_Defense[];
+				if (teams.Length > 0) {_instance = teams[0];}
 			}
 			
 			// With no Team_Defense in the scene, one is added to "__GameplayControllers", and that
