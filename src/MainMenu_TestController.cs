@@ -44,7 +44,6 @@ public class MainMenu_TestController : MonoBehaviour
 	/// </summary>
 	public void TestAchievement()
 	{
-		bool isValidFloat = false;
 		float convertedFloat = 0f;
 		if(float.TryParse(directoryName.text, out convertedFloat))
 		{
@@ -62,11 +61,10 @@ public class MainMenu_TestController : MonoBehaviour
 	/// </summary>
 	public void TestLeaderboard()
 	{
-		bool isValidFloat = false;
-		int convertedFloat = 0;
-		if(int.TryParse(directoryName.text, out convertedFloat))
+		int convertedInt = 0;
+		if(int.TryParse(directoryName.text, out convertedInt))
 		{
-			GT_Achievements.TestLeaderboards(convertedFloat);
+			GT_Achievements.TestLeaderboards(convertedInt);
 		}
 		else
 		{

@@ -391,7 +391,7 @@ private static MenuScriptsController _instance;
 	 
 	public void RandomReceiver()
 	{
-		int num = PlayerFileManagement.RandomReceiver(2, 5,5);
+		PlayerFileManagement.RandomReceiver(2, 5,5);
 	}	
 	
 	/// <summary>

@@ -3,10 +3,10 @@ using System.Collections;
 
 public class UIMenuController_Share : UIMenuController_Base
 {
-    public UnityEngine.GameObject FBShareScreenButton;
-    public UnityEngine.GameObject TwitterShareScreenButton;
-    public UnityEngine.GameObject EmailShareScreenButton;
-    public UnityEngine.GameObject InteractivityBlocker;
+    public GameObject FBShareScreenButton;
+    public GameObject TwitterShareScreenButton;
+    public GameObject EmailShareScreenButton;
+    public GameObject InteractivityBlocker;
     public GameObject WatermarkObject;
 	public GameObject zDepthAnimator;
 

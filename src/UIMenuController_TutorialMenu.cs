@@ -64,7 +64,6 @@ public class UIMenuController_TutorialMenu : MonoBehaviour {
 	private SceneScript_Tutorial2 SceneScriptTutorial(){
 		// The shared scene script must be a SceneScript_Tutorial2, or this cast throws
 		// InvalidCastException.
-		SceneScript_Tutorial2 ssObj = (SceneScript_Tutorial2)SceneScript_Base.Instance;
-		return ssObj;
+		return (SceneScript_Tutorial2)SceneScript_Base.Instance;
 	}
 }

@@ -16,13 +16,11 @@ public class UIMenuConttoller_TestUI : MonoBehaviour {
 	}
 
 	public void ShowGameSummaryEndGame(){
-		GameObject gsObj = PanelController2.Instance.FetchPanelGameObject("GameSummary");
 		PanelController2.Instance.ShowGameSummaryPanel(UIMenuController_GameSummary2.ControllerModes.GameSummary, true);
 		PanelController2.Instance.HidePanel("TeamManager", false);
 	}
 
 	public void ShowGameSummaryStats(){
-		GameObject gsObj = PanelController2.Instance.FetchPanelGameObject("GameSummary");
 		PanelController2.Instance.ShowGameSummaryPanel(UIMenuController_GameSummary2.ControllerModes.InGameStats, true);
 	}
 

@@ -22,26 +22,26 @@ public class UI_SpriteMeter2 : MonoBehaviour {
 
     }
 
-    public void SetSpriteMeterValue(int val) {
-        SetSpriteMeterValue(val, false);
+    public void SetSpriteMeterValue(int litChits) {
+        SetSpriteMeterValue(litChits, false);
     }
 
-    public void SetSpriteMeterValue(int val, bool animate) {
+    public void SetSpriteMeterValue(int litChits, bool animate) {
 
         // Stops an earlier fill so that it lights no chits past this value.
         StopAllCoroutines();
-        StartCoroutine(UpdateOverallMeter_CR(val, animate));
+        StartCoroutine(UpdateOverallMeter_CR(litChits, animate));
     }
 
 
-    IEnumerator UpdateOverallMeter_CR(int val, bool animate) {
+    IEnumerator UpdateOverallMeter_CR(int litChits, bool animate) {
         DisableAllChits();
 
         float animateDelay = 0.03f;
 
-        // val is the number of chits lit from index 0. It must not exceed meterChits.Length, and 0
+        // litChits is the number of chits lit from index 0. It must not exceed meterChits.Length, and 0
         // leaves every chit unlit.
-        for (int i = 0; i < val; i++) {
+        for (int i = 0; i < litChits; i++) {
             meterChits[i].color = litColor;
 
             if (animate) {
@@ -55,9 +55,9 @@ public class UI_SpriteMeter2 : MonoBehaviour {
     }
 
     void DisableAllChits(){
-        foreach (Image t in meterChits) {
+        foreach (Image chit in meterChits) {
             
-            t.color = unlitColor;
+            chit.color = unlitColor;
         }
     }
 }
