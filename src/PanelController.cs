@@ -82,10 +82,10 @@ public class PanelController : MessengerEnabledBehavior
         GameObject target = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelNameToDismiss);
         if (target != null)
         {
-            UIPanel temp = target.GetComponent<UIPanel>();
-            if (temp != null)
+            UIPanel panel = target.GetComponent<UIPanel>();
+            if (panel != null)
             {
-                StartCoroutine(DismissPanel(temp));
+                StartCoroutine(DismissPanel(panel));
             }
         }
 
@@ -95,10 +95,10 @@ public class PanelController : MessengerEnabledBehavior
 
     public void DismissPanelNoAnimation(string panelNameToDismiss)
     {
-        UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelNameToDismiss).GetComponent<UIPanel>();
-        if (temp != null)
+        UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelNameToDismiss).GetComponent<UIPanel>();
+        if (panel != null)
         {
-            temp.gameObject.SetActive(false);
+            panel.gameObject.SetActive(false);
         }
     }
 
@@ -118,14 +118,14 @@ public class PanelController : MessengerEnabledBehavior
         
         thisPanel.SetActive(true);
 
-        UIPanel temp = thisPanel.GetComponent<UIPanel>();
+        UIPanel panel = thisPanel.GetComponent<UIPanel>();
 
-        if (temp != null)
+        if (panel != null)
         {
             if (makeCurrentPanel)
             {
                 _prevPanel = _currentPanel;
-                _currentPanel = temp;
+                _currentPanel = panel;
 
                 
                 if (_prevPanel != null && !_prevPanel.Equals(_currentPanel))
@@ -137,12 +137,12 @@ public class PanelController : MessengerEnabledBehavior
             }
             else
             {
-                PlayClipNameFromIndex(temp, 0);
+                PlayClipNameFromIndex(panel, 0);
             }
 
         }
 
-        return temp;
+        return panel;
      }
 
      public UIPanel ShowPanelNoAnimation(string panelName, bool overRidePos, Vector3 pos)
@@ -151,22 +151,22 @@ public class PanelController : MessengerEnabledBehavior
      }
     public UIPanel ShowPanelNoAnimation(string panelName, bool overRidePos, Vector3 pos, bool makeCurrentPanel)
      {
-         UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
-         temp.gameObject.SetActive(true);
+         UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
+         panel.gameObject.SetActive(true);
          if (overRidePos)
          {
-             temp.transform.localPosition = pos;
+             panel.transform.localPosition = pos;
          }
          if (makeCurrentPanel)
          {
              _prevPanel = _currentPanel;
-             _currentPanel = temp;
+             _currentPanel = panel;
              if (_prevPanel != null && !_prevPanel.Equals(_currentPanel))
              {
                  StartCoroutine(DismissPanel(_prevPanel));
              }
          }
-         return temp;
+         return panel;
 
      }
 
@@ -177,12 +177,12 @@ public class PanelController : MessengerEnabledBehavior
 
      public void ShowPanelBackwards(string panelName, bool makeCurrent)
      {
-         UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
-         temp.gameObject.SetActive(true);
-         if (temp != null)
+         UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
+         panel.gameObject.SetActive(true);
+         if (panel != null)
          {
              _prevPanel = _currentPanel;
-             _currentPanel = temp;
+             _currentPanel = panel;
              PlayClipNameFromIndex(_currentPanel, 2); //play backwards
 
              if (_prevPanel != null && !_prevPanel.Equals(_currentPanel))
@@ -291,13 +291,13 @@ public class PanelController : MessengerEnabledBehavior
 
      public void TogglePanels(GameObject root, string[] panelsToToggle, bool visibility)
      {
-         Transform pJoy = null;
+         Transform panel = null;
          foreach (var item in panelsToToggle)
          {
-             pJoy = root.transform.Find(item);
-             if (pJoy != null)
+             panel = root.transform.Find(item);
+             if (panel != null)
              {
-                 pJoy.gameObject.SetActive(visibility);
+                 panel.gameObject.SetActive(visibility);
              }
              else
                  Debug.LogWarning("Couldn't find: " + item);
@@ -315,12 +315,12 @@ public class PanelController : MessengerEnabledBehavior
      }
      public void SetHUDVisible(bool visibility)
      {
-         string[] _GUIObjects = {"Panel-TurboMeter", "Panel-HUD"};
-         GameObject obj = null;
-         foreach (var item in _GUIObjects)
+         string[] panelNames = {"Panel-TurboMeter", "Panel-HUD"};
+         GameObject panel = null;
+         foreach (var item in panelNames)
          {
-             obj = GT_Helpers.FindInactiveObject("UI Root", item);
-             obj.SetActive(visibility);
+             panel = GT_Helpers.FindInactiveObject("UI Root", item);
+             panel.SetActive(visibility);
          }
      }
 
@@ -360,8 +360,8 @@ public class PanelController : MessengerEnabledBehavior
 		GameObject dialoguePanel = GT_Helpers.FindInactiveObject("UI Root", "Panel-Characters");
 		ShowPanelNoAnimation("Panel-Characters", true, Vector3.zero, false);
 		
-		UIMenuController_Characters2 controller2 = dialoguePanel.GetComponent<UIMenuController_Characters2>();
-		controller2.SetCharacterDialogue(dialogueType, headerText, bodyText, buttonTextL, buttonTextR, functionName, 0, functionTarget);
+		UIMenuController_Characters2 controller = dialoguePanel.GetComponent<UIMenuController_Characters2>();
+		controller.SetCharacterDialogue(dialogueType, headerText, bodyText, buttonTextL, buttonTextR, functionName, 0, functionTarget);
 	}
 
 
@@ -383,14 +383,14 @@ public class PanelController : MessengerEnabledBehavior
     private void PlayClipNameFromIndex(UIPanel panel, int index, bool reverse)
     {
         
-        AnimIndex temp = panel.GetComponent<AnimIndex>();
-        if (temp == null)
+        AnimIndex animIndex = panel.GetComponent<AnimIndex>();
+        if (animIndex == null)
         {
             return;
         }
         
-        string clipName = temp.ClipByIndex(index);
-        if (temp != null)
+        string clipName = animIndex.ClipByIndex(index);
+        if (animIndex != null)
         {
             panel.GetComponent<Animation>().Play(clipName, PlayMode.StopAll);
             panel.GetComponent<Animation>()[clipName].time = 0;
@@ -408,12 +408,12 @@ public class PanelController : MessengerEnabledBehavior
 
     public void ShowSubPanel(string panelName)
     {
-        UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
-        temp.gameObject.SetActive(true);
-        if (temp != null)
+        UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, panelName).GetComponent<UIPanel>();
+        panel.gameObject.SetActive(true);
+        if (panel != null)
         {
 
-            PlayClipNameFromIndex(temp, 0);
+            PlayClipNameFromIndex(panel, 0);
 
         }
 
@@ -434,15 +434,15 @@ public class PanelController : MessengerEnabledBehavior
   
     public void ToggleGameSummary()
     {
-        UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, "Panel-GameSummary").GetComponent<UIPanel>();
-        if (temp.gameObject.activeSelf)
+        UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, "Panel-GameSummary").GetComponent<UIPanel>();
+        if (panel.gameObject.activeSelf)
         {
-            temp.gameObject.SetActive(false);
+            panel.gameObject.SetActive(false);
         }
         else
         {
-            temp.transform.localPosition = new Vector3(0, 0, -200);
-            temp.gameObject.SetActive(true);
+            panel.transform.localPosition = new Vector3(0, 0, -200);
+            panel.gameObject.SetActive(true);
         }
 
 
@@ -450,15 +450,15 @@ public class PanelController : MessengerEnabledBehavior
 
     public void ToggleBalancePanel()
     {
-        UIPanel temp = GT_Helpers.FindInactiveObject(Settings.UIRoot, "Panel-Balance").GetComponent<UIPanel>();
+        UIPanel panel = GT_Helpers.FindInactiveObject(Settings.UIRoot, "Panel-Balance").GetComponent<UIPanel>();
 
-        if (temp.gameObject.activeSelf)
+        if (panel.gameObject.activeSelf)
         {
-            temp.gameObject.SetActive(false);
+            panel.gameObject.SetActive(false);
         }
         else
         {
-            temp.gameObject.SetActive(true);
+            panel.gameObject.SetActive(true);
         }
     }
 
@@ -563,15 +563,15 @@ public class PanelController : MessengerEnabledBehavior
             if (!_instance)
             {
                 // check if an PanelController is already available in the scene graph
-                var pooList = FindObjectsOfType(typeof(PanelController)) as PanelController[];
-                if (pooList.Length>0) //only set it if there's actually one
-                    _instance = pooList[0];
+                var controllers = FindObjectsOfType(typeof(PanelController)) as PanelController[];
+                if (controllers.Length>0) //only set it if there's actually one
+                    _instance = controllers[0];
             }
             // nope, create a new one
             if (_instance == null)
             {
                 var go = new GameObject();
-                _instance = go.AddComponent<PanelController>() as PanelController;
+                _instance = go.AddComponent<PanelController>();
                 go.name = "__MenuControllers";
             }
             return _instance;
