@@ -66,12 +66,12 @@ public class UICareerStats : MonoBehaviour {
 
 	private void DisplayTeamStats()
 	{
-		GameObject retObj 					= GetRow();
-		AddPrefixAndSetIndex(retObj);
+		GameObject row 					= GetRow();
+		AddPrefixAndSetIndex(row);
 
 		GT_Team team						= new GT_Team(Career.Instance.CareerTeamID);
 
-		UI_StatsRow2 statsRow				= retObj.GetComponent<UI_StatsRow2>();
+		UI_StatsRow2 statsRow				= row.GetComponent<UI_StatsRow2>();
 		statsRow.playerColumn.text			= string.Empty;
 		statsRow.column1.text				= team.Wins.ToString();
 		statsRow.column2.text				= (team.GamesPlayed - team.Wins).ToString();
@@ -106,11 +106,11 @@ public class UICareerStats : MonoBehaviour {
 
 		foreach(int id in qbIDs)
 		{
-			GameObject retObj						= GetRow();
-			AddPrefixAndSetIndex(retObj);
+			GameObject row							= GetRow();
+			AddPrefixAndSetIndex(row);
 			
 			PlayerCareerStats qbStats				= new PlayerCareerStats(id);
-			UI_StatsRow2 statsRow					= retObj.GetComponent<UI_StatsRow2>();
+			UI_StatsRow2 statsRow					= row.GetComponent<UI_StatsRow2>();
 
 			if(qbNames.Count > 0)
 			{
@@ -138,7 +138,7 @@ public class UICareerStats : MonoBehaviour {
 
 	private void DisplayReceivingStats()
 	{
-		string persistantQBs				= "SELECT Players.nPlayerID, sLastName, Players.nPlayerStatsID " +
+		string persistantReceivers				= "SELECT Players.nPlayerID, sLastName, Players.nPlayerStatsID " +
 												"FROM Players " +
 													"JOIN PlayerStats ON (Players.nPlayerStatsID = PlayerStats.nPlayerStatsID) " +
 												"WHERE nPosition Between 2 AND 4 " +
@@ -146,40 +146,40 @@ public class UICareerStats : MonoBehaviour {
 												" AND nTeamID = " + Career.Instance.CareerTeamID.ToString() + 
 												" ORDER by nStatus ASC, rReceivingYards DESC";
 		
-		SQLiteQuery qb			= new SQLiteQuery(DB.Instance.db,persistantQBs);
+		SQLiteQuery query		= new SQLiteQuery(DB.Instance.db,persistantReceivers);
 		
-		List<int> qbIDs			= new List<int>();
-		List<string> qbNames	= new List<string>();
+		List<int> receiverIDs			= new List<int>();
+		List<string> receiverNames	= new List<string>();
 		
-		while(qb.Step())
+		while(query.Step())
 		{
-			qbIDs.Add(qb.GetInteger("nPlayerID"));
-			qbNames.Add(qb.GetString("sLastName"));
+			receiverIDs.Add(query.GetInteger("nPlayerID"));
+			receiverNames.Add(query.GetString("sLastName"));
 		}
-		qb.Release();
+		query.Release();
 		
-		foreach(int id in qbIDs)
+		foreach(int id in receiverIDs)
 		{
-			GameObject retObj						= GetRow();
-			AddPrefixAndSetIndex(retObj);
+			GameObject row							= GetRow();
+			AddPrefixAndSetIndex(row);
 			
-			PlayerCareerStats qbStats				= new PlayerCareerStats(id);
-			UI_StatsRow2 statsRow					= retObj.GetComponent<UI_StatsRow2>();
+			PlayerCareerStats receiverStats				= new PlayerCareerStats(id);
+			UI_StatsRow2 statsRow					= row.GetComponent<UI_StatsRow2>();
 			
-			if(qbNames.Count > 0)
+			if(receiverNames.Count > 0)
 			{
-				statsRow.playerColumn.text			= qbNames[0];
-				qbNames.RemoveAt(0);
+				statsRow.playerColumn.text			= receiverNames[0];
+				receiverNames.RemoveAt(0);
 			}
 			
-			statsRow.column1.text					= qbStats.receptions.ToString();
+			statsRow.column1.text					= receiverStats.receptions.ToString();
 			
-			statsRow.column2.text					= ((int)qbStats.receivingYards).ToString();
-			statsRow.column3.text					= string.Format("{0:F1}",qbStats.ReceivingYardsPerGame());
-			statsRow.column4.text					= string.Format("{0:F1}",qbStats.AvgReceivingYards());
-			statsRow.column5.text					= qbStats.receivingTDs.ToString();
-			statsRow.column6.text					= string.Format("{0:F1}",qbStats.yardsAfterCatch);
-			statsRow.column7.text					= string.Format("{0:F1}",qbStats.longestReception);
+			statsRow.column2.text					= ((int)receiverStats.receivingYards).ToString();
+			statsRow.column3.text					= string.Format("{0:F1}",receiverStats.ReceivingYardsPerGame());
+			statsRow.column4.text					= string.Format("{0:F1}",receiverStats.AvgReceivingYards());
+			statsRow.column5.text					= receiverStats.receivingTDs.ToString();
+			statsRow.column6.text					= string.Format("{0:F1}",receiverStats.yardsAfterCatch);
+			statsRow.column7.text					= string.Format("{0:F1}",receiverStats.longestReception);
 			
 		}
 		
@@ -209,11 +209,11 @@ public class UICareerStats : MonoBehaviour {
 		
 		foreach(int id in qbIDs)
 		{
-			GameObject retObj						= GetRow();
-			AddPrefixAndSetIndex(retObj);
+			GameObject row							= GetRow();
+			AddPrefixAndSetIndex(row);
 			
 			PlayerCareerStats qbStats				= new PlayerCareerStats(id);
-			UI_StatsRow2 statsRow					= retObj.GetComponent<UI_StatsRow2>();
+			UI_StatsRow2 statsRow					= row.GetComponent<UI_StatsRow2>();
 			
 			if(qbNames.Count > 0)
 			{
@@ -235,7 +235,7 @@ public class UICareerStats : MonoBehaviour {
 
 	GameObject GetRow()
 	{
-		GameObject go						= Instantiate(statsRowPrefab) as GameObject;
+		GameObject go						= Instantiate(statsRowPrefab);
 		dynamicRows.Add(go);
 		
 		go.transform.SetParent(slotRoot);			

@@ -234,7 +234,7 @@ public class UICareerStats_OLD : MonoBehaviour
 
     GameObject GetRow()
     {
-		GameObject newRow = Instantiate(statsRowPrefab) as GameObject;
+		GameObject newRow = Instantiate(statsRowPrefab);
 
 		dynamicRows.Add(newRow);
 

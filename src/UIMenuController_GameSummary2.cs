@@ -128,17 +128,16 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 	
 	private string GetLevelAndRound(){
         int gameID = StatsTracker.Instance.StatsGameID;
-		GT_Game _gameData = new GT_Game(gameID);
+		GT_Game gameData = new GT_Game(gameID);
 		
-		if (_gameData.GameType == 1) {
-			int tourneyID = _gameData.TourneyID;
+		if (gameData.GameType == 1) {
+			int tourneyID = gameData.TourneyID;
 			int levelForTourney = TourneyFileManager.GetTourneyLevelFromID(tourneyID);
 			_gameLevel = levelForTourney;
-			string str = levelForTourney.ToString();
-			int round = TourneyFileManager.TourneyRoundFromBracketSlot(_gameData.TourneyBracketSlot);
+			int round = TourneyFileManager.TourneyRoundFromBracketSlot(gameData.TourneyBracketSlot);
 			_gameRound = round;
-			return ("Level " + str + " Round " + round.ToString()).ToUpper();
-		}else if (_gameData.GameType == 2) {
+			return ("Level " + levelForTourney.ToString() + " Round " + round.ToString()).ToUpper();
+		}else if (gameData.GameType == 2) {
 			return "TUTORIAL GAME";
 		}else{
 			return "GAME NOT DEFINED";
@@ -206,10 +205,10 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 		}
 		leaderboardID += _gameLevel.ToString();
 
-		long gwb = GamePrizes.Instance.TotalBonus ();
+		long totalBonus = GamePrizes.Instance.TotalBonus ();
 
 
-		GT_Achievements.ReportScore(gwb,leaderboardID);
+		GT_Achievements.ReportScore(totalBonus,leaderboardID);
 	}
 
 
@@ -293,11 +292,11 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 	
 	public void CheckAndShowReview(){
 		bool didWin = false;
-		int _GameType = 1;
+		int gameType = 1;
 		if (!testPanelMode) {
 			didWin = ScoreKeeper_Base.Instance.CurrentScore > ScoreKeeper_Base.Instance.ScoreToBeat? true: false;
 			GT_Game currentGame = new GT_Game(SceneScript_Base.Instance.ActiveGame.GameID);
-			_GameType = currentGame.GameType;
+			gameType = currentGame.GameType;
 		}
 		if (didWin) {
 			ReviewApp_Controller.ShowReviewPrompt ();
@@ -306,16 +305,16 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 	
 	public void Done(){
 		bool didWin = false;
-		int _GameType = 1;
+		int gameType = 1;
 
 		if (!testPanelMode) {
 			didWin = ScoreKeeper_Base.Instance.CurrentScore > ScoreKeeper_Base.Instance.ScoreToBeat? true: false;
 			GT_Game currentGame = new GT_Game(SceneScript_Base.Instance.ActiveGame.GameID);
-			_GameType = currentGame.GameType;
+			gameType = currentGame.GameType;
 		}
 
 		string targetPanel = "TeamManager";
-		if (_GameType == 1) {
+		if (gameType == 1) {
 			targetPanel = "GameModes";
 			if (GT_AdController.IsInterstitialAvailable (GT_AdController.gameSummary) && !adViewed) {
 				ProceedToNextPanel (targetPanel, didWin);
@@ -323,7 +322,7 @@ public class UIMenuController_GameSummary2 : UIMenuController_Base {
 				ProceedToNextPanel (targetPanel, didWin, false);
 			}
 			
-		} else if (_GameType == 2) {
+		} else if (gameType == 2) {
 			ProceedToNextPanelFromTutorial (targetPanel);
 		} else {
 			ProceedToNextPanel(targetPanel, false);

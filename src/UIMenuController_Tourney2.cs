@@ -101,8 +101,8 @@ public class UIMenuController_Tourney2 : MonoBehaviour {
 
 		// Games are kept in query order: list index i fills slot i, and the last entry is treated
 		// as the furthest bracket slot.
-		string sqlCommand1 = "SELECT nGameID FROM Games WHERE nTourneyID = " + _tourneyID;
-		SQLiteQuery queryFetchGames = new SQLiteQuery(DB.Instance.db, sqlCommand1);
+		string sqlCommand = "SELECT nGameID FROM Games WHERE nTourneyID = " + _tourneyID;
+		SQLiteQuery queryFetchGames = new SQLiteQuery(DB.Instance.db, sqlCommand);
 		while(queryFetchGames.Step()){
 			int gameID = queryFetchGames.GetInteger("nGameID");
 			GT_Game gameObj = new GT_Game(gameID);
@@ -460,7 +460,6 @@ public class UIMenuController_Tourney2 : MonoBehaviour {
 		TourneyFileManager.SimulatePlayerGame(TourneyLevel, Career.Instance.CareerTeamID);
 		TourneyFileManager.UpdateTourneyStatus(TourneyLevel, Career.Instance.CareerID, Career.Instance.CareerTeamID);
 
-		Transform previousParent = transform.parent;
 		
 		UpdateTourneyDisplay();
 	}
