@@ -107,7 +107,7 @@ public class MainMenuGroupController : MonoBehaviour
 		menuPlayer.Attributes.Appearance.UpdateAppearance();
 		// Setting transform.parent keeps the world position. Resetting localScale afterwards makes
 		// the player take on the placement's scale.
-		playerObj.transform.position = placementTransform.transform.position;
+		playerObj.transform.position = placementTransform.position;
 		playerObj.transform.parent = placementTransform;
 		playerObj.transform.rotation = placementTransform.rotation;
 		playerObj.transform.localScale = Vector3.one;

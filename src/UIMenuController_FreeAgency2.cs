@@ -123,11 +123,11 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 		{
 			// The renderer goes back to its pool rather than being destroyed. It is only nulled
 			// once despawned, so InitPlayerRenderCam reactivates it otherwise.
-			var searchTransform = PoolManager.Pools ["ObjectRendererSpawnPool"].transform;
+			var poolRoot = PoolManager.Pools ["ObjectRendererSpawnPool"].transform;
 			
-			if (searchTransform != null)
+			if (poolRoot != null)
 			{
-				PoolManager.Pools ["ObjectRendererSpawnPool"].Despawn (objectRenderer.transform, searchTransform);
+				PoolManager.Pools ["ObjectRendererSpawnPool"].Despawn (objectRenderer.transform, poolRoot);
 				objectRenderer = null;
 			}
 		}
@@ -144,16 +144,16 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 	    // Spawned from the pool only the first time. Later calls reactivate the kept instance.
 	    if (objectRenderer == null)
 	    {
-	        var searchTransform = PoolManager.Pools["ObjectRendererSpawnPool"].prefabs["UIObjectRenderer"];
-            if (searchTransform == null)
+	        var rendererPrefab = PoolManager.Pools["ObjectRendererSpawnPool"].prefabs["UIObjectRenderer"];
+            if (rendererPrefab == null)
 	        {
 	            Debug.Log("Can't Find THE ObjectRenderer Prefab");
 	            return;
 	        }
-	        var rendChild = PoolManager.Pools["ObjectRendererSpawnPool"].Spawn(searchTransform,Settings.InstacesRootTransform());
-	        if (rendChild != null)
+	        var rendererTransform = PoolManager.Pools["ObjectRendererSpawnPool"].Spawn(rendererPrefab,Settings.InstacesRootTransform());
+	        if (rendererTransform != null)
 	        {
-                objectRenderer = rendChild.GetComponent<UIObjectRenderer>();
+                objectRenderer = rendererTransform.GetComponent<UIObjectRenderer>();
 	        }
 	    }
 	    else
@@ -217,7 +217,7 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 	/// </summary>
 	private void LoadActiveFreeAgent(int playerID)
 	{
-	    GameObject fa = null;
+	    GameObject freeAgent = null;
 		if (_activeFreeAgent != null)
 		{
 			if (_activeFreeAgent.Attributes.PlayerID != playerID)
@@ -231,20 +231,20 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 			}
 		}
 
-        fa = PlayerFileManagement.LoadFreeAgent(playerID);
+        freeAgent = PlayerFileManagement.LoadFreeAgent(playerID);
 
-        if (fa == null)
+        if (freeAgent == null)
         {
             Debug.Log("No Free Agent Found");
             return;
         }
         
-        _activeFreeAgent = fa.GetComponent<FP_Controller_Base>();
+        _activeFreeAgent = freeAgent.GetComponent<FP_Controller_Base>();
 
         // The UI_PlayerRenderer must sit on this same GameObject.
-        var far = GetComponent<UI_PlayerRenderer>();
-        far.SetPlayer(_activeFreeAgent, false);
-        far.UpdateUniform(_activeFreeAgent.Attributes.UniformID);        
+        var playerRenderer = GetComponent<UI_PlayerRenderer>();
+        playerRenderer.SetPlayer(_activeFreeAgent, false);
+        playerRenderer.UpdateUniform(_activeFreeAgent.Attributes.UniformID);        
         UpdateMetersAndLabels();
         SetHighlightedSlot(playerID);
 	}
@@ -320,7 +320,6 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 		GameObject slotGO = null ;
 		UI_ScrollPlayerSlot playerSlot = null;
 		FP_PlayerAttributes attr = null;
-		string playerName = string.Empty;		
 		
         foreach (var playerID in _availablePlayers)
 	    {
@@ -337,7 +336,7 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
             // One frame per player keeps a long list from stalling a single frame.
             yield return null;    
             
-			slotGO = Instantiate(scrollSlotPrefab) as GameObject;
+			slotGO = Instantiate(scrollSlotPrefab);
 			slotGO.transform.SetParent(scrollSlotRoot);
 		    (slotGO.GetComponent<RectTransform>()).localScale = Vector3.one;
 		    slotGO.name = slotGO.name + "-" + playerID;
@@ -421,9 +420,9 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 	    {
 	        return null;
 	    }
-        var fp_controller = teamPlayer.GetComponent<FP_PlayerAttributes>();
-        fp_controller.UniformID = GT_Helpers.UniformIDFromTeamID(Career.Instance.CareerTeamID);
-        fp_controller.Appearance.UpdateAppearance();
+        var attributes = teamPlayer.GetComponent<FP_PlayerAttributes>();
+        attributes.UniformID = GT_Helpers.UniformIDFromTeamID(Career.Instance.CareerTeamID);
+        attributes.Appearance.UpdateAppearance();
 		GT_Helpers.ChangeRenderersLayer(teamPlayer, "UIObjectRender");
         return teamPlayer;
 	}
@@ -626,11 +625,11 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 		var fp_Attr = _activeFreeAgent.Attributes;
 
 		playerName.text = fp_Attr.FirstName.ToUpper() + " " + fp_Attr.LastName.ToUpper();
-        speedMeter.SetMeters((float)fp_Attr._attributes._speed, (float)fp_Attr._attributes._speedP, 0.0f, true);
+        speedMeter.SetMeters(fp_Attr._attributes._speed, fp_Attr._attributes._speedP, 0.0f, true);
         // Shows the raw value divided by ten and floored, e.g. 87 → 8.
         speedMeter.meterValueLabel.text = (Mathf.Floor(fp_Attr._attributes._speed * 0.1f)).ToString();
 		
-		strengthMeter.SetMeters((float)fp_Attr._attributes._strength, (float)fp_Attr._attributes._strengthP, 0.0f, true);
+		strengthMeter.SetMeters(fp_Attr._attributes._strength, fp_Attr._attributes._strengthP, 0.0f, true);
 		strengthMeter.meterValueLabel.text = (Mathf.Floor(fp_Attr._attributes._strength * 0.1f)).ToString();
 		// The third meter depends on position: catch for receivers, throw power for the
 		// quarterback, tackle for defenders. Any other position leaves the meter and position text
@@ -638,21 +637,21 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 		if (fp_Attr.Position == FP_PlayerAttributes.Positions.Receiver1 || fp_Attr.Position == FP_PlayerAttributes.Positions.Receiver2 || fp_Attr.Position == FP_PlayerAttributes.Positions.Receiver3 )
 		{
 			playerPosition.text = "RECEIVER";
-            catchOrThrowMeter.SetMeters((float)fp_Attr._attributes._catch, (float)fp_Attr._attributes._catchP, 0.0f, true);
+            catchOrThrowMeter.SetMeters(fp_Attr._attributes._catch, fp_Attr._attributes._catchP, 0.0f, true);
 			catchOrThrowMeter.meterValueLabel.text = (Mathf.Floor(fp_Attr._attributes._catch * 0.1f)).ToString();
 			catchOrThrowMeter.meterLabel.text = "CATCH";
 		}
 		if ( fp_Attr.Position == FP_PlayerAttributes.Positions.QB)
 		{
 			playerPosition.text = "QUARTERBACK";
-            catchOrThrowMeter.SetMeters((float)fp_Attr._attributes._throwPower, (float)fp_Attr._attributes._throwPowerP, 0.0f, true);
+            catchOrThrowMeter.SetMeters(fp_Attr._attributes._throwPower, fp_Attr._attributes._throwPowerP, 0.0f, true);
 			catchOrThrowMeter.meterValueLabel.text = (Mathf.Floor(fp_Attr._attributes._throwPower * 0.1f)).ToString();
 			catchOrThrowMeter.meterLabel.text = "THROW PWR";
 		}
 		if (fp_Attr.Position == FP_PlayerAttributes.Positions.DB1 || fp_Attr.Position == FP_PlayerAttributes.Positions.DB2 || fp_Attr.Position == FP_PlayerAttributes.Positions.DB3 || fp_Attr.Position == FP_PlayerAttributes.Positions.LB )
 		{
 			playerPosition.text = "DEFENDER";
-            catchOrThrowMeter.SetMeters((float)fp_Attr._attributes._tackle, (float)fp_Attr._attributes._tackleP, 0.0f, true);
+            catchOrThrowMeter.SetMeters(fp_Attr._attributes._tackle, fp_Attr._attributes._tackleP, 0.0f, true);
 			catchOrThrowMeter.meterValueLabel.text = (Mathf.Floor(fp_Attr.Tackle * 0.1f)).ToString();
 			catchOrThrowMeter.meterLabel.text = "TACKLE";
 		}
@@ -680,8 +679,8 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
 			isLocked = true;
 		}
         purchaseButton.interactable = isLocked ? false : true;
-        ((Transform)costLabel.rectTransform.parent).gameObject.SetActive(isLocked ? false : true);
-        ((Transform)lockedCostLabel.rectTransform.parent).gameObject.SetActive(isLocked ? true : false);
+        costLabel.rectTransform.parent.gameObject.SetActive(isLocked ? false : true);
+        lockedCostLabel.rectTransform.parent.gameObject.SetActive(isLocked ? true : false);
 	}
 
 }

@@ -120,10 +120,10 @@ public class UIMenuController_Plays2 : UIMenuController_Base
                 break;
         }
 
-        var t   = toggleSelected.GetComponent<UnityEngine.UI.Toggle>();
+        var selectedToggle   = toggleSelected.GetComponent<UnityEngine.UI.Toggle>();
 
-        if (t)
-            t.isOn = true;
+        if (selectedToggle)
+            selectedToggle.isOn = true;
     }
 
 	// ==================================================== //

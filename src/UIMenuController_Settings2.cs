@@ -295,15 +295,15 @@ public class UIMenuController_Settings2 : MonoBehaviour
 	
 	public void QualitySettingsChanged(float qualityLevel)
 	{
-		int q = (int)qualityLevel;
+		int qualityIndex = (int)qualityLevel;
 		Debug.Log("Quality Level Changed!!!");
 
 		string[] names = QualitySettings.names;
-		qualityLevelTMP.text = (names[q]);
+		qualityLevelTMP.text = (names[qualityIndex]);
 
-		QualitySettings.SetQualityLevel(q);	
+		QualitySettings.SetQualityLevel(qualityIndex);	
 
-		RCPrefs.SetEncryptedInt("QualitySettings", q);
+		RCPrefs.SetEncryptedInt("QualitySettings", qualityIndex);
 	}
 
 	public void RestorePurchases()

@@ -221,7 +221,7 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
     Transform slotRoot = null;
     for (int s = 0; s < slotCount; s++) {
       if (s >= existingSlotCount) {
-        GameObject newSlot = (GameObject)UnityEngine.Object.Instantiate (playerSlotPrefab);
+        GameObject newSlot = UnityEngine.Object.Instantiate (playerSlotPrefab);
         newSlot.transform.SetParent (playerSlotsRoot, false);
         newSlot.transform.SetSiblingIndex (s);
       }
@@ -264,21 +264,21 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
     }
 
     bool changesMade = false;
-    List<int> _activePlayerPositions = new List<int> ();
+    List<int> activePlayerPositions = new List<int> ();
 
     foreach (int playerID in activeRosterPlayers) {
-      _activePlayerPositions.Add (PlayerFileManagement.GetPlayerInt ("nPosition", playerID));
+      activePlayerPositions.Add (PlayerFileManagement.GetPlayerInt ("nPosition", playerID));
     }
 
     //check the receiver
-    if (_activePlayerPositions.Contains (1) == false) {
+    if (activePlayerPositions.Contains (1) == false) {
       //receiver exists, but not an active player, lets fix this
       foreach (int playerID in benchRosterPlayers) {
         int position = PlayerFileManagement.GetPlayerInt ("nPosition", playerID);
         if (position == 1) {
           //active
           PlayerFileManagement.SetPlayerInt ("nStatus", 1, playerID);
-          _activePlayerPositions.Add (1);
+          activePlayerPositions.Add (1);
           benchRosterPlayers.Remove (playerID);
           changesMade = true;
           break;
@@ -287,7 +287,7 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
     }
     //now check positions 2-4
     for (int s = 2; s <= 4; s++) {
-      if (_activePlayerPositions.Contains (s) == false) {
+      if (activePlayerPositions.Contains (s) == false) {
         //let's see if there's someone else to fill this spot
         foreach (int playerID in benchRosterPlayers) {
           int position = PlayerFileManagement.GetPlayerInt ("nPosition", playerID);
@@ -295,7 +295,7 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
             //active
             PlayerFileManagement.SetPlayerInt ("nStatus", 1, playerID);
             PlayerFileManagement.SetPlayerInt ("nPosition", s, playerID);
-            _activePlayerPositions.Add (s);
+            activePlayerPositions.Add (s);
             benchRosterPlayers.Remove (playerID);
             changesMade = true;
             break;
@@ -499,13 +499,13 @@ public class UIMenuController_TeamManager2 : MonoBehaviour
 
   public void PositionSwapPanel (int panelID)
   {
-    var temp = playerSlotsRoot.GetChild (panelID);
-    var player = temp.GetComponent<RectTransform> ();
+    var slot = playerSlotsRoot.GetChild (panelID);
+    var slotRect = slot.GetComponent<RectTransform> ();
     RectTransform myRect = swapPlayerController.layoutRoot;
 
     myRect.transform.SetParent (playerSlotsRoot.GetChild (panelID), true);
-    myRect.offsetMin = player.rect.min;
-    myRect.offsetMax = player.rect.max;
+    myRect.offsetMin = slotRect.rect.min;
+    myRect.offsetMax = slotRect.rect.max;
     myRect.transform.SetParent (swapPlayerController.transform, true);
   }
 

@@ -99,9 +99,9 @@ public class UI_SwapPlayerController : MonoBehaviour {
     }
 
     void UnloadLoadedPlayers() {
-        foreach (GameObject rGo in _loadedPlayers) {
-            if (rGo != null) {
-                PlayerFileManagement.UnloadPlayer(rGo.transform);
+        foreach (GameObject player in _loadedPlayers) {
+            if (player != null) {
+                PlayerFileManagement.UnloadPlayer(player.transform);
             }
         }
         _loadedPlayers.Clear();
@@ -228,7 +228,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
             // Yields one frame per player, so loading is spread over frames.
             yield return null;
 
-            slotGO = (GameObject)Instantiate(swapSlotPrefab);
+            slotGO = Instantiate(swapSlotPrefab);
             slotGO.transform.SetParent(scrollSlotRoot);
             // SetParent keeps world position by default, which can change the local scale, so the
             // scale is reset.
