@@ -576,8 +576,6 @@ public class UIMenuController_FreeAgency2 : UIMenuController_Base
         }    
         Messenger.ReportNotification((_activeFreeAgent.Attributes.FirstName + " " + _activeFreeAgent.Attributes.LastName + " ADDED TO YOUR " + movementDestination).ToUpper());
         
-        var bodyType = _activeFreeAgent.Attributes.BodyType.ToString();
-		var playerDescriptor = "FA - " + bodyType;
           		
 		// The bought player is unloaded before the cull previews the next one.
 		var purchasedPlayerID = _activeFreeAgent.Attributes.PlayerID;

@@ -66,8 +66,8 @@ public class UIMenuController_Uniforms : MonoBehaviour {
 		//We need to set the preview player
 		SetPreviewPlayer();
 
-		UI_PlayerRenderer uiPlayerObj = GetComponent<UI_PlayerRenderer>();
-		uiPlayerObj.SetCameraPosition(UIObjectRenderer.CameraPositions.FullBody);
+		UI_PlayerRenderer playerRenderer = GetComponent<UI_PlayerRenderer>();
+		playerRenderer.SetCameraPosition(UIObjectRenderer.CameraPositions.FullBody);
 
 		ShowPanel();
 		RCPrefs.SetEncryptedInt(GT_Guide2.selectUniform_Step_01Str, 1);
@@ -105,8 +105,8 @@ public class UIMenuController_Uniforms : MonoBehaviour {
 	}
 	
 	public void SetPreviewPlayer(int playerID){
-		UI_PlayerRenderer uiPlayerObj = GetComponent<UI_PlayerRenderer>();
-		uiPlayerObj.SetPlayer(playerID, true);
+		UI_PlayerRenderer playerRenderer = GetComponent<UI_PlayerRenderer>();
+		playerRenderer.SetPlayer(playerID, true);
 		UpdateUniformPreview(GetTeamUniID());
 	}
 	
@@ -118,10 +118,10 @@ public class UIMenuController_Uniforms : MonoBehaviour {
 	
 	public void UpdateUniformPreview(int uniID){
 
-		UI_PlayerRenderer uiObj = GetComponent<UI_PlayerRenderer>();
+		UI_PlayerRenderer playerRenderer = GetComponent<UI_PlayerRenderer>();
 		
 		_previewUniID = uniID;
-		uiObj.UpdateUniform(uniID);
+		playerRenderer.UpdateUniform(uniID);
 		
 		UpdateUI();
 	

@@ -177,7 +177,6 @@ public class UI_SwapPlayerController : MonoBehaviour {
         _swapPlayerSlotList.Clear();
 
         //Load the applicable player game objects, active and bench
-        List<GameObject> availblePlayers = _loadedPlayers;
         List<int> availableCombinedPlayerIDs = new List<int>();
 
         List<int> availableActivePlayerIDs = null;
@@ -219,7 +218,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
             // of loaded models.
             if (playerGO == null) continue;
             // Listed at once, so that a disable during the yield below unloads it too.
-            availblePlayers.Add(playerGO);
+            _loadedPlayers.Add(playerGO);
 
             attr = playerGO.GetComponent<FP_PlayerAttributes>();
             // Thumbnails show the career team's uniform.
@@ -253,7 +252,7 @@ public class UI_SwapPlayerController : MonoBehaviour {
         int thumbHeight = (int)swapSlot.playerImage.rectTransform.rect.height;
 
         // Waits until the batch render has finished.
-        yield return StartCoroutine(objectRenderer.BatchRenderThumbs(availblePlayers, thumbWidth, thumbHeight));
+        yield return StartCoroutine(objectRenderer.BatchRenderThumbs(_loadedPlayers, thumbWidth, thumbHeight));
 
         //Get the rendered thumnails and apply them to our loaded swap slots
         List<Texture2D> renderedThumbs = objectRenderer.GetRenderedThumbnails();
@@ -329,17 +328,15 @@ public class UI_SwapPlayerController : MonoBehaviour {
     }
 
     private List<int> FetchActiveReceiverIDs() {
-        List<int> retActives = PlayerFileManagement.GetTeamPlayerIDs(true, false, true, "nPosition", true);
+        List<int> activeIDs = PlayerFileManagement.GetTeamPlayerIDs(true, false, true, "nPosition", true);
         // The player who already fills the slot is not offered as his own replacement.
-        retActives.Remove(activePlayerID);
+        activeIDs.Remove(activePlayerID);
 
-        return retActives;
+        return activeIDs;
     }
     private List<int> FetchBenchReceiverIDs() {
 
-        List<int> retBench = PlayerFileManagement.GetTeamPlayerIDs(false, false, true, "nOverall", false);
-
-        return retBench;
+        return PlayerFileManagement.GetTeamPlayerIDs(false, false, true, "nOverall", false);
     }
 
 
