@@ -199,7 +199,7 @@ public class TargetController_Base : MessengerEnabledBehavior
             yield return null;
         }
         
-        //Don't record episode up for TD when completing a touchdown
+        //Don't move the line of scrimmage up when completing a touchdown
         if( LevelController_Base.Instance.CurrentLevel.gameType == LevelSettings_Base.GameTypes.TheDrive && !GameRules_Base.Instance.CheckTargetInEndzone(completedTarget) )
         { 
             // The line of scrimmage has to move before pruning, so that pruning measures against
